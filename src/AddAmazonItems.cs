@@ -1,0 +1,21 @@
+using UnityEngine;
+
+public class AddAmazonItems : MonoBehaviour {
+	
+	// Use this for initialization
+	void Awake () 
+	{	
+
+	}
+	
+	// Use this for initialization
+	void Start () 
+	{
+	}
+	
+	// Update is called once per frame
+	void Update ()
+	{
+	
+	}
+}

@@ -1,0 +1,6 @@
+using UnityEngine;
+using Dravevia;
+
+public class AmazonIAPHelper : MonoBehaviour
+{
+}
