@@ -266,7 +266,7 @@ public class FrontEnd : MonoBehaviour
                         scale.x = scale.y = 0.75f;
                     }
                 }
-                else if (PlayerProgress.ChallengeNumGames <= PlayerProgress.NumMaxChallenges)
+                else if (PlayerProgress.GetChallengeNumGames() <= PlayerProgress.NumMaxChallenges)
                 {
                     // has not played or started a game today, so can control
                     challengeTimeLabel.text = makeatimestring(timeleft, 0);
@@ -3568,7 +3568,7 @@ public class FrontEnd : MonoBehaviour
     {
         Color fadecol = Color.black;
 
-        if (Popup.comp.doingPopup == true && Popup.comp.popupStatus != Popup.popupstatus.NOTSTARTED &&
+        if (Popup.comp.doingPopup == true && Popup.comp.popupStatus != Popup.popupstatus.PRESTART &&
                 Popup.comp.popupID != Popup.popupid.THEMED_SECTION_BEATEN)
         {
             fadecol.a = 0.6f;	// here by as popups not in NUI dont pause game NUI controls when they animate as they are real time, which is not good for a pop up

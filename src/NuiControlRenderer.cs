@@ -25,9 +25,9 @@ using UnityEngine;
 public class NuiControlRenderer : NuiMonoBehaviour
 {
     /// <summary>
-    /// Only a TextureAtlasAsset or FontSheetAsset is expected by the accessors below.
+    /// Only a NuiTextureAtlasAsset or NuiFontSheetAsset is expected by the accessors below.
     /// </summary>
-    public CompoundTexture compoundTexture;
+    public NuiCompositeTextureAsset compoundTexture;
 
     public Material m_CustomMaterial;
 
@@ -55,8 +55,8 @@ public class NuiControlRenderer : NuiMonoBehaviour
             {
                 // The as-cast yields null when the asset is of the other kind, and the next line
                 // then throws instead of returning null.
-                TextureAtlasAsset textureAtlas = compoundTexture as TextureAtlasAsset;
-                return textureAtlas.theTextureAtlas;
+                NuiTextureAtlasAsset textureAtlas = compoundTexture as NuiTextureAtlasAsset;
+                return textureAtlas.textureAtlas;
             }
 
             return null;
@@ -69,8 +69,8 @@ public class NuiControlRenderer : NuiMonoBehaviour
         {
             if (compoundTexture != null)
             {
-                FontSheetAsset fontSheet = compoundTexture as FontSheetAsset;
-                return fontSheet.theFontSheet;
+                NuiFontSheetAsset fontSheet = compoundTexture as NuiFontSheetAsset;
+                return fontSheet.fontSheet;
             }
 
             return null;
@@ -146,7 +146,7 @@ public class NuiControlRenderer : NuiMonoBehaviour
         }
         else if (compoundTexture != null)
         {
-            m_SpriteBatch.material = compoundTexture.material;
+            m_SpriteBatch.material = compoundTexture.m_Material;
         }
         
         // Sorting is turned off, so sprites draw in creation order and priority is ignored.

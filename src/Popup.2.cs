@@ -338,7 +338,7 @@ public partial class Popup : MonoBehaviour
 						Sfx.instance.PlayLoop ( "ballRattle" );
 						// Once the challenge play count passes the maximum, scheduled
 						// notifications are rebuilt from the standard set.
-						if ( PlayerProgress.ChallengeNumGames > PlayerProgress.NumMaxChallenges )
+						if ( PlayerProgress.GetChallengeNumGames() > PlayerProgress.NumMaxChallenges )
 						{
 							LocalNotifications.instance.CancelAll ();
 							PlayerProgress.SetupStandardLocalNotifications ();
@@ -642,6 +642,7 @@ public partial class Popup : MonoBehaviour
 					case popupid.TROPHY_WORD_FOUND:
 
 						Example.comp.setUpFlurryAnalyticsEvent ( Example.flurryEvent.FE_TROPHY_FOUND );
+						Quests.comp.EventHappened ( Quests.questType.FINDATROPHY );
 						Sfx.instance.Play ( "fanfare2" );
 
 						DisableLotsOfButtons ();
@@ -2528,7 +2529,7 @@ public partial class Popup : MonoBehaviour
 								+ today.TimeOfDay.Hours * 3600 + today.TimeOfDay.Minutes * 60 + today.TimeOfDay.Seconds;
 
 							n -= secondsincemidnight;
-							popuptext3.text = PlayerProgress.makeatimestring ( n );
+							popuptext3.text = FrontEnd.comp.makeatimestring ( n, 0 );
 							popuptext3.hiddenRecursive = false;
 							popuptext3.localPositionY = -322f;
 						}
@@ -2556,7 +2557,7 @@ public partial class Popup : MonoBehaviour
 						{
 							// Special offers count down by timestamp difference.
 							int n = PlayerProgress.SpecialOfferTimeStamp - PlayerProgress.GetTimeStamp ();
-							popuptext3.text = PlayerProgress.makeatimestring ( n );
+							popuptext3.text = FrontEnd.comp.makeatimestring ( n, 0 );
 							popuptext3.hiddenRecursive = false;
 							popuptext3.localPositionY = -322f;
 						}
@@ -2583,7 +2584,7 @@ public partial class Popup : MonoBehaviour
 							popuptext2.scale = new Vector2 ( 0.56f,0.56f);
 							int n = PlayerProgress.SpecialOfferTimeStamp;
 							n -= PlayerProgress.GetTimeStamp ();
-							popuptext3.text = PlayerProgress.makeatimestring ( n );
+							popuptext3.text = FrontEnd.comp.makeatimestring ( n, 1 );
 							popuptext3.hiddenRecursive = false;
 							popuptext3.localPositionY = -250f;
 						}
@@ -2599,7 +2600,7 @@ public partial class Popup : MonoBehaviour
 								+ today.TimeOfDay.Hours * 3600 + today.TimeOfDay.Minutes * 60 + today.TimeOfDay.Seconds;
 
 							n -= secondsincemidnight;
-							popuptext3.text = PlayerProgress.makeatimestring ( n );
+							popuptext3.text = FrontEnd.comp.makeatimestring ( n, 1 );
 							popuptext3.hiddenRecursive = false;
 							popuptext3.localPositionY = -250f;
 						}
@@ -6058,7 +6059,7 @@ public partial class Popup : MonoBehaviour
 						popuptext1.hiddenRecursive = false;
 						popuptext1.scale = new Vector2( 0.7f,0.7f);
 						popuptext1.localPosition = new Vector2( 0f,308f);
-						PelraTec.hiddenRecursive = false;
+						CreativeUK.hiddenRecursive = false;
 
 						string version = Data.instance.GetVersion();
 						// A missing version string gets a placeholder.

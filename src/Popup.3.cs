@@ -625,6 +625,7 @@ public partial class Popup : MonoBehaviour
 			}
 		}
 		if (playerOwns == 3) {				// we have all the trophies in this set
+			Quests.comp.EventHappened(Quests.questType.COMPLETEATROPHYSET);
 			setSpecialBackgroundFlag = true;
 		}
 	}

@@ -112,8 +112,7 @@ public partial class Popup : MonoBehaviour
     /// Unity stores enum fields by their integer value. Inserting or reordering members changes
     /// what existing serialized popupStatus values mean.
     /// </summary>
-    public enum popupstatus { NONE, OPENING, CLOSING, ON, DELAYEDON, MOVEMENURIGHT, MOVEMENULEFT, MOVEFROMLEFT, MOVEFROMRIGHT, JIGGLE, STOPJIGGLE, SNAP, HANGONFADEINWAIT, HANGONFADEINMOVE, CLOSINGQUEUE, CLOSINGWHENOPEN };
-    public popupstatus popupStatus = popupstatus.NONE;
+    public popupstatus popupStatus = popupstatus.PRESTART;
     public float popupDelayTimer = 0.0f;
 
     public int buttonPress;
@@ -122,10 +121,6 @@ public partial class Popup : MonoBehaviour
     /// Same rule as popupstatus: add new ids only at the end, or saved popupID values will point at
     /// different pop-ups.
     /// </summary>
-    public enum popupid { NONE, STORE, FREETOKENS, FREECOINS, ERROR, BACONFREE, BACONPAID, ERRORCONNECTION, TROPHYUNLOCK, SPECIAL, OFFERINGSPECIAL, NOFREETOKENSTODAY, TRIKIISIS, CAKEALCHEMIST,
-        DAILYREWARDS, DAILYREWARDSNOTCH, RESTORE, ARCADETIMEUP, QFBREWARD, QTROPHYREWARD, QIOSREWARD, QULIKEREWARD, QSHAREREWARD, QFOLLOWREWARD, NOADTOKEN, NOADCOIN, NOADHINT,
-        QFBLIKED, QFBSHARED
-    };
     public popupid popupID = popupid.NONE;
 
     /// <summary>
@@ -174,24 +169,8 @@ public partial class Popup : MonoBehaviour
 
     public NuiContainer trophyContainer = null;
     public int whichTrophySet;
-    /// <summary>
-    /// Each element of a new trophySet array starts with all three arrays null. They must be
-    /// allocated before any element is indexed.
-    /// </summary>
-    public struct TrophySet
-    {
-        public NuiPicture[] playerProfilePictureTrophySets;
-        public NuiText[] playerProfileTrophyLabel;
-        public NuiText[] playerProfileTrophyStatsLabel;
-    };
     public TrophySet[] trophySet = new TrophySet[15];
 
-    public struct volumeControls
-    {
-        public NuiContainer volumeSlider;
-        public NuiButton volumeButton;
-        public NuiStatusLabel volumeStatusButton;
-    };
     public volumeControls[] volume = new volumeControls[2];
     public NuiContainer volumeContainer = null;
 
@@ -235,17 +214,6 @@ public partial class Popup : MonoBehaviour
     public Color textCol;
     public const int POP_UP_BUTTON_Y = 140;
 
-    /// <summary>
-    /// A value type: copying achievements[i] into a local and changing it leaves the array element
-    /// unchanged.
-    /// </summary>
-    public struct achievement
-    {
-        public NuiButton achievementRow;
-        public NuiPicture achievementItem;
-        public NuiPicture achievementCheck;
-        public NuiFlowingText achievementLabel;
-    }
     public NuiContainer achievementsMenuItemContainer = null;
     public achievement[] achievements = new achievement[10];
 
@@ -275,26 +243,6 @@ public partial class Popup : MonoBehaviour
     private string[] restoreNameStringID = new string[8];
 
     public NuiMultiPicture[] minichallengeprizeballs = new NuiMultiPicture[16];
-    /// <summary>
-    /// A value type, so ballData[i].fX and the other fields must be written through the array
-    /// element itself. A local copy does not change the stored ball.
-    /// </summary>
-    public struct BallData
-    {
-        public bool bBallOn;
-        public bool bMargin;
-        public bool bPiece;
-        public float fSize;
-        public float fSpeed;
-        public float fTargetX;
-        public float fTargetY;
-        public float fX;
-        public float fY;
-        public int iPieceType;
-        public int n;
-        public int tx;
-        public int ty;
-    }
 
     public NuiButton[] prizeBall = new NuiButton[5];
     public NuiMultiPicture[] prizeBallPic = new NuiMultiPicture[5];
@@ -352,4 +300,344 @@ public partial class Popup : MonoBehaviour
         
     }
 
+    /// <summary>
+    /// Hides every widget of the popup but its background, title and close button, so a screen
+    /// shows only what it unhides next. The back button keeps the state the caller gave it.
+    /// </summary>
+    void TurnOffEverything()
+    {
+        bool backHidden = backButton.hidden;
+        popupContainer.hiddenRecursive = true;
+        popupContainer.hidden = false;
+        popupbackground.hidden = false;
+        popupTitle.hidden = false;
+        xButton.hiddenRecursive = false;
+        backButton.hidden = backHidden;
+
+        // Screens lock, move and recolour these shared widgets for themselves only.
+        for (int i = 0; i < 10; i++)
+        {
+            popupButton[i].locked = false;
+        }
+        for (int i = 0; i < 4; i++)
+        {
+            coinstoreboxButton[i].locked = false;
+            tokenstoreboxButton[i].locked = false;
+        }
+        popupTitle.localPositionX = 0f;
+        popupButton[0].localPositionX = 0f;
+        popupButton[0].scale = new Vector2(2.0f * 0.7f, 2.0f * 0.7f);
+        popupButton[0].upColour = new Color(0f, 0.47f, 0.83f, 1f);
+        popuptext1.localPositionX = 0f;
+        popuptext2.localPositionX = 0f;
+        popuptext3.localPositionX = 0f;
+        page1Button.localPosition = new Vector2(-308f, -420f);
+        page2Button.localPosition = new Vector2(308f, -420f);
+        page1Button.upColour = Color.white;
+        page2Button.upColour = Color.white;
+
+        // The tile collection panel of SHOW_NEW_TILESET.
+        for (int i = 0; i < 144; i++)
+        {
+            FrontEnd.comp.mahjongtilespanel[i].gameObject.SetActive(false);
+        }
+    }
+
+    /// <summary>
+    /// Re-enables the groups that DisableLotsOfButtons recorded in disabledButtonsArray.
+    /// NAMEMODE_DISABLED disables nothing, so it has nothing to restore.
+    /// </summary>
+    public void restoreDisabledButtons()
+    {
+        for (int i = 0; i < disabledButtonsArrayIndex; i++)
+        {
+            switch (disabledButtonsArray[i])
+            {
+                case TOP_BUTTONS_DISABLED:
+                    Info.comp.topTouchButtonsContainer.disabledRecursive = false;
+                    Info.comp.pauseButton.disabledRecursive = false;
+                    Grid.comp.Coinsbutton.disabledRecursive = false;
+                    Grid.comp.Tokensbutton.disabledRecursive = false;
+                    Grid.comp.progressbutton.disabledRecursive = false;
+                    Grid.comp.shufflebutton.disabledRecursive = false;
+                    Grid.comp.undobutton.disabledRecursive = false;
+                    break;
+                case NAV_BUTTONS_DISABLED:
+                    Grid.comp.navButtonsContainer.disabledRecursive = false;
+                    break;
+                case GRID_DISABLED:
+                    Grid.comp.gridContainer.disabledRecursive = false;
+                    Grid.comp.gridtouch.disabledRecursive = false;
+                    break;
+            }
+        }
+    }
+
+    /// <summary>
+    /// Pops popupMenuArray and rebuilds the screen below. At the root there is nothing to go back
+    /// to, so the back button is hidden.
+    /// </summary>
+    public void processBackButtonPress()
+    {
+        popupMenuArrayIndex--;
+        if (popupMenuArrayIndex < 1)
+        {
+            backButton.hiddenRecursive = true;
+        }
+        popupID = popupMenuArray[popupMenuArrayIndex];
+        popupStatus = popupstatus.GOTO_MENU;
+    }
+
+    /// <summary>
+    /// Closes the whole popup. The game timer restarts on dismiss only when the player is not on
+    /// the map view.
+    /// </summary>
+    public void processXButtonPress()
+    {
+        buttonPress = 255;
+        if (Grid.comp.viewModeAim == 1.0f)
+        {
+            restartTimerFlag = false;
+        }
+        else
+        {
+            restartTimerFlag = true;
+        }
+
+        switch (popupID)
+        {
+            case popupid.CHALLENGE_BEGIN:
+                // The challenge is not paid for, so it is left for the start menu, as giving it up
+                // does.
+                FrontEnd.comp.SwitchAllMahjongTilesOnOff(false);
+                FrontEnd.comp.fadeDir = 1f;
+                FrontEnd.comp.fadeVal = 0f;
+                Example.newGameStatus = 0;
+                PlayerProgress.AdvancePromoOrSocial();
+                restartTimerFlag = false;
+                break;
+            case popupid.SHOW_NEW_TILESET:
+                TurnOffEverything();
+                break;
+        }
+        popupStatus = popupstatus.DISMISS_POPUP;
+        Sfx.instance.Play("xbutton");
+    }
+
+    public void purchasingCoins(int pack)
+    {
+        whichCoinPack = pack;
+        startPurchase(popupid.PURCHASE_COINS_PROCESSING, Exchange.comp.GetItemIDForCoinsPackNumber(pack));
+    }
+
+    public void purchasingTokens(int pack)
+    {
+        whichTokenPack = pack;
+        startPurchase(popupid.PURCHASE_TOKENS_PROCESSING, Exchange.comp.GetItemIDForTokensPackNumber(pack));
+    }
+
+    /// <summary>
+    /// Pushes the processing screen, which polls Example.requestPurchaseOK and then replaces itself
+    /// with the result, and asks the store for the product.
+    /// </summary>
+    void startPurchase(popupid processing, string productId)
+    {
+        Example.comp.requestPurchaseOK = false;
+        popupMenuArrayIndex++;
+        popupMenuArray[popupMenuArrayIndex] = processing;
+        popupStatus = popupstatus.GOTO_MENU;
+        Example.comp.doPurchaseProduct(productId);
+    }
+
+    /// <summary>
+    /// Puts the trophy set buttons and their trophies back in the grid laid out by CreatePopup.
+    /// </summary>
+    void setTrophyStartPosAndScale()
+    {
+        float x = -200f;
+        float y = 180f;
+        for (int i = 0; i < 15; i++)
+        {
+            if (i % 3 == 0 && i > 0)
+            {
+                x = -200f;
+                y -= 110f;
+            }
+            trophySet[i].button.localPosition = new Vector2(x * (2.0f * 0.7f), y * (2.0f * 0.7f));
+            trophySet[i].trophy1.localPosition = new Vector2(-70f, -14f);
+            trophySet[i].trophy2.localPosition = new Vector2(0f, -14f);
+            trophySet[i].trophy3.localPosition = new Vector2(70f, -14f);
+            trophySet[i].trophy1.scale = new Vector2(2.0f * 0.7f, 2.0f * 0.7f);
+            trophySet[i].trophy2.scale = new Vector2(2.0f * 0.7f, 2.0f * 0.7f);
+            trophySet[i].trophy3.scale = new Vector2(2.0f * 0.7f, 2.0f * 0.7f);
+            x += 200f;
+        }
+    }
+
+    /// <summary>
+    /// Trophy pictures: 0 is the small locked icon, 1 the trophy and 2 its small version.
+    /// </summary>
+    void setTrophySmall()
+    {
+        for (int i = 0; i < 15; i++)
+        {
+            trophySet[i].trophy1.textureIndex = PlayerProgress.GetDoesPlayerOwnTrophy(i * 3) == 1 ? 2 : 0;
+            trophySet[i].trophy2.textureIndex = PlayerProgress.GetDoesPlayerOwnTrophy(i * 3 + 1) == 1 ? 2 : 0;
+            trophySet[i].trophy3.textureIndex = PlayerProgress.GetDoesPlayerOwnTrophy(i * 3 + 2) == 1 ? 2 : 0;
+        }
+    }
+
+    void setTrophyColours()
+    {
+        int first = whichTrophySet * 3;
+        trophySet[whichTrophySet].trophy1.textureIndex = PlayerProgress.GetDoesPlayerOwnTrophy(first) == 1 ? 1 : 0;
+        trophySet[whichTrophySet].trophy2.textureIndex = PlayerProgress.GetDoesPlayerOwnTrophy(first + 1) == 1 ? 1 : 0;
+        trophySet[whichTrophySet].trophy3.textureIndex = PlayerProgress.GetDoesPlayerOwnTrophy(first + 2) == 1 ? 1 : 0;
+    }
+
+    /// <summary>
+    /// The page buttons are the achievement pages, the hints on/off switch of the settings screen
+    /// and the yes/no of skipping the quest chosen on a quest screen.
+    /// </summary>
+    public void processpage1ButtonPressed()
+    {
+        switch (popupID)
+        {
+            case popupid.PROFILE_ACHIEVEMENTS:
+                showAchievementPage(0);
+                break;
+            case popupid.SETTINGS_AUDIO:
+                PlayerProgress.Sethintson(true);
+                page1Button.upColour = Color.white;
+                page2Button.upColour = Color.grey;
+                break;
+            case popupid.QUESTS_MENU:
+            case popupid.QUEST_BEATEN:
+                closeQuestSkip();
+                if (PlayerProgress.GetCoins() >= PlayerProgress.getCostPerQuest())
+                {
+                    PlayerProgress.SpendCoins(PlayerProgress.getCostPerQuest());
+                    Quests.comp.skipQuestInSlot(questtoskip);
+                    // Rebuilds the quest list: QUEST_BEATEN replays its timeline.
+                    popupTimer = 0.0f;
+                    if (popupID == popupid.QUESTS_MENU)
+                    {
+                        popupStatus = popupstatus.GOTO_MENU;
+                    }
+                }
+                else
+                {
+                    popupMenuArrayIndex++;
+                    popupMenuArray[popupMenuArrayIndex] = popupid.NOT_ENOUGH_COINS;
+                    popupStatus = popupstatus.GOTO_MENU;
+                }
+                break;
+        }
+    }
+
+    public void processpage2ButtonPressed()
+    {
+        switch (popupID)
+        {
+            case popupid.PROFILE_ACHIEVEMENTS:
+                showAchievementPage(5);
+                break;
+            case popupid.SETTINGS_AUDIO:
+                PlayerProgress.Sethintson(false);
+                page1Button.upColour = Color.grey;
+                page2Button.upColour = Color.white;
+                break;
+            case popupid.QUESTS_MENU:
+            case popupid.QUEST_BEATEN:
+                closeQuestSkip();
+                break;
+        }
+    }
+
+    /// <summary>
+    /// Both pages use the same five row positions. The visual style row under the same container
+    /// belongs to the settings screen.
+    /// </summary>
+    void showAchievementPage(int first)
+    {
+        for (int i = 0; i < 10; i++)
+        {
+            achievements[i].trophyPic.hiddenRecursive = i < first || i >= first + 5;
+        }
+        style1Button.hiddenRecursive = true;
+        style2Button.hiddenRecursive = true;
+        style3Button.hiddenRecursive = true;
+        style4Button.hiddenRecursive = true;
+        style5Button.hiddenRecursive = true;
+        page1Button.upColour = first == 0 ? Color.white : Color.grey;
+        page2Button.upColour = first == 0 ? Color.grey : Color.white;
+    }
+
+    /// <summary>
+    /// Undoes Popup2.qbutoff: the three quests are shown and selectable again.
+    /// </summary>
+    void closeQuestSkip()
+    {
+        page1Button.hiddenRecursive = true;
+        page2Button.hiddenRecursive = true;
+        popuptext2.hiddenRecursive = true;
+        quest1background.hiddenRecursive = false;
+        quest2background.hiddenRecursive = false;
+        quest3background.hiddenRecursive = false;
+        quest1background.disabled = false;
+        quest2background.disabled = false;
+        quest3background.disabled = false;
+        if (popupID == popupid.QUEST_BEATEN)
+        {
+            popupButton[0].hiddenRecursive = false;
+        }
+    }
+
+    public void processtylestyle1ButtonPressed() { setTileStyle(0); }
+    public void processtylestyle2ButtonPressed() { setTileStyle(1); }
+    public void processtylestyle3ButtonPressed() { setTileStyle(2); }
+    public void processtylestyle4ButtonPressed() { setTileStyle(3); }
+    public void processtylestyle5ButtonPressed() { setTileStyle(4); }
+    public void processtylestyleqm1ButtonPressed() { showTileCollection(); }
+    public void processtylestyleqm2ButtonPressed() { showTileCollection(); }
+
+    void setTileStyle(int style)
+    {
+        PlayerProgress.SetTileStyle(style);
+        FrontEnd.comp.ChangeMahjongTileStyle(style);
+        NuiButton[] buttons = { tilestyle1Button, tilestyle2Button, tilestyle3Button, tilestyle4Button, tilestyle5Button };
+        for (int i = 0; i < 5; i++)
+        {
+            buttons[i].upColour = i == style ? Color.white : Color.grey;
+        }
+    }
+
+    /// <summary>
+    /// The placeholders stand for tile sets not yet collected; they open the tile collection.
+    /// </summary>
+    void showTileCollection()
+    {
+        popupMenuArrayIndex++;
+        popupMenuArray[popupMenuArrayIndex] = popupid.SHOW_NEW_TILESET;
+        popupStatus = popupstatus.GOTO_MENU;
+    }
+
+    public void processstyle1ButtonPressed() { setVisualStyle(0); }
+    public void processstyle2ButtonPressed() { setVisualStyle(1); }
+    public void processstyle3ButtonPressed() { setVisualStyle(2); }
+    public void processstyle4ButtonPressed() { setVisualStyle(3); }
+    public void processstyle5ButtonPressed() { setVisualStyle(4); }
+
+    /// <summary>
+    /// The tick steps 140 units per visual style, as the settings screen places it.
+    /// </summary>
+    void setVisualStyle(int style)
+    {
+        for (int i = 0; i < 9; i++)
+        {
+            Grid.comp.background[i].textureIndex = style;
+        }
+        PlayerProgress.Setvisualstyle(style);
+        styletick.localPositionX = style * 140f;
+    }
 }

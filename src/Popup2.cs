@@ -460,15 +460,15 @@ public class Popup2:MonoBehaviour{
 				// grants tokens again.
 				if (PlayerProgress.GetNumFaceBookPosts () == 0) {
 					PlayerProgress.GiveTokens(Dravevia.ConfigHandler.GetInt("NumTokensForFacebookPost"));
-					PlayerProgress.SetNumNumFacebookPosts (PlayerProgress.GetNumFaceBookPosts () + 1);
+					PlayerProgress.SetNumFaceBookPosts (PlayerProgress.GetNumFaceBookPosts () + 1);
 				} else {
-					PlayerProgress.SetNumNumFacebookPosts (PlayerProgress.GetNumFaceBookPosts () + 1);
+					PlayerProgress.SetNumFaceBookPosts (PlayerProgress.GetNumFaceBookPosts () + 1);
 					int x = PlayerProgress.GetNumFaceBookPosts ();
 					
 					int y = Dravevia.ConfigHandler.GetInt("NumFaceBookPostsForFreeToken");
 					
 					if (x > y) {
-						PlayerProgress.SetNumNumFacebookPosts (0);
+						PlayerProgress.SetNumFaceBookPosts (0);
 					}
 				}
 			}
@@ -1532,7 +1532,7 @@ public class Popup2:MonoBehaviour{
 			// Reached only after slots 0 to 9 have all been checked and none was free. The shift
 			// starts at index 1, so slot 0 is never overwritten and slot 1's old entry is the one
 			// dropped.
-			if (n == 10){
+			if (!found && n == 10){
 				for (int i=1;i<9;i++){
 					Popup.questprogressQueue[i] = Popup.questprogressQueue[i+1];
 				}				

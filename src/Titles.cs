@@ -376,6 +376,7 @@ public class Titles : MonoBehaviour {
 			Sfx.instance.PlayWithPitchAndVolume("PuzzleComplete2", 1.0f, 1.0f);
 			
 			PlayerProgress.UpdateIndividualPuzzle((int) Grid.comp.gridX, (int) Grid.comp.gridY, 2);
+			Quests.comp.EventHappened(Popup2.comp.playingChallengeStatus > 0 ? Quests.questType.COMPLETESUPERHARDSECTION : Quests.questType.COMPLETETHEMEDSECTION);
 			
 		}
 	}

@@ -110,7 +110,7 @@ public class Tutorials : MonoBehaviour {
 			puzzleonetutorialcount=0;
 			puzzleonetutorialContainer.hiddenRecursive = true;
 		}
-		else if(Grid.comp.viewModeAim == Grid.mapview)
+		else if(Grid.comp.viewModeAim == 1.0f)
 		{
 			puzzleonetutorialstage=0;
 			puzzleonetutorialcount=0;
@@ -765,7 +765,7 @@ public class Tutorials : MonoBehaviour {
 		}
 		
 		scanForTutorialTimer+=Time.deltaTime;
-		if((Example.gameStatus == (int)Example.gamestatus.PLAYING)&&(Grid.comp.viewModeAim == Grid.jigsawview))
+		if((Example.gameStatus == (int)Example.gamestatus.PLAYING)&&(Grid.comp.viewModeAim == 0.0f))
 		{
 			if(PlayerProgress.GetCoins() < PlayerProgress.getcostpershuffle())
 			{
@@ -798,7 +798,7 @@ public class Tutorials : MonoBehaviour {
 				lessonUserData[4]=0;
 			}
 		}
-		if((Example.gameStatus == (int)Example.gamestatus.WIN) || ((Example.gameStatus == (int)Example.gamestatus.PLAYING)&&(Grid.comp.viewModeAim == Grid.mapview)))
+		if((Example.gameStatus == (int)Example.gamestatus.WIN) || ((Example.gameStatus == (int)Example.gamestatus.PLAYING)&&(Grid.comp.viewModeAim == 1.0f)))
 		{
 			// Bit 0x2 of lessonUserData[5] marks the tip as shown, so the neighbour unlock below
 			// runs once per CreateTutorial reset.
@@ -1094,7 +1094,7 @@ public class Tutorials : MonoBehaviour {
 	public void processXButtonPress()
 	{
 		buttonPress = 255;//xbutton;
-		if(Grid.comp.viewModeAim == Grid.mapview)
+		if(Grid.comp.viewModeAim == 1.0f)
 		{
 			restartTimerFlag=false;
 		}

@@ -1,0 +1,8 @@
+namespace Nui
+{
+    public enum Orientation
+    {
+        Horizontal,
+        Vertical,
+    }
+}
