@@ -15,6 +15,8 @@ public static class Commands
 		Register("Boot", BootScene.Build);
 		Register("Main", MainScene.Build);
 		Engine.SetPersistentDataPath(persistentDataPath);
+		// A landscape phone: the layout is 1024 units high and 16:9 wide (the board and map are wider than high).
+		Engine.SetScreenSize(1136, 640);
 		Application.LoadLevel("Boot");
 		Engine.Run(1f);
 	}

@@ -17,12 +17,11 @@ static class MainScene
 		sdk.AddComponent<CBManager>();
 		sdk.AddComponent<Common.UAdsManager>();
 
-		// The reference camera keeps the 9:16 aspect the layout was made for; each renderer draws
-		// through its own camera, 1024 units high.
+		// The layout is 1024 units high (origin at the centre) and as wide as the screen's aspect
+		// gives; the reference camera and each renderer's camera see it so.
 		Camera referenceCamera = new GameObject("ReferenceCamera").AddComponent<Camera>();
 		referenceCamera.orthographic = true;
 		referenceCamera.orthographicSize = 512;
-		referenceCamera.aspect = 0.5625f;
 
 		GameObject game = new GameObject("Game");
 		Music music = new GameObject("Music").AddComponent<Music>();
@@ -30,7 +29,7 @@ static class MainScene
 		Sfx sfx = new GameObject("Sfx").AddComponent<Sfx>();
 		sfx.clips = Clips(1f, "InCorrect1", "PuzzleComplete2", "ballRattle", "ballWhoosh", "coinAward", "fanfare1", "fanfare2", "fanfare3",
 			"knobTurn", "questprogress", "select", "selectletter", "tilePing", "tokenAward", "whoosh", "xbutton", "zoom",
-			"nut_pickup1", "nut_pickup2", "nut_pickup3");
+			"nut_pickup1", "nut_pickup2", "nut_pickup3", "nut_pickup4");
 
 		// The two sprites FrontEnd clones; each one's parent holds its clones.
 		SpriteExample sprites = game.AddComponent<SpriteExample>();

@@ -135,6 +135,7 @@ public class Example : MonoBehaviour
 
 	// True while the board held tiles on the last frame, so a board that empties is a solved one.
 	bool boardHadTiles;
+	bool startPopupsQueued;
 
 	void Awake()
 	{
@@ -214,33 +215,6 @@ public class Example : MonoBehaviour
 			restoredProducts = ids;
 			requestRestoreOK = true;
 		});
-
-		// The popups of the first start of a day: the daily gift, the help on the very first run,
-		// and the sale or special offer while one is on.
-		DealWithGivingDailyRewards();
-		if (PlayerPrefs.GetInt("helpatstartshown", 0) == 0)
-		{
-			PlayerPrefs.SetInt("helpatstartshown", 1);
-			Popup.comp.QueueAPopup(Popup.popupid.SETTINGS_HELP_AT_START);
-		}
-		bool coinsOffer = Exchange.comp.AreCoinsOnSpecialOffer();
-		bool tokensOffer = Exchange.comp.AreTokensOnSpecialOffer();
-		if (Exchange.comp.AreCoinsOnSale() || Exchange.comp.AreTokensOnSale())
-		{
-			Popup.comp.QueueAPopup(Popup.popupid.PROMOTE_THE_SALE);
-		}
-		else if (coinsOffer && tokensOffer)
-		{
-			Popup.comp.QueueAPopup(Popup.popupid.PROMOTE_SPECIALOFFER3);
-		}
-		else if (coinsOffer)
-		{
-			Popup.comp.QueueAPopup(Popup.popupid.PROMOTE_SPECIALOFFER1);
-		}
-		else if (tokensOffer)
-		{
-			Popup.comp.QueueAPopup(Popup.popupid.PROMOTE_SPECIALOFFER2);
-		}
 	}
 
 	void Update()
@@ -264,6 +238,11 @@ public class Example : MonoBehaviour
 		Info.comp.AnimateVCText();
 		Info.comp.DealWithHint();
 		DealWithSolvedPuzzle();
+		if (!startPopupsQueued && gameStatus != (int)gamestatus.MENU)
+		{
+			startPopupsQueued = true;
+			QueueStartPopups();
+		}
 
 		Grid.comp.TimeDoingNothing += Time.deltaTime;
 		if (updateTimeFlag)
@@ -281,6 +260,37 @@ public class Example : MonoBehaviour
 			newGameStatus = (int)newgamestatus.OFF;
 			FrontEnd.comp.fadeDir = 1f;
 			FrontEnd.comp.fadeVal = 0f;
+		}
+	}
+
+	// The popups of a run's first game screen (nothing on the start menu stops a touch reaching
+	// its buttons under a popup): the daily gift on a new day, the help on the very first run, and
+	// the sale or special offer while one is on.
+	void QueueStartPopups()
+	{
+		DealWithGivingDailyRewards();
+		if (PlayerPrefs.GetInt("helpatstartshown", 0) == 0)
+		{
+			PlayerPrefs.SetInt("helpatstartshown", 1);
+			Popup.comp.QueueAPopup(Popup.popupid.SETTINGS_HELP_AT_START);
+		}
+		bool coinsOffer = Exchange.comp.AreCoinsOnSpecialOffer();
+		bool tokensOffer = Exchange.comp.AreTokensOnSpecialOffer();
+		if (Exchange.comp.AreCoinsOnSale() || Exchange.comp.AreTokensOnSale())
+		{
+			Popup.comp.QueueAPopup(Popup.popupid.PROMOTE_THE_SALE);
+		}
+		else if (coinsOffer && tokensOffer)
+		{
+			Popup.comp.QueueAPopup(Popup.popupid.PROMOTE_SPECIALOFFER3);
+		}
+		else if (coinsOffer)
+		{
+			Popup.comp.QueueAPopup(Popup.popupid.PROMOTE_SPECIALOFFER1);
+		}
+		else if (tokensOffer)
+		{
+			Popup.comp.QueueAPopup(Popup.popupid.PROMOTE_SPECIALOFFER2);
 		}
 	}
 
@@ -411,8 +421,8 @@ public class Example : MonoBehaviour
 		}
 	}
 
-	// Queues the daily gift once a day: on the first start of a new day, or on its first challenge
-	// if the game has run since midnight. The popup keeps the day streak (GetTodaysDayNum).
+	// Queues the daily gift once a day: on the first game screen of a new day, or on its first
+	// challenge if the game has run since midnight. The popup keeps the day streak (GetTodaysDayNum).
 	public void DealWithGivingDailyRewards()
 	{
 		int today = (int)(DateTime.Today.Ticks / TimeSpan.TicksPerDay);

@@ -19,8 +19,8 @@ public static class PlayerProgress
 	public const int NumGamesPlayedToDefoGetNewTile = 5;
 	public const int howmanysectionsbeforeratethisapp = 5;
 	public const int MoreGamesChartboost = 1;
-	public const int SaleEndDate = 0;							// YYYYMMDD of the last sale day; 0 is no sale
-	public const int SpecialOfferTimeStamp = 0;				// end of the offer on the GetTimeStamp scale; 0 is no offer
+	public static int SaleEndDate = 0;							// YYYYMMDD of the last sale day; 0 is no sale
+	public static int SpecialOfferTimeStamp = 0;				// end of the offer on the GetTimeStamp scale; 0 is no offer
 	public const string SpecialOffer1Extra = "", SpecialOffer2Extra = "", SpecialOffer3Extra = "", SpecialOffer4Extra = "";
 	const int StartCoins = 100, StartTokens = 10, MaxRegenTokens = 10, TokenRegenSeconds = 1200, CoinsRewardShowTime = 3;
 

@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Reflection;
 using UnityEngine;
 using Xunit;
 
@@ -15,6 +16,16 @@ public abstract class GameTest : IDisposable
 	{
 		Engine.Reset();
 		Engine.SetPersistentDataPath(dataPath);
+		// A new start of the program: progress is loaded again from this folder, and the SDKs'
+		// static events hold no handlers of an earlier test's objects.
+		typeof(PlayerProgress).GetField("loaded", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, false);
+		foreach (Type t in typeof(IAP.Product).Assembly.GetTypes())
+			foreach (EventInfo e in t.GetEvents(BindingFlags.Public | BindingFlags.Static))
+			{
+				FieldInfo f = t.GetField(e.Name, BindingFlags.NonPublic | BindingFlags.Static);
+				if (f != null)
+					f.SetValue(null, null);
+			}
 	}
 
 	public virtual void Dispose()

@@ -1,0 +1,170 @@
+using System;
+using System.Globalization;
+using System.Reflection;
+using UnityEngine;
+using Xunit;
+
+// Popup's own state machine, as Example.Update drives it every frame in the Main scene.
+public class PopupTests : GameTest
+{
+	// PlayerProgress keeps the player's data in statics for the whole run; a purchase changes it.
+	readonly FieldInfo[] progressFields = typeof(PlayerProgress).GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic);
+	readonly object[] progress;
+
+	public PopupTests()
+	{
+		progress = Array.ConvertAll(progressFields, f => f.GetValue(null) is Array a ? a.Clone() : f.GetValue(null));
+		Commands.Start(dataPath);
+		// A first start shows the daily gift and the help; the device's back key closes each.
+		for (int i = 0; i < 5 && (Popup.comp.doingPopup || Popup.popupQueue[0] != Popup.popupid.NONE); i++)
+		{
+			RunUntil(() => Popup.comp.popupStatus == Popup.popupstatus.WAITING_FOR_INPUT);
+			Commands.Run("key escape");
+		}
+		Assert.False(Popup.comp.doingPopup);
+		Engine.Exceptions.Clear();
+	}
+
+	public override void Dispose()
+	{
+		IAP.TestStore.SetProducts(null);
+		IAP.TestStore.SetPurchaseResult(IAP.PurchaseResult.Failed);
+		for (int i = 0; i < progressFields.Length; i++)
+		{
+			FieldInfo f = progressFields[i];
+			if (f.IsLiteral)
+				continue;
+			if (f.IsInitOnly && progress[i] is Array saved)
+				Array.Copy(saved, (Array)f.GetValue(null), saved.Length);
+			else if (!f.IsInitOnly)
+				f.SetValue(null, progress[i] is Array a ? a.Clone() : progress[i]);
+		}
+		base.Dispose();
+	}
+
+	static void RunUntil(Func<bool> done)
+	{
+		for (int i = 0; i < 300 && !done(); i++)
+			Engine.Frame();
+		Assert.True(done());
+	}
+
+	static void WaitForScreen(Popup.popupid id)
+	{
+		RunUntil(() => Popup.comp.popupID == id && Popup.comp.popupStatus == Popup.popupstatus.WAITING_FOR_INPUT);
+	}
+
+	// A player's tap on the middle of the control.
+	static void Tap(NuiControl control)
+	{
+		NuiControlRenderer r = control.controlRenderer;
+		Rect offset = NuiHelper.TransformTouchBoxRect(new Rect(), r);
+		Vector2 half = NuiHelper.OrthoSize(r) * 0.5f;
+		Rect box = control.touchBox;
+		Vector2 c = new Vector2(box.x + box.width / 2f, box.y + box.height / 2f);
+		float x = ((c.x + offset.x) / half.x + 1f) / 2f * Screen.width;
+		float y = ((c.y + offset.y) / half.y + 1f) / 2f * Screen.height;
+		Commands.Run(string.Format(CultureInfo.InvariantCulture, "tap {0} {1}", x, y));
+	}
+
+	[Fact]
+	public void QueuedPopupOpensAtStartAndClosesOnItsXButton()
+	{
+		Popup.comp.QueueAPopup(Popup.popupid.SHUFFLE);
+		Engine.Frame();
+		Assert.True(Popup.comp.doingPopup);
+		Assert.Equal(Popup.popupstatus.PRESTART, Popup.comp.popupStatus);
+		Assert.True(Popup.comp.popupContainer.hidden);
+		Assert.Equal(Popup.popupid.NONE, Popup.popupQueue[0]);
+
+		WaitForScreen(Popup.popupid.SHUFFLE);
+		Assert.False(Popup.comp.popupContainer.hidden);
+		Assert.False(Popup.comp.popupTitle.hidden);
+		Assert.False(Popup.comp.popupButton[0].hidden);
+		Assert.True(Popup.comp.popupButton[1].hidden);
+		Assert.True(Popup.comp.backButton.hidden);
+		Assert.False(Popup.comp.xButton.hidden);
+
+		Tap(Popup.comp.xButton);
+		RunUntil(() => !Popup.comp.doingPopup);
+		Assert.True(Popup.comp.popupContainer.hidden);
+		Assert.Equal(Popup.popupstatus.START, Popup.comp.popupStatus);
+		Assert.Empty(Engine.Exceptions);
+	}
+
+	[Fact]
+	public void BackOnAScreenReachedFromAMenuReturnsToThatMenu()
+	{
+		Popup.comp.QueueAPopup(Popup.popupid.MAIN_GAME_PAUSE);
+		WaitForScreen(Popup.popupid.MAIN_GAME_PAUSE);
+		Assert.True(Popup.comp.backButton.hidden);
+
+		Tap(Popup.comp.popupButton[1]);
+		WaitForScreen(Popup.popupid.PROFILE_MENU);
+		Assert.Equal(1, Popup.comp.popupMenuArrayIndex);
+		Assert.False(Popup.comp.backButton.hidden);
+
+		Tap(Popup.comp.backButton);
+		WaitForScreen(Popup.popupid.MAIN_GAME_PAUSE);
+		Assert.Equal(0, Popup.comp.popupMenuArrayIndex);
+		Assert.True(Popup.comp.backButton.hidden);
+		Assert.True(Popup.comp.doingPopup);
+		Assert.False(Popup.comp.popupButton[0].hidden);
+
+		// The device's back key does the same while the back button shows.
+		Tap(Popup.comp.popupButton[1]);
+		WaitForScreen(Popup.popupid.PROFILE_MENU);
+		Commands.Run("key escape");
+		WaitForScreen(Popup.popupid.MAIN_GAME_PAUSE);
+		Assert.True(Popup.comp.doingPopup);
+		Assert.Empty(Engine.Exceptions);
+	}
+
+	[Fact]
+	public void DisabledButtonsComeBackAfterThePopup()
+	{
+		NuiControl[] board = { Info.comp.pauseButton, Grid.comp.shufflebutton, Grid.comp.navButtonsContainer, Grid.comp.gridtouch };
+		foreach (NuiControl c in board)
+			Assert.False(c.disabled);
+
+		Popup.comp.QueueAPopup(Popup.popupid.UNDO);
+		WaitForScreen(Popup.popupid.UNDO);
+		foreach (NuiControl c in board)
+			Assert.True(c.disabled);
+
+		// With no back button showing, the device's back key closes the popup like its X button.
+		Commands.Run("key escape");
+		RunUntil(() => !Popup.comp.doingPopup);
+		foreach (NuiControl c in board)
+			Assert.False(c.disabled);
+		Assert.Empty(Engine.Exceptions);
+	}
+
+	[Fact]
+	public void PurchaseResultCreditsThePackThatWasChosen()
+	{
+		int packs = Exchange.comp.HowManyCoinsItems();
+		IAP.Product[] products = new IAP.Product[packs];
+		for (int i = 0; i < packs; i++)
+			products[i] = new IAP.Product { id = Exchange.comp.GetItemIDForCoinsPackNumber(i), formattedPrice = "$" + i };
+		IAP.TestStore.SetProducts(products);
+		IAP.TestStore.SetPurchaseResult(IAP.PurchaseResult.Succeeded);
+
+		Popup.comp.QueueAPopup(Popup.popupid.STORE_COINS);
+		WaitForScreen(Popup.popupid.STORE_COINS);
+		Assert.False(Popup.comp.coinstoreboxButton[1].locked);
+
+		int coins = PlayerProgress.GetCoins();
+		int pack1 = Exchange.comp.GetCoinsForItemNumber(1);
+		Assert.NotEqual(Exchange.comp.GetCoinsForItemNumber(0), pack1);
+		Tap(Popup.comp.coinstoreboxButton[1]);
+		WaitForScreen(Popup.popupid.PURCHASE_COINS_SUCCESS);
+		Assert.Equal(coins + pack1, PlayerProgress.GetCoins());
+
+		// The result screen took the processing screen's place, so back leads to the store.
+		Tap(Popup.comp.backButton);
+		WaitForScreen(Popup.popupid.STORE_COINS);
+		Assert.Equal(coins + pack1, PlayerProgress.GetCoins());
+		Assert.Empty(Engine.Exceptions);
+	}
+}
