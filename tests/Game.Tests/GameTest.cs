@@ -28,6 +28,40 @@ public abstract class GameTest : IDisposable
 			}
 	}
 
+	// The game as the start runs it: the Boot scene, then the Main scene.
+	protected void StartGame()
+	{
+		Commands.Start(dataPath);
+	}
+
+	// What the start's `screen` prints.
+	protected static string ScreenText()
+	{
+		return Commands.Run("screen");
+	}
+
+	// The start's `tap` on the centre that `screen` gives for the first line starting with the
+	// control's kind and name, e.g. "NuiButton mainmenubutton".
+	protected static void Tap(string control)
+	{
+		foreach (string line in ScreenText().Split('\n'))
+			if (line.StartsWith(control + " at "))
+			{
+				string[] w = line.Substring(control.Length + 4).Split(' ');
+				Commands.Run("tap " + w[0] + " " + w[1].Trim());
+				return;
+			}
+		Assert.Fail(control + " is not on screen:\n" + ScreenText());
+	}
+
+	// Runs frames until the condition holds, for at most ten seconds of game time.
+	protected static void RunUntil(Func<bool> done)
+	{
+		for (int i = 0; i < 300 && !done(); i++)
+			Engine.Frame();
+		Assert.True(done());
+	}
+
 	public virtual void Dispose()
 	{
 		Engine.Reset();

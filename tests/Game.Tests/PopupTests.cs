@@ -42,13 +42,6 @@ public class PopupTests : GameTest
 		base.Dispose();
 	}
 
-	static void RunUntil(Func<bool> done)
-	{
-		for (int i = 0; i < 300 && !done(); i++)
-			Engine.Frame();
-		Assert.True(done());
-	}
-
 	static void WaitForScreen(Popup.popupid id)
 	{
 		RunUntil(() => Popup.comp.popupID == id && Popup.comp.popupStatus == Popup.popupstatus.WAITING_FOR_INPUT);
