@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Reflection;
 using UnityEngine;
 
 // What a player sees, one line each, in screen pixels (origin bottom-left).
@@ -14,7 +15,63 @@ public static class ScreenList
 			if (root != null)
 				AddNuiControls(root, lines);
 		}
+		if (Grid.comp != null && Grid.comp.viewMode == 0f)
+			AddBoardTiles(lines);
+		if (Grid.comp != null)
+			AddMapIcons(lines);
 		return lines;
+	}
+
+	// Each puzzle icon shown on the map: column,row, centre, picture (locked, open, played or beaten
+	// by difficulty). The centre is Grid's map tap test backwards (icons drawn 1.2 times their size).
+	static void AddMapIcons(List<string> lines)
+	{
+		Camera cam = Example.comp.referenceCamera;
+		Dictionary<string, TextureAtlas.SubTexture> pictures = (Dictionary<string, TextureAtlas.SubTexture>)typeof(TextureAtlas)
+			.GetField("m_SubTextures", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(Example.comp.gridBlendRenderer.textureAtlas);
+		foreach (SuSprite icon in FrontEnd.comp.puzzleMapIconSprites)
+		{
+			if (!icon.gameObject.activeInHierarchy || icon.color.a <= 0f)
+				continue;
+			Vector3 p = icon.transform.localPosition;
+			float x = (p.x * 1.2f / (cam.orthographicSize * cam.aspect) + 1f) * 0.5f * Screen.width;
+			float y = ((p.y * 1.2f - Grid.comp.GridBoxOffset * 0.5f) / cam.orthographicSize + 1f) * 0.5f * Screen.height;
+			if (x < 0f || x > Screen.width || y < 0f || y > Screen.height)
+				continue;
+			string line = "MapIcon " + icon.name + " at " + Math.Round(x) + " " + Math.Round(y);
+			foreach (KeyValuePair<string, TextureAtlas.SubTexture> picture in pictures)
+				if (picture.Value.uvMin == icon.minUV && picture.Value.uvMax == icon.maxUV)
+					line += " " + picture.Key;
+			lines.Add(line);
+		}
+	}
+
+	// Each board tile on the board while it is in play: slot, centre, picture, and whether it is
+	// free (lit) or selected. The centre is Grid's gridtouch hit test backwards.
+	static void AddBoardTiles(List<string> lines)
+	{
+		FrontEnd f = FrontEnd.comp;
+		Camera cam = Example.comp.referenceCamera;
+		Dictionary<string, TextureAtlas.SubTexture> pictures = (Dictionary<string, TextureAtlas.SubTexture>)typeof(TextureAtlas)
+			.GetField("m_SubTextures", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(Example.comp.lisamosaicBlendRenderer.textureAtlas);
+		for (int i = 0; i < f.mahjongtiles.Length; i++)
+		{
+			SuSprite tile = f.mahjongtiles[i];
+			if (f.tilelayoutinfo[i].onoroff != 1 || !tile.gameObject.activeInHierarchy)
+				continue;
+			Vector3 p = tile.transform.localPosition;
+			float x = (p.x / (cam.orthographicSize * cam.aspect) + 1f) * 0.5f * Screen.width;
+			float y = ((p.y + 96f - Grid.comp.GridBoxOffset * 0.5f) / cam.orthographicSize + 1f) * 0.5f * Screen.height;
+			string line = "Tile " + i + " at " + Math.Round(x) + " " + Math.Round(y);
+			foreach (KeyValuePair<string, TextureAtlas.SubTexture> picture in pictures)
+				if (picture.Value.uvMin == tile.minUV && picture.Value.uvMax == tile.maxUV)
+					line += " " + picture.Key;
+			if (f.tilelayoutinfo[i].isfree == 1)
+				line += " free";
+			if (i == Grid.comp.tile1highlighted || i == Grid.comp.tile2highlighted)
+				line += " selected";
+			lines.Add(line);
+		}
 	}
 
 	// Each shown Nui control below the root whose centre is on screen: kind, name, centre, picture, text.

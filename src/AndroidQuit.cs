@@ -30,8 +30,6 @@ public class AndroidQuit : MonoBehaviour
 			Example.comp.updateTimeFlag = Tutorials.comp.restartTimerFlag;
 			Tutorials.comp.restartTimerFlag = false;
 			
-			FrontEnd.comp.SwitchAllMahjongTilesOnOff(false);
-			
 			if (Popup.comp.doingPopup == true)
 			{
 			
@@ -53,6 +51,8 @@ public class AndroidQuit : MonoBehaviour
 			
 			if (Example.backStatus == (int)Example.backstatus.QUITGAMEANDSAVE)
 			{
+				// Only leaving the board hides its tiles (a popup or the pause menu over it keeps them).
+				FrontEnd.comp.SwitchAllMahjongTilesOnOff(false);
 				FrontEnd.comp.fadeDir = 1;
 				FrontEnd.comp.fadeVal = 0;
 				Example.newGameStatus = (int)Example.newgamestatus.SAVING;

@@ -55,6 +55,7 @@ public static class PlayerProgress
 	{
 		if (loaded) return;
 		loaded = true;
+		Array.Clear(ints, 0, ints.Length);
 		ints[(int)Key.coins] = StartCoins;
 		ints[(int)Key.tokens] = StartTokens;
 		ints[(int)Key.hintson] = 1;

@@ -416,6 +416,9 @@ public partial class Popup : MonoBehaviour
                 PlayerProgress.AdvancePromoOrSocial();
                 restartTimerFlag = false;
                 break;
+            case popupid.CHALLENGE_GATCHA:
+                // The prize draw has no X: only its Done button leaves it (and ends the challenge).
+                return;
             case popupid.SHOW_NEW_TILESET:
                 TurnOffEverything();
                 break;

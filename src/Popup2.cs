@@ -250,6 +250,9 @@ public class Popup2:MonoBehaviour{
 		
 		Popup.comp.gatchaDone.onTouchEnded += delegate(NuiButton sender, CustomTouch touch) {
 			Grid.comp.specialbackgroundChallenge.hidden = true;
+			// The solved board's fanfare and last pair stay up until hidden, as the menu return does.
+			Grid.comp.tilefanfare.hiddenRecursive = true;
+			FrontEnd.comp.SwitchAllMahjongTilesOnOff (false);
 			playingChallengeStatus = 0;
 			Music.instance.SetVolume ();
 				

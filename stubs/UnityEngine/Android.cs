@@ -5,7 +5,12 @@ namespace UnityEngine
 {
 	public class AndroidJavaObject : IDisposable
 	{
-		public ReturnType Call<ReturnType>(string methodName, params object[] args) { return Result<ReturnType>(); }
+		public ReturnType Call<ReturnType>(string methodName, params object[] args)
+		{
+			// The activity's moveTaskToBack: Android shows the home screen; the game stays in memory.
+			if (methodName == "moveTaskToBack") Console.WriteLine("Android: moveTaskToBack (the game leaves the screen for the home screen)");
+			return Result<ReturnType>();
+		}
 		public ReturnType CallStatic<ReturnType>(string methodName, params object[] args) { return Result<ReturnType>(); }
 		public FieldType GetStatic<FieldType>(string fieldName) { return Result<FieldType>(); }
 		public void Dispose() { }

@@ -1,0 +1,180 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using UnityEngine;
+using Xunit;
+
+// Progress, settings, social and promotion, and the back key, from the start as a player reaches them.
+public class ProfileTests : GameTest
+{
+	// The start, Play, and the first start's popups (daily gift, help) closed by their buttons.
+	void Play(bool start = true)
+	{
+		if (start)
+			StartGame();
+		TapText("Play");
+		Commands.Run("wait 2");
+		for (int i = 0; i < 5 && (Popup.comp.doingPopup || Popup.popupQueue[0] != Popup.popupid.NONE); i++)
+		{
+			RunUntil(() => !Popup.comp.xButton.hidden || !Popup.comp.popupButton[0].hidden);
+			Tap(Popup.comp.xButton.hidden ? "NuiButton popupbutton" : "NuiButton popupxbutton");
+			Commands.Run("wait 1");
+		}
+		Assert.False(Popup.comp.doingPopup);
+	}
+
+	// A tap on the first shown text that reads so (the button under a label takes it).
+	static void TapText(string text)
+	{
+		string line = ScreenText().Split('\n').FirstOrDefault(l => l.TrimEnd().EndsWith(" \"" + text + "\""));
+		Assert.True(line != null, text + " is not on screen:\n" + ScreenText());
+		string[] w = line.Substring(line.IndexOf(" at ") + 4).Split(' ');
+		Commands.Run("tap " + w[0] + " " + w[1]);
+		Commands.Run("wait 1");
+	}
+
+	// The centre that `screen` gives for the n-th line starting with the control's kind and name.
+	static string[] At(string control, int n = 0)
+	{
+		string[] lines = ScreenText().Split('\n').Where(l => l.StartsWith(control + " at ")).ToArray();
+		Assert.True(lines.Length > n, control + " is not on screen:\n" + ScreenText());
+		return lines[n].Substring(control.Length + 4).Split(' ');
+	}
+
+	// What the commands print, as the start shows it.
+	static string Output(Action commands)
+	{
+		TextWriter console = Console.Out;
+		StringWriter output = new StringWriter();
+		Console.SetOut(output);
+		try
+		{
+			commands();
+		}
+		finally
+		{
+			Console.SetOut(console);
+		}
+		return output.ToString();
+	}
+
+	[Fact]
+	public void ProgressShowsQuestsTrophiesAchievementsAndStatsAndSkipsAQuestForCoins()
+	{
+		Play();
+		PlayerProgress.SetCoins(1000);
+		Tap("NuiButton pauseButton");
+		TapText("Progress");
+		TapText("Quests");
+		Assert.Contains("\"Skip for 300 coins\"", ScreenText());
+		Tap("NuiButton quest1background");
+		Assert.Contains("\"Skip this quest for 300 coins: Are you sure?\"", ScreenText());
+		TapText("Yes");
+		Assert.Equal(700, PlayerProgress.GetCoins());
+		Assert.Contains("NuiFlowingText quest1Label2 at 671 309 \"Complete\"", ScreenText());
+
+		Tap("NuiButton popupbackbutton");
+		TapText("Trophies");
+		Assert.Contains("\"Dragons\"", ScreenText());
+		Tap("NuiButton trophybutton");
+		Tap("NuiButton circleButton0");
+		Assert.Contains("\"Cost: 500 coins\"", ScreenText());
+		TapText("OK");
+		Assert.Contains("\"Red Dragon\"", ScreenText());
+		Assert.Equal(200, PlayerProgress.GetCoins());
+
+		Commands.Run("key escape");
+		Commands.Run("key escape");
+		TapText("Achievements");
+		Assert.Contains("\"Up and running (0%)\"", ScreenText());
+		TapText("2");
+		Assert.Contains("\"Section expert (0%)\"", ScreenText());
+		Tap("NuiButton popupbackbutton");
+		TapText("Stats");
+		string stats = ScreenText();
+		Assert.Contains("\"1/45\"", stats);
+		Assert.Contains("\"1/57\"", stats);
+		Assert.Empty(Engine.Exceptions);
+	}
+
+	[Fact]
+	public void SettingsSetVolumesTileAndVisualStyleAndShowHelpCreditsAndNotices()
+	{
+		Play();
+		string tile = At("Tile 0")[2];
+		Tap("NuiButton pauseButton");
+		TapText("Settings");
+		string[] music = At("NuiSlider slider", 0);
+		Commands.Run("drag " + music[0] + " " + music[1] + " " + (int.Parse(music[0]) - 236) + " " + music[1]);
+		string[] sound = At("NuiSlider slider", 1);
+		Commands.Run("drag " + sound[0] + " " + sound[1] + " 440 " + sound[1]);
+		Assert.InRange(Example.comp.musicVolume, 0.4f, 0.6f);
+		Assert.Equal(Example.comp.musicVolume, Music.instance.GetComponent<AudioSource>().volume);
+		Assert.InRange(Example.comp.sfxVolume, 0f, 0.1f);
+		Tap("NuiButton tilestyle2Button");
+		Tap("NuiButton style3button");
+		Tap("NuiButton popupxbutton");
+		RunUntil(() => !Popup.comp.doingPopup);
+		Assert.NotEqual(tile, At("Tile 0")[2]);
+		Assert.Equal("Background_Cn.png", At("NuiMultiPicture background6")[2]);
+
+		Tap("NuiButton pauseButton");
+		TapText("More");
+		TapText("Help");
+		Assert.Contains("\"Remove all the tiles by matching free pairs.\"", ScreenText());
+		Tap("NuiButton popupbackbutton");
+		TapText("Credits");
+		Assert.Contains("\"Thank you for playing!\"", ScreenText());
+		Tap("NuiButton popupbackbutton");
+		TapText("Notices");
+		Assert.Contains("\"Version number: 1.0.0\"", ScreenText());
+
+		Commands.Run("quit");
+		Engine.SetPersistentDataPath(dataPath);
+		Assert.Equal(Example.comp.musicVolume, PlayerPrefs.GetFloat("musicVolume"));
+		Assert.Equal(1, PlayerProgress.GetTileStyle());
+		Assert.Equal(2, PlayerProgress.Getvisualstyle());
+		Assert.Empty(Engine.Exceptions);
+	}
+
+	[Fact]
+	public void MenuSocialButtonsRewardOnceAndPromoButtonsOpenTheOtherGames()
+	{
+		// A returning player who has beaten the first puzzle and eight around it.
+		PlayerPrefs.SetString("puzzlestatus", new string('0', 183) + new string('2', 9));
+		PlayerPrefs.Save();
+		FieldInfo signedIn = typeof(Prime31.PlayGameServices).GetField("signedIn", BindingFlags.NonPublic | BindingFlags.Static);
+		try
+		{
+			StartGame();
+			int tokens = PlayerProgress.GetTokens();
+			Assert.Contains("\"Like us\"", ScreenText());
+			Assert.Contains("OpenURL: https://www.example.com/mahjong", Output(() => Tap("NuiButton fblogo")));
+			Assert.Contains("OpenURL: https://www.example.com/mahjong", Output(() => Tap("NuiButton twitterlogo")));
+			Assert.Equal(tokens + 10, PlayerProgress.GetTokens());
+			Assert.DoesNotContain("NuiButton fblogo", ScreenText());
+			Assert.DoesNotContain("NuiButton twitterlogo", ScreenText());
+
+			Tap("NuiButton googlesignin");
+			Assert.DoesNotContain("NuiButton googlesignin", ScreenText());
+			Assert.Contains("achievements shown", Output(() => Tap("NuiButton googleachievements")));
+
+			// The menu shows the other games instead of the social buttons every other return to it.
+			Play(false);
+			Tap("NuiButton pauseButton");
+			TapText("Main menu");
+			TapText("Yes");
+			Commands.Run("wait 2");
+			string[] games = { "wbws", "wbcw", "wbsd", "wbjs", "wbpc", "occw" };
+			foreach (string game in games)
+				Assert.Contains("OpenURL: market://details?id=com.valterix." + game, Output(() => Tap("NuiButton Promo" + game.ToUpper())));
+			Assert.Equal(tokens + 10, PlayerProgress.GetTokens());
+			Assert.Empty(Engine.Exceptions);
+		}
+		finally
+		{
+			signedIn.SetValue(null, false);
+		}
+	}
+}
