@@ -77,6 +77,13 @@ static class MainScene
 		example.popupFontRenderer = Renderer("popupFont", true, 8);
 		example.fadeBlendRenderer = Renderer("fadeBlend", false, 9);
 		example.root = new GameObject("NuiRoot").AddComponent<NuiRoot>();
+		// The map's title box is drawn 1.2 times larger than its layout and 80 units (half of Grid's
+		// 192-unit box offset, at that scale) lower: where Grid's map and title-box hit tests take it.
+		foreach (NuiControlRenderer grid in new[] { example.gridBlendRenderer, example.gridFontRenderer })
+		{
+			grid.m_RenderingCamera.GetComponent<Camera>().orthographicSize = 512f / 1.2f;
+			grid.m_RenderingCamera.transform.position = new Vector3(0f, 80f, 0f);
+		}
 	}
 
 	// A control renderer with its camera as a child, drawing the atlas or font sheet of that name

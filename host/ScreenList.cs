@@ -19,6 +19,11 @@ public static class ScreenList
 			AddBoardTiles(lines);
 		if (Grid.comp != null)
 			AddMapIcons(lines);
+		// The ad SDKs' banner along the bottom of the screen.
+		if (AMAManager.system != null && AMAManager.system.isShowingBanner)
+			lines.Add("Banner ad (Amazon) at 568 25");
+		if (Common.FBAN.Instance.isShowingBanner)
+			lines.Add("Banner ad (Audience Network) at 568 25");
 		return lines;
 	}
 
@@ -47,7 +52,8 @@ public static class ScreenList
 	}
 
 	// Each board tile on the board while it is in play: slot, centre, picture, and whether it is
-	// free (lit) or selected. The centre is Grid's gridtouch hit test backwards.
+	// free (lit), selected or flashing (the last pair's hint). The centre is Grid's gridtouch hit
+	// test backwards.
 	static void AddBoardTiles(List<string> lines)
 	{
 		FrontEnd f = FrontEnd.comp;
@@ -70,6 +76,8 @@ public static class ScreenList
 				line += " free";
 			if (i == Grid.comp.tile1highlighted || i == Grid.comp.tile2highlighted)
 				line += " selected";
+			if (f.tilelayoutinfo[i].colorprogramactive && f.tilelayoutinfo[i].colorprogram == FrontEnd.colprog.FADEUPDOWN2TOIDEAL)
+				line += " flashing";
 			lines.Add(line);
 		}
 	}

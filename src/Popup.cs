@@ -325,6 +325,7 @@ public partial class Popup : MonoBehaviour
             tokenstoreboxButton[i].locked = false;
         }
         popupTitle.localPositionX = 0f;
+        popupTitle.localPositionY = 448f;
         popupButton[0].localPositionX = 0f;
         popupButton[0].scale = new Vector2(2.0f * 0.7f, 2.0f * 0.7f);
         popupButton[0].upColour = new Color(0f, 0.47f, 0.83f, 1f);

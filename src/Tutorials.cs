@@ -840,6 +840,8 @@ public class Tutorials : MonoBehaviour {
 						(PlayerProgress.firstpuzzleY - 1)*25 + PlayerProgress.firstpuzzleX+1);
 						
 				}
+				// The map already shows, so its icons show the opened sections at once.
+				Grid.comp.SetMapModeIconTextures();
 				
 				// Local notifications are rebuilt after the unlock, so the scheduled set reflects
 				// the newly opened puzzles.

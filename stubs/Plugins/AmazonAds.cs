@@ -49,6 +49,7 @@ public class AMAManager : MonoBehaviour
 	// Returns whether the interstitial is shown.
 	public bool ShowInterstitial(Action onClosed)
 	{
+		Debug.Log("Interstitial ad: Amazon");
 		Later.Run(onClosed);
 		return true;
 	}

@@ -28,6 +28,7 @@ public class CBManager : MonoBehaviour
 
 	public void ShowInterstitial(string location, Action onClosed)
 	{
+		Debug.Log("Interstitial ad: Chartboost " + location);
 		Closed(onClosed);
 	}
 

@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine (nothing is drawn): Java calls reach nothing; object results are empty Java objects, others default.
+// Stand-in for the Unity engine (nothing is drawn): Java calls reach nothing (the activity's moveTaskToBack is printed); object results are empty Java objects, others default.
 using System;
 
 namespace UnityEngine

@@ -92,7 +92,8 @@ public class ChallengeTests : GameTest
 		RunUntil(() => !Popup.comp.doingPopup);
 		ClearBoard();
 		WaitFor(Popup.popupid.CHALLENGE_GATCHA);
-		Assert.Contains("\"Tap the machine to win a tile!\"", ScreenText());
+		Assert.Contains("NuiText gatchaMessage at 671 82 \"Tap the machine to win a tile!\"", ScreenText());
+		Assert.Contains("NuiText popupTitle at 671 588 \"Congratulations!\"", ScreenText());
 		Assert.Equal(3, PlayerProgress.GetChallengeNumGames());
 
 		coins = PlayerProgress.GetCoins();

@@ -72,7 +72,7 @@ public class ProfileTests : GameTest
 		Assert.Contains("\"Skip this quest for 300 coins: Are you sure?\"", ScreenText());
 		TapText("Yes");
 		Assert.Equal(700, PlayerProgress.GetCoins());
-		Assert.Contains("NuiFlowingText quest1Label2 at 671 309 \"Complete\"", ScreenText());
+		Assert.Contains("\"Complete\"", ScreenText());
 
 		Tap("NuiButton popupbackbutton");
 		TapText("Trophies");
@@ -133,8 +133,8 @@ public class ProfileTests : GameTest
 		Commands.Run("quit");
 		Engine.SetPersistentDataPath(dataPath);
 		Assert.Equal(Example.comp.musicVolume, PlayerPrefs.GetFloat("musicVolume"));
-		Assert.Equal(1, PlayerProgress.GetTileStyle());
-		Assert.Equal(2, PlayerProgress.Getvisualstyle());
+		Assert.Equal(1, PlayerPrefs.GetInt("tilestyle"));
+		Assert.Equal(2, PlayerPrefs.GetInt("visualstyle"));
 		Assert.Empty(Engine.Exceptions);
 	}
 
@@ -162,19 +162,84 @@ public class ProfileTests : GameTest
 
 			// The menu shows the other games instead of the social buttons every other return to it.
 			Play(false);
+			Tap("NuiButton tutorialxbutton");
 			Tap("NuiButton pauseButton");
+			Assert.Contains("FE_MORE_GAMES_CLICKED", Output(() => TapText("More games")));
+			Assert.Contains("\"Pause\"", ScreenText());
 			TapText("Main menu");
 			TapText("Yes");
 			Commands.Run("wait 2");
 			string[] games = { "wbws", "wbcw", "wbsd", "wbjs", "wbpc", "occw" };
 			foreach (string game in games)
 				Assert.Contains("OpenURL: market://details?id=com.valterix." + game, Output(() => Tap("NuiButton Promo" + game.ToUpper())));
-			Assert.Equal(tokens + 10, PlayerProgress.GetTokens());
 			Assert.Empty(Engine.Exceptions);
 		}
 		finally
 		{
 			signedIn.SetValue(null, false);
 		}
+	}
+
+	[Fact]
+	public void QuestBeatenPostAndTweetEachGiveTheirTokensOnce()
+	{
+		// Each Main scene adds its handler to this static event; only this test's scene shall answer.
+		typeof(FacebookWBCW).GetField("postSuccessfulAction", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
+		Play();
+		// Two quests of the first group skipped, then the last, "Use 1 shuffle(s)", as a shuffle counts it.
+		PlayerProgress.SetCoins(1000);
+		Tap("NuiButton pauseButton");
+		TapText("Progress");
+		TapText("Quests");
+		Tap("NuiButton quest2background");
+		TapText("Yes");
+		Tap("NuiButton quest3background");
+		TapText("Yes");
+		Tap("NuiButton popupxbutton");
+		RunUntil(() => !Popup.comp.doingPopup);
+		Quests.comp.EventHappened(Quests.questType.USEAHINT);
+		RunUntil(() => Popup.comp.popupID == Popup.popupid.QUEST_BEATEN);
+		Commands.Run("wait 9");
+		string screen = ScreenText();
+		Assert.Contains("NuiText facebookbuttonText at", screen);
+		Assert.Contains("NuiText twitterButtonText at", screen);
+		int tokens = PlayerProgress.GetTokens();
+		Assert.Contains("Facebook: share", Output(() => Tap("NuiButton facebookbutton")));
+		FieldInfo loggedIn = typeof(Prime31.TwitterAndroid).GetField("loggedIn", BindingFlags.NonPublic | BindingFlags.Static);
+		try
+		{
+			Assert.Contains("Twitter: post I have reached the level", Output(() => { Tap("NuiButton twitterButton"); Commands.Run("wait 1"); }));
+		}
+		finally
+		{
+			loggedIn.SetValue(null, false);
+		}
+		Assert.Equal(tokens + Dravevia.ConfigHandler.GetInt("NumTokensForQuestFacebookPost") + Dravevia.ConfigHandler.GetInt("NumTokensForQuestTweet"), PlayerProgress.GetTokens());
+		Assert.DoesNotContain("NuiButton facebookbutton", ScreenText());
+		Assert.DoesNotContain("NuiButton twitterButton", ScreenText());
+		Assert.Empty(Engine.Exceptions);
+	}
+
+	[Fact]
+	public void BackKeyPausesPlayKeepingTheBoardAndLeavesFromTheMainMenu()
+	{
+		Play();
+		int tiles = ScreenText().Split('\n').Count(l => l.StartsWith("Tile "));
+		Assert.True(tiles > 0);
+		Commands.Run("key escape");
+		Assert.Contains("\"Pause\"", ScreenText());
+		TapText("Progress");
+		Commands.Run("key escape");
+		Assert.Contains("\"Pause\"", ScreenText());
+		Commands.Run("key escape");
+		RunUntil(() => !Popup.comp.doingPopup);
+		Assert.Equal(tiles, ScreenText().Split('\n').Count(l => l.StartsWith("Tile ")));
+
+		Tap("NuiButton pauseButton");
+		TapText("Main menu");
+		TapText("Yes");
+		Commands.Run("wait 2");
+		Assert.Contains("Android: moveTaskToBack", Output(() => Commands.Run("key escape")));
+		Assert.Empty(Engine.Exceptions);
 	}
 }

@@ -11,6 +11,8 @@ namespace Common
 
 		public static FBAN Instance { get; } = new FBAN();
 
+		public bool isShowingBanner { get; private set; }
+
 		public void LoadBanner(string placementId, BannerHeight height, BannerPosition position, Action<bool> onLoaded)
 		{
 			Later.Run(() => onLoaded(true));
@@ -18,10 +20,12 @@ namespace Common
 
 		public void ShowBanner(string placementId)
 		{
+			isShowingBanner = true;
 		}
 
 		public void RemoveBanner(string placementId)
 		{
+			isShowingBanner = false;
 		}
 
 		public bool IsInterstitialLoaded(string placementId)
@@ -40,6 +44,7 @@ namespace Common
 
 		public void ShowInterstitial(string placementId, Action onClosed)
 		{
+			Debug.Log("Interstitial ad: Audience Network");
 			Later.Run(onClosed);
 		}
 	}
