@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Runtime.CompilerServices;
 using System.Text.RegularExpressions;
 using Dravevia;
 using UnityEngine;
@@ -13,14 +14,11 @@ using Xunit;
 /// </summary>
 public class DataFileTests : GameTest
 {
-	static string SourceText()
+	// The game's sources, found from this file's own place in the checkout.
+	static string SourceText([CallerFilePath] string me = "")
 	{
-		string dir = AppContext.BaseDirectory;
-		while (!File.Exists(Path.Combine(dir, "src", "Game.csproj")))
-		{
-			dir = Path.GetDirectoryName(dir);
-		}
-		return string.Concat(Directory.GetFiles(Path.Combine(dir, "src"), "*.cs", SearchOption.AllDirectories).Select(File.ReadAllText));
+		string src = Path.Combine(Path.GetDirectoryName(me), "..", "..", "src");
+		return string.Concat(Directory.GetFiles(src, "*.cs", SearchOption.AllDirectories).Select(File.ReadAllText));
 	}
 
 	static T Add<T>() where T : Component

@@ -13,6 +13,9 @@ public class StoreTests : GameTest
 		IAP.TestStore.SetPurchaseResult(IAP.PurchaseResult.Failed);
 		PlayerProgress.SaleEndDate = 0;
 		PlayerProgress.SpecialOfferTimeStamp = 0;
+		PlayerProgress.ratethisapptimer = 0;
+		Grid.rateThisAppFlag = false;
+		Popup.AdClickedStatus = 0;
 		Assert.Equal(0, exceptions);
 	}
 
@@ -327,7 +330,7 @@ public class StoreTests : GameTest
 			TapPlay();
 			ClosePopupsUntilTheMap();
 		});
-		Assert.Equal(2, output.Split("Notification in 86400 s: Play every day for a daily reward!").Length - 1);
+		Assert.Equal(2, output.Split("Notification in 86400 s: " + Dravevia.TextHandler.GetString("MJplayeverydayMess")).Length - 1);
 		Assert.Contains("Notification cancelled: ", output);
 		Assert.DoesNotContain("OpenURL", output);
 
