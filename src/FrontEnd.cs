@@ -1101,6 +1101,9 @@ public class FrontEnd : MonoBehaviour
         tilelayoutinfo[tile2].colorprogramactive = true;
         FillInFreeWhenATileIsReplaced(tile2);
         TranslateOneTileCoordstoScreenSpace(tile2);
+        // The pair undone is the one the take-off may still be flying away; that flight ends here,
+        // or it would move the pair off the board again and hide it.
+        takeofftimer = 0f;
 
 
         Sfx.instance.Play("whoosh");

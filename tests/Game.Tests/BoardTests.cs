@@ -155,6 +155,11 @@ public class BoardTests : GameTest
 		Tap("NuiButton popupbutton");
 		Assert.Equal(34, Tiles().Length);
 		Assert.Equal(coins - PlayerProgress.getcostperundo(), Coins());
+		// From now on undo asks no more; a pair undone while it still flies off stays on the board.
+		RemoveAFreePair();
+		Tap("NuiButton undobutton");
+		Commands.Run("wait 2");
+		Assert.Equal(34, Tiles().Length);
 
 		while (Tiles().Length > 0)
 			RemoveAFreePair();
