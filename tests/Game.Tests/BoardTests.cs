@@ -105,15 +105,6 @@ public class BoardTests : GameTest
 			RemoveAFreePair();
 	}
 
-	// Saves the progress and runs the start again, which loads it from the file.
-	void Restart()
-	{
-		PlayerProgress.ForcePrefsSave();
-		Engine.Reset();
-		typeof(PlayerProgress).GetField("loaded", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, false);
-		StartGame();
-	}
-
 	[Fact]
 	public void MainMenuShowsPlayAndFromThreeSectionsTheChallenge()
 	{
@@ -125,7 +116,7 @@ public class BoardTests : GameTest
 		Assert.DoesNotContain("challengelabel", menu);
 
 		PlayerProgress.UpdateIndividualPuzzle(13, PlayerProgress.firstpuzzleY, 2);
-		Restart();
+		RestartGame();
 		menu = ScreenText();
 		Assert.Contains("\"" + Text("playMess") + "\"", menu);
 		Assert.Contains("NuiText challengelabel at 568 112 \"" + Text("challengeMess") + "\"", menu);

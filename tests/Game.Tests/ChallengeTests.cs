@@ -26,15 +26,6 @@ public class ChallengeTests : GameTest
 		Assert.True(exceptions == 0, first);
 	}
 
-	// Saves the progress and starts the program again, which loads it from the file.
-	void Start()
-	{
-		PlayerProgress.ForcePrefsSave();
-		Engine.Reset();
-		typeof(PlayerProgress).GetField("loaded", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, false);
-		StartGame();
-	}
-
 	static void WaitFor(Popup.popupid id)
 	{
 		RunUntil(() => Popup.comp.doingPopup && Popup.comp.popupID == id && Popup.comp.popupStatus == Popup.popupstatus.WAITING_FOR_INPUT);
@@ -74,7 +65,7 @@ public class ChallengeTests : GameTest
 		PlayerProgress.SetNumTournamentGamesPlayed(PlayerProgress.NumGamesPlayedToDefoGetNewTile);
 		for (int i = 1; i < 144; i++)
 			PlayerProgress.SetTilesetOwned(i);
-		Start();
+		RestartGame();
 		Assert.Contains("NuiText challengelabel at 568 112 \"24 hour challenge\"", ScreenText());
 		Assert.Matches("challengetimelabel at .* \"\\d+ hours?, \\d+ minutes? \\d+ seconds? left\"", ScreenText());
 
@@ -123,7 +114,7 @@ public class ChallengeTests : GameTest
 	{
 		PlayerProgress.SetChallengeTimeStamp();
 		PlayerProgress.SetChallengeNumGames(PlayerProgress.NumMaxChallenges + 1);
-		Start();
+		RestartGame();
 		Assert.Matches("challengetimelabel at .* locked \"\\d+ hours?, \\d+ minutes? \\d+ seconds?\"", ScreenText());
 		Assert.Contains("NuiText challengelabel at 568 112 locked \"Next challenge\"", ScreenText());
 		Tap("NuiButton mainmenubutton");
@@ -134,7 +125,7 @@ public class ChallengeTests : GameTest
 		// The saved day of the month is another day's.
 		Engine.Quit();
 		PlayerPrefs.SetInt("challengeday", DateTime.Now.Day % 28 + 1);
-		Start();
+		RestartGame();
 		Assert.Contains("NuiText challengelabel at 568 112 \"24 hour challenge\"", ScreenText());
 		Tap("NuiButton mainmenubutton");
 		WaitFor(Popup.popupid.GIVE_DAILY_REWARDS);
@@ -148,7 +139,7 @@ public class ChallengeTests : GameTest
 		PlayerPrefs.SetInt("dailyrewardday", Today - 1);
 		PlayerPrefs.SetInt("rewardday", Today - 1);
 		PlayerPrefs.SetInt("rewardstreak", 2);
-		Start();
+		RestartGame();
 		Commands.Run("wait 1");
 		Assert.False(Popup.comp.doingPopup);
 		TapPlay();
@@ -165,7 +156,7 @@ public class ChallengeTests : GameTest
 
 		// Started again the same day: no gift.
 		Engine.Quit();
-		Start();
+		RestartGame();
 		TapPlay();
 		Commands.Run("wait 2");
 		Assert.False(Popup.comp.doingPopup);

@@ -11,9 +11,13 @@ using Xunit;
 public abstract class GameTest : IDisposable
 {
 	protected readonly string dataPath = Path.Combine(Path.GetTempPath(), "wbmj-test-" + Guid.NewGuid().ToString("N"));
+	// PlayerProgress keeps the player's data in statics for the whole run; each test puts them back.
+	readonly FieldInfo[] progressFields = typeof(PlayerProgress).GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic);
+	readonly object[] progress;
 
 	protected GameTest()
 	{
+		progress = Array.ConvertAll(progressFields, f => f.GetValue(null) is Array a ? a.Clone() : f.GetValue(null));
 		Engine.Reset();
 		Engine.SetPersistentDataPath(dataPath);
 		// A new start of the program: progress is loaded again from this folder, and the SDKs'
@@ -32,6 +36,16 @@ public abstract class GameTest : IDisposable
 	protected void StartGame()
 	{
 		Commands.Start(dataPath);
+	}
+
+	// The player quits and runs the start again on the same folder: the progress is read back from
+	// the file.
+	protected void RestartGame()
+	{
+		Engine.Quit();
+		Engine.Reset();
+		typeof(PlayerProgress).GetField("loaded", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, false);
+		StartGame();
 	}
 
 	// What the start's `screen` prints.
@@ -67,5 +81,17 @@ public abstract class GameTest : IDisposable
 		Engine.Reset();
 		if (Directory.Exists(dataPath))
 			Directory.Delete(dataPath, true);
+		IAP.TestStore.SetProducts(null);
+		IAP.TestStore.SetPurchaseResult(IAP.PurchaseResult.Failed);
+		for (int i = 0; i < progressFields.Length; i++)
+		{
+			FieldInfo f = progressFields[i];
+			if (f.IsLiteral)
+				continue;
+			if (f.IsInitOnly && progress[i] is Array saved)
+				Array.Copy(saved, (Array)f.GetValue(null), saved.Length);
+			else if (!f.IsInitOnly)
+				f.SetValue(null, progress[i] is Array a ? a.Clone() : progress[i]);
+		}
 	}
 }

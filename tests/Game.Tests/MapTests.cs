@@ -233,10 +233,7 @@ public class MapTests : GameTest
 		int coins = PlayerProgress.GetCoins(), tokens = PlayerProgress.GetTokens();
 		Assert.Equal(190, coins);
 
-		Commands.Run("quit");
-		Engine.Reset();
-		typeof(PlayerProgress).GetField("loaded", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, false);
-		StartGame();
+		RestartGame();
 		Tap("NuiButton mainmenubutton");
 		Commands.Run("wait 2");
 		Assert.Equal("MapIcon 12,7 at 568 276 Map_Acs.png", Icon("12,7"));

@@ -10,8 +10,7 @@ public class PlayerProgressTests : GameTest
 
 	public PlayerProgressTests()
 	{
-		ForgetLoadedProgress();
-		Commands.Start(dataPath);
+		StartGame();
 	}
 
 	public override void Dispose()
@@ -20,20 +19,6 @@ public class PlayerProgressTests : GameTest
 		string first = exceptions > 0 ? Engine.Exceptions[0].ToString() : "";
 		base.Dispose();
 		Assert.True(exceptions == 0, first);
-	}
-
-	// PlayerProgress keeps what it loaded for the whole process; a new start reads the file again.
-	static void ForgetLoadedProgress()
-	{
-		typeof(PlayerProgress).GetField("loaded", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, false);
-	}
-
-	void Restart()
-	{
-		Engine.Quit();
-		Engine.Reset();
-		ForgetLoadedProgress();
-		Commands.Start(dataPath);
 	}
 
 	static object PopupField(string name)
@@ -96,7 +81,7 @@ public class PlayerProgressTests : GameTest
 		PlayerProgress.SetPlayerOwnsTrophy(7);
 		PlayerProgress.SetChallengeBoardPlayed(42);
 
-		Restart();
+		RestartGame();
 
 		Assert.Equal(1234, PlayerProgress.GetCoins());
 		Assert.Equal(2, PlayerProgress.GetStatusOfThisPuzzle(FirstPuzzle));
@@ -116,7 +101,7 @@ public class PlayerProgressTests : GameTest
 		PlayerPrefs.SetInt("rewardday", today - 1);
 		PlayerPrefs.SetInt("rewardstreak", 2);
 		PlayerPrefs.Save();
-		Restart();
+		RestartGame();
 		PressPopupButton(Popup.popupid.GIVE_DAILY_REWARDS);
 		Assert.Equal(Dravevia.ConfigHandler.GetInt("day3tokenrewards"), PopupField("giftboxtokensreward"));
 		Assert.Equal(3, PlayerProgress.GetTodaysDayNum());
@@ -134,7 +119,7 @@ public class PlayerProgressTests : GameTest
 		// A token is due a second ago, while the game was not running.
 		PlayerPrefs.SetInt("tokentime", (int)DateTimeOffset.UtcNow.ToUnixTimeSeconds() - 1);
 		PlayerPrefs.Save();
-		Restart();
+		RestartGame();
 		Assert.Equal(PlayerProgress.getMaxRegenTokens() - 1, PlayerProgress.GetTokens());
 		Assert.InRange(PlayerProgress.getTokenTime() - (int)DateTime.Now.TimeOfDay.TotalSeconds, 1197, 1200);
 	}

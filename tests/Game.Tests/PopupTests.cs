@@ -7,13 +7,8 @@ using Xunit;
 // Popup's own state machine, as Example.Update drives it every frame in the Main scene.
 public class PopupTests : GameTest
 {
-	// PlayerProgress keeps the player's data in statics for the whole run; a purchase changes it.
-	readonly FieldInfo[] progressFields = typeof(PlayerProgress).GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic);
-	readonly object[] progress;
-
 	public PopupTests()
 	{
-		progress = Array.ConvertAll(progressFields, f => f.GetValue(null) is Array a ? a.Clone() : f.GetValue(null));
 		Commands.Start(dataPath);
 		// A first start shows the daily gift and the help; the device's back key closes each.
 		for (int i = 0; i < 5 && (Popup.comp.doingPopup || Popup.popupQueue[0] != Popup.popupid.NONE); i++)
@@ -23,23 +18,6 @@ public class PopupTests : GameTest
 		}
 		Assert.False(Popup.comp.doingPopup);
 		Engine.Exceptions.Clear();
-	}
-
-	public override void Dispose()
-	{
-		IAP.TestStore.SetProducts(null);
-		IAP.TestStore.SetPurchaseResult(IAP.PurchaseResult.Failed);
-		for (int i = 0; i < progressFields.Length; i++)
-		{
-			FieldInfo f = progressFields[i];
-			if (f.IsLiteral)
-				continue;
-			if (f.IsInitOnly && progress[i] is Array saved)
-				Array.Copy(saved, (Array)f.GetValue(null), saved.Length);
-			else if (!f.IsInitOnly)
-				f.SetValue(null, progress[i] is Array a ? a.Clone() : progress[i]);
-		}
-		base.Dispose();
 	}
 
 	static void WaitForScreen(Popup.popupid id)

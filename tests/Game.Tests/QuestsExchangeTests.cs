@@ -6,14 +6,10 @@ using Xunit;
 // Quests, Exchange and Touch_gestures through the game, started afresh for each test.
 public partial class QuestsExchangeTests : GameTest
 {
-	// PlayerProgress keeps the player's data in statics for the whole run; these tests change it.
-	readonly FieldInfo[] progressFields = typeof(PlayerProgress).GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic);
-	readonly object[] progress;
 	readonly int questsBeaten;
 
 	public QuestsExchangeTests()
 	{
-		progress = Array.ConvertAll(progressFields, f => f.GetValue(null) is Array a ? a.Clone() : f.GetValue(null));
 		questsBeaten = PlayerProgress.GetNumberOfQuestsBeaten();
 		Commands.Start(dataPath);
 	}
@@ -22,18 +18,6 @@ public partial class QuestsExchangeTests : GameTest
 	{
 		int exceptions = Engine.Exceptions.Count;
 		base.Dispose();
-		IAP.TestStore.SetProducts(null);
-		IAP.TestStore.SetPurchaseResult(IAP.PurchaseResult.Failed);
-		for (int i = 0; i < progressFields.Length; i++)
-		{
-			FieldInfo f = progressFields[i];
-			if (f.IsLiteral)
-				continue;
-			if (f.IsInitOnly && progress[i] is Array saved)
-				Array.Copy(saved, (Array)f.GetValue(null), saved.Length);
-			else if (!f.IsInitOnly)
-				f.SetValue(null, progress[i] is Array a ? a.Clone() : progress[i]);
-		}
 		Assert.Equal(0, exceptions);
 	}
 
