@@ -32,8 +32,6 @@ public static class ScreenList
 	static void AddMapIcons(List<string> lines)
 	{
 		Camera cam = Example.comp.referenceCamera;
-		Dictionary<string, TextureAtlas.SubTexture> pictures = (Dictionary<string, TextureAtlas.SubTexture>)typeof(TextureAtlas)
-			.GetField("m_SubTextures", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(Example.comp.gridBlendRenderer.textureAtlas);
 		foreach (SuSprite icon in FrontEnd.comp.puzzleMapIconSprites)
 		{
 			if (!icon.gameObject.activeInHierarchy || icon.color.a <= 0f)
@@ -43,10 +41,7 @@ public static class ScreenList
 			float y = ((p.y * 1.2f - Grid.comp.GridBoxOffset * 0.5f) / cam.orthographicSize + 1f) * 0.5f * Screen.height;
 			if (x < 0f || x > Screen.width || y < 0f || y > Screen.height)
 				continue;
-			string line = "MapIcon " + icon.name + " at " + Math.Round(x) + " " + Math.Round(y);
-			foreach (KeyValuePair<string, TextureAtlas.SubTexture> picture in pictures)
-				if (picture.Value.uvMin == icon.minUV && picture.Value.uvMax == icon.maxUV)
-					line += " " + picture.Key;
+			string line = "MapIcon " + icon.name + " at " + Math.Round(x) + " " + Math.Round(y) + PictureName(Example.comp.gridBlendRenderer, icon);
 			lines.Add(line);
 		}
 	}
@@ -58,8 +53,6 @@ public static class ScreenList
 	{
 		FrontEnd f = FrontEnd.comp;
 		Camera cam = Example.comp.referenceCamera;
-		Dictionary<string, TextureAtlas.SubTexture> pictures = (Dictionary<string, TextureAtlas.SubTexture>)typeof(TextureAtlas)
-			.GetField("m_SubTextures", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(Example.comp.lisamosaicBlendRenderer.textureAtlas);
 		for (int i = 0; i < f.mahjongtiles.Length; i++)
 		{
 			SuSprite tile = f.mahjongtiles[i];
@@ -68,10 +61,7 @@ public static class ScreenList
 			Vector3 p = tile.transform.localPosition;
 			float x = (p.x / (cam.orthographicSize * cam.aspect) + 1f) * 0.5f * Screen.width;
 			float y = ((p.y + 96f - Grid.comp.GridBoxOffset * 0.5f) / cam.orthographicSize + 1f) * 0.5f * Screen.height;
-			string line = "Tile " + i + " at " + Math.Round(x) + " " + Math.Round(y);
-			foreach (KeyValuePair<string, TextureAtlas.SubTexture> picture in pictures)
-				if (picture.Value.uvMin == tile.minUV && picture.Value.uvMax == tile.maxUV)
-					line += " " + picture.Key;
+			string line = "Tile " + i + " at " + Math.Round(x) + " " + Math.Round(y) + PictureName(Example.comp.lisamosaicBlendRenderer, tile);
 			if (f.tilelayoutinfo[i].isfree == 1)
 				line += " free";
 			if (i == Grid.comp.tile1highlighted || i == Grid.comp.tile2highlighted)
@@ -80,6 +70,19 @@ public static class ScreenList
 				line += " flashing";
 			lines.Add(line);
 		}
+	}
+
+	static readonly FieldInfo subTextures = typeof(TextureAtlas).GetField("m_SubTextures", BindingFlags.NonPublic | BindingFlags.Instance);
+
+	// " name" of the atlas picture whose frame the sprite shows.
+	static string PictureName(NuiControlRenderer renderer, SuSprite sprite)
+	{
+		Dictionary<string, TextureAtlas.SubTexture> pictures = (Dictionary<string, TextureAtlas.SubTexture>)subTextures.GetValue(renderer.textureAtlas);
+		string name = "";
+		foreach (KeyValuePair<string, TextureAtlas.SubTexture> picture in pictures)
+			if (picture.Value.uvMin == sprite.minUV && picture.Value.uvMax == sprite.maxUV)
+				name += " " + picture.Key;
+		return name;
 	}
 
 	// Each shown Nui control below the root whose centre is on screen: kind, name, centre, picture, text.
