@@ -39,6 +39,7 @@ public class CBManager : MonoBehaviour
 
 	public void ShowMoreApps(Action onClosed)
 	{
+		Debug.Log("More apps: Chartboost");
 		Closed(onClosed);
 	}
 

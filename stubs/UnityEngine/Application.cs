@@ -15,11 +15,10 @@ namespace UnityEngine
 	public sealed class Application
 	{
 		internal static string s_PersistentDataPath = Path.Combine(Path.GetTempPath(), "unity-standin");
-		internal static SystemLanguage s_SystemLanguage = SystemLanguage.English;
 		internal static string s_LoadedLevelName = "";
 
 		public static int targetFrameRate { get; set; } = -1;
-		public static SystemLanguage systemLanguage { get { return s_SystemLanguage; } }
+		public static SystemLanguage systemLanguage { get { return SystemLanguage.English; } }
 		public static string loadedLevelName { get { return s_LoadedLevelName; } }
 		public static string persistentDataPath { get { Directory.CreateDirectory(s_PersistentDataPath); return s_PersistentDataPath; } }
 
@@ -40,7 +39,6 @@ namespace UnityEngine
 	public sealed class Debug
 	{
 		public static void Log(object message) { Console.WriteLine(message); }
-		public static void LogWarning(object message) { Console.WriteLine(message); }
 		public static void LogError(object message) { Console.WriteLine(message); }
 	}
 

@@ -37,20 +37,12 @@ namespace UnityEngine
 			PlayerPrefs.Save();
 		}
 
-		// The app leaves (true) or returns to (false) the foreground.
-		public static void Pause(bool paused)
-		{
-			Runtime.SendAll("OnApplicationPause", paused);
-			Runtime.SendAll("OnApplicationFocus", !paused);
-		}
-
 		public static GameObject[] AllGameObjects { get { return Runtime.s_Objects.ToArray(); } }
 
 		// Exceptions thrown by messages and coroutines (logged to standard error, as Unity logs them).
 		public static IList<Exception> Exceptions { get { return Runtime.s_Exceptions; } }
 
 		public static void SetPersistentDataPath(string path) { Application.s_PersistentDataPath = path; PlayerPrefs.Unload(); }
-		public static void SetSystemLanguage(SystemLanguage language) { Application.s_SystemLanguage = language; }
 		public static void SetScreenSize(int width, int height) { Screen.s_Width = width; Screen.s_Height = height; }
 	}
 }

@@ -24,7 +24,6 @@ namespace UnityEngine
 
 		public Transform transform { get { return m_Transform; } }
 		public GameObject gameObject { get { return this; } }
-		public bool activeSelf { get { return m_ActiveSelf; } }
 		public bool activeInHierarchy { get { return m_ActiveSelf && !m_Destroyed && (m_Transform.parent == null || m_Transform.parent.gameObject.activeInHierarchy); } }
 
 		public void SetActive(bool value)
@@ -43,25 +42,6 @@ namespace UnityEngine
 		{
 			foreach (Component c in m_Components) if (type.IsInstanceOfType(c) && !c.m_Destroyed) return c;
 			return null;
-		}
-		public T[] GetComponents<T>()
-		{
-			List<T> list = new List<T>();
-			foreach (Component c in m_Components) if (c is T && !c.m_Destroyed) list.Add((T)(object)c);
-			return list.ToArray();
-		}
-		public T GetComponentInChildren<T>() { T[] all = GetComponentsInChildren<T>(false); return all.Length > 0 ? all[0] : default(T); }
-		public T[] GetComponentsInChildren<T>(bool includeInactive)
-		{
-			List<T> list = new List<T>();
-			Collect(this, includeInactive, list);
-			return list.ToArray();
-		}
-		static void Collect<T>(GameObject go, bool includeInactive, List<T> list)
-		{
-			if (!includeInactive && !go.activeInHierarchy) return;
-			list.AddRange(go.GetComponents<T>());
-			foreach (Transform child in go.transform.m_Children) Collect(child.gameObject, includeInactive, list);
 		}
 	}
 }

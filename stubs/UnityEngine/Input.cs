@@ -11,7 +11,6 @@ namespace UnityEngine
 	{
 		public int fingerId { get; set; }
 		public Vector2 position { get; set; }
-		public Vector2 deltaPosition { get; set; }
 		public TouchPhase phase { get; set; }
 	}
 
@@ -20,19 +19,14 @@ namespace UnityEngine
 		static List<Touch> s_Pending = new List<Touch>(), s_Current = new List<Touch>();
 		internal static HashSet<KeyCode> s_PendingKeys = new HashSet<KeyCode>();
 		static HashSet<KeyCode> s_Keys = new HashSet<KeyCode>();
-		static Dictionary<int, Vector2> s_Last = new Dictionary<int, Vector2>();
 
 		public static int touchCount { get { return s_Current.Count; } }
 		public static Touch GetTouch(int index) { return s_Current[index]; }
-		public static Touch[] touches { get { return s_Current.ToArray(); } }
 		public static bool GetKeyDown(KeyCode key) { return s_Keys.Contains(key); }
 
 		internal static void Feed(int fingerId, Vector2 position, TouchPhase phase)
 		{
-			Vector2 last;
-			Vector2 delta = phase != TouchPhase.Began && s_Last.TryGetValue(fingerId, out last) ? position - last : Vector2.zero;
-			if (phase == TouchPhase.Ended || phase == TouchPhase.Canceled) s_Last.Remove(fingerId); else s_Last[fingerId] = position;
-			s_Pending.Add(new Touch { fingerId = fingerId, position = position, deltaPosition = delta, phase = phase });
+			s_Pending.Add(new Touch { fingerId = fingerId, position = position, phase = phase });
 		}
 
 		internal static void BeginFrame()
@@ -43,6 +37,6 @@ namespace UnityEngine
 
 		internal static void EndFrame() { s_Current.Clear(); s_Keys.Clear(); }
 
-		internal static void Clear() { s_Pending.Clear(); s_Current.Clear(); s_PendingKeys.Clear(); s_Keys.Clear(); s_Last.Clear(); }
+		internal static void Clear() { s_Pending.Clear(); s_Current.Clear(); s_PendingKeys.Clear(); s_Keys.Clear(); }
 	}
 }

@@ -1,6 +1,5 @@
 // Stand-in for the Unity engine (nothing is drawn): base of engine objects; destroyed objects compare equal to null.
 using System;
-using System.Collections.Generic;
 
 namespace UnityEngine
 {
@@ -27,23 +26,10 @@ namespace UnityEngine
 
 		public static T Instantiate<T>(T original) where T : Object { return (T)Runtime.Clone(original); }
 		public static void Destroy(Object obj) { Runtime.Destroy(obj); }
-		public static void DestroyImmediate(Object obj) { Runtime.DestroyNow(obj); }
 		public static void DontDestroyOnLoad(Object target)
 		{
 			GameObject go = target as GameObject ?? (target is Component ? ((Component)target).gameObject : null);
 			if (go != null) go.transform.root.gameObject.m_DontDestroy = true;
-		}
-		public static T FindObjectOfType<T>() where T : Object { T[] all = FindObjectsOfType<T>(); return all.Length > 0 ? all[0] : null; }
-		public static T[] FindObjectsOfType<T>() where T : Object
-		{
-			List<T> found = new List<T>();
-			foreach (GameObject go in Runtime.s_Objects)
-			{
-				if (!go.activeInHierarchy) continue;
-				if (go is T) found.Add(go as T);
-				foreach (Component c in go.m_Components) if (c is T) found.Add(c as T);
-			}
-			return found.ToArray();
 		}
 	}
 

@@ -4,7 +4,6 @@ namespace UnityEngine
 	public class Material : Object
 	{
 		public Material() { }
-		public Material(Material source) { name = source.name; }
 	}
 
 	public sealed class Mesh : Object
@@ -34,7 +33,6 @@ namespace UnityEngine
 				m_Triangles = (int[])value.Clone();
 			}
 		}
-		public int vertexCount { get { return m_Vertices.Length; } }
 		public void Clear() { m_Vertices = new Vector3[0]; m_UV = new Vector2[0]; m_Colors = new Color[0]; m_Triangles = new int[0]; }
 		public void RecalculateBounds() { }
 	}
@@ -50,7 +48,6 @@ namespace UnityEngine
 	{
 		Material m_Material;
 		public Material material { get { return m_Material; } set { m_Material = value; } }
-		public Material sharedMaterial { get { return m_Material; } set { m_Material = value; } }
 		public bool enabled { get; set; } = true;
 		public bool castShadows { get; set; } = true;
 		public bool receiveShadows { get; set; } = true;

@@ -8,7 +8,6 @@ namespace UnityEngine
 
 		public static float deltaTime { get { return 1f / (Application.targetFrameRate > 0 ? Application.targetFrameRate : 30); } }
 		public static float time { get { return (float)s_Time; } }
-		public static float realtimeSinceStartup { get { return (float)s_Time; } }
 		public static int frameCount { get { return s_FrameCount; } }
 	}
 
@@ -17,7 +16,6 @@ namespace UnityEngine
 		static System.Random s_Random = new System.Random(0);
 
 		public static int seed { set { s_Random = new System.Random(value); } }
-		public static float value { get { return (float)s_Random.NextDouble(); } }
 		public static int Range(int min, int max) { return max <= min ? min : s_Random.Next(min, max); }
 		public static float Range(float min, float max) { return min + (float)s_Random.NextDouble() * (max - min); }
 	}
