@@ -180,6 +180,8 @@ public class Example : MonoBehaviour
 		BaseGridRect = gridFontRenderer.renderingCamera.GetComponent<Camera>().rect;
 
 		ConfigHandler.Init(Data.instance.GetText("config"));
+		PlayerProgress.SaleEndDate = ConfigHandler.GetInt("SaleEndDate");
+		PlayerProgress.SpecialOfferTimeStamp = ConfigHandler.GetInt("SpecialOfferTimeStamp");
 		TextHandler.SetUpTextFile(Data.instance.GetText("TGtext"), GetLanguageEnum().ToString());
 		TextDataCreator.comp.setupPuzzles();
 		Achievements.comp.setupAchievements();
@@ -209,12 +211,6 @@ public class Example : MonoBehaviour
 		CBMoreAppsStatus = CBStatus.CB_CACHE_NOTREADY;
 		CBManager.system.CacheMoreApps(OnCBCacheMoreAppsCompleted);
 		doRequestProducts();
-		IAP.Store.Restore((bool ok, string[] ids) =>
-		{
-			requestRestoreResult = ok;
-			restoredProducts = ids;
-			requestRestoreOK = true;
-		});
 	}
 
 	void Update()
@@ -264,8 +260,8 @@ public class Example : MonoBehaviour
 	}
 
 	// The popups of a run's first game screen (nothing on the start menu stops a touch reaching
-	// its buttons under a popup): the daily gift on a new day, the help on the very first run, and
-	// the sale or special offer while one is on.
+	// its buttons under a popup): the daily gift on a new day, the help and the store's restore on
+	// the very first run, and the sale or special offer while one is on.
 	void QueueStartPopups()
 	{
 		DealWithGivingDailyRewards();
@@ -273,6 +269,13 @@ public class Example : MonoBehaviour
 		{
 			PlayerPrefs.SetInt("helpatstartshown", 1);
 			Popup.comp.QueueAPopup(Popup.popupid.SETTINGS_HELP_AT_START);
+			Popup.comp.QueueAPopup(Popup.popupid.PURCHASE_RESTORE_PROCESSING);
+			IAP.Store.Restore((bool ok, string[] ids) =>
+			{
+				requestRestoreResult = ok;
+				restoredProducts = ids;
+				requestRestoreOK = true;
+			});
 		}
 		bool coinsOffer = Exchange.comp.AreCoinsOnSpecialOffer();
 		bool tokensOffer = Exchange.comp.AreTokensOnSpecialOffer();

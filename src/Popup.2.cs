@@ -1476,6 +1476,19 @@ public partial class Popup : MonoBehaviour
 
 						break;
 
+					case popupid.PURCHASE_RESTORE_PROCESSING:
+
+						DisableLotsOfButtons ();
+
+						TurnOffEverything ();
+
+						popupMenuArrayIndex = 0;
+						popupMenuArray[popupMenuArrayIndex] = popupid.PURCHASE_RESTORE_PROCESSING;
+						popupTitle.text = Dravevia.TextHandler.GetString("storeMess");
+
+						popupStatus = popupstatus.GOTO_MENU;
+						break;
+
 					case popupid.MORE_GAMES:
 						break;
 					case popupid.USED_UP_FLURRY_ADS:
@@ -3893,7 +3906,7 @@ public partial class Popup : MonoBehaviour
 					case popupid.PURCHASE_RESTORE_SUCCESS:
 
 						TurnOffEverything ();
-						backButton.hidden = false;
+						backButton.hidden = popupMenuArrayIndex == 0;
 						popuptext1.hiddenRecursive = false;
 						popuptext1.localPositionY = 280f;
 						popupID = popupMenuArray[popupMenuArrayIndex];
@@ -4117,7 +4130,7 @@ public partial class Popup : MonoBehaviour
 						if ( !AndroidUtils.isAmazonBuild )
 						{
 							TurnOffEverything ();
-							backButton.hidden = false;
+							backButton.hidden = popupMenuArrayIndex == 0;
 							popuptext1.hiddenRecursive = false;
 							popuptext1.text = Dravevia.TextHandler.GetString("restorefailedMess");
 							popuptext1.localPositionY = 280f;
@@ -5630,6 +5643,7 @@ public partial class Popup : MonoBehaviour
 						page2ButtonText.text = "2";
 
 						popuptext2.hiddenRecursive = false;
+						popuptext2.text = string.Empty;
 						popuptext2.scale = new Vector2 ( 0.525f,0.525f);
 						popuptext2.localPosition = new Vector2 ( 0f,-378f );
 

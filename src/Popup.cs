@@ -417,8 +417,10 @@ public partial class Popup : MonoBehaviour
                 PlayerProgress.AdvancePromoOrSocial();
                 restartTimerFlag = false;
                 break;
+            case popupid.GIVE_DAILY_REWARDS:
             case popupid.CHALLENGE_GATCHA:
-                // The prize draw has no X: only its Done button leaves it (and ends the challenge).
+                // The daily gift and the prize draw have no X: only their own button leaves them
+                // (the gift once opened; the draw's Done ends the challenge).
                 return;
             case popupid.SHOW_NEW_TILESET:
                 TurnOffEverything();

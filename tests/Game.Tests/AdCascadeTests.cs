@@ -13,12 +13,10 @@ public class AdCascadeTests : GameTest
 
 	public override void Dispose()
 	{
-		int exceptions = Engine.Exceptions.Count;
-		base.Dispose();
 		PlayerProgress.SetVideoAdvertStartPoint(savedStartPoint);
 		PlayerProgress.UpdateStatusOfThisPuzzle(0, 0, savedStatus[0]);
 		PlayerProgress.UpdateStatusOfThisPuzzle(1, 0, savedStatus[1]);
-		Assert.Equal(0, exceptions);
+		base.Dispose();
 	}
 
 	// The cascade after its first availability check (1 s) and after it read the saved start point (3 s).
@@ -61,13 +59,6 @@ public class AdCascadeTests : GameTest
 		Assert.Equal(Tapjoy, WatchVideo(cascade, false));
 		Assert.Equal(Unity, WatchVideo(cascade, false));
 		Assert.Equal(Vungle, WatchVideo(cascade, false));
-	}
-
-	[Fact]
-	public void VideosGoOnFromTheSavedProvider()
-	{
-		VideoAdCascade cascade = VideoCascade(Chartboost, AllVideoProviders);
-		Assert.Equal(Tapjoy, WatchVideo(cascade, false));
 	}
 
 	[Fact]

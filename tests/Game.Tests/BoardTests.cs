@@ -1,6 +1,5 @@
 using System;
 using System.Linq;
-using System.Reflection;
 using Dravevia;
 using UnityEngine;
 using Xunit;
@@ -20,77 +19,38 @@ public class BoardTests : GameTest
 		return ScreenText().Split('\n').Select(l => l.TrimEnd('\r')).ToArray();
 	}
 
-	static string[] Tiles()
-	{
-		return Lines().Where(l => l.StartsWith("Tile ")).ToArray();
-	}
-
 	static string Tile(int slot)
 	{
 		return Tiles().FirstOrDefault(l => l.StartsWith("Tile " + slot + " at "));
 	}
 
-	// The picture's name in a tile's line: "Tile 36 at 624 231 Tile Character 1.png free".
-	static string Picture(string tile)
-	{
-		return tile.Substring(0, tile.IndexOf(".png")).Split(new char[] { ' ' }, 6)[5];
-	}
-
 	static void TapTile(int slot)
 	{
-		string[] w = Tile(slot).Split(' ');
-		Commands.Run("tap " + w[3] + " " + w[4]);
+		TapAt(Tile(slot));
 	}
 
 	// The coins the HUD shows, once its count has caught up with the purse.
 	static int Coins()
 	{
 		Func<int> shown = () => int.Parse(Lines().First(l => l.StartsWith("NuiText vcText at ")).Split('"')[1]);
-		Until(() => shown() == PlayerProgress.GetCoins());
+		RunUntil(() => shown() == PlayerProgress.GetCoins());
 		return shown();
 	}
 
 	static void WaitForText(string key)
 	{
-		Until(() => ScreenText().Contains("\"" + Text(key) + "\""));
-	}
-
-	// Runs frames until the condition holds, for at most ten seconds of game time.
-	static void Until(Func<bool> done)
-	{
-		for (int i = 0; i < 300 && !done(); i++)
-			Engine.Frame();
-		Assert.True(done(), ScreenText());
+		RunUntil(() => ScreenText().Contains("\"" + Text(key) + "\""));
 	}
 
 	static void WaitForPopupButton()
 	{
-		Until(() => Popup.comp.popupStatus == Popup.popupstatus.WAITING_FOR_INPUT && (ScreenText().Contains("NuiButton popupbutton at ") || ScreenText().Contains("NuiButton popupxbutton at ")));
+		RunUntil(() => Popup.comp.popupStatus == Popup.popupstatus.WAITING_FOR_INPUT && (ScreenText().Contains("NuiButton popupbutton at ") || ScreenText().Contains("NuiButton popupxbutton at ")));
 	}
 
-	// Taps the first free tile that has a free partner with the same picture, then the partner.
-	static void RemoveAFreePair()
-	{
-		string[] free = Tiles().Where(l => l.EndsWith(" free")).ToArray();
-		string a = free.First(t => free.Any(u => u != t && Picture(u) == Picture(t)));
-		string b = free.First(u => u != a && Picture(u) == Picture(a));
-		TapTile(int.Parse(a.Split(' ')[1]));
-		TapTile(int.Parse(b.Split(' ')[1]));
-	}
-
-	// A new player's Play, then the back key closes the daily gift and the help that come first.
+	// A new player's Play, with the first popups closed: the first puzzle's board.
 	void OpenFirstPuzzle()
 	{
-		StartGame();
-		Tap("NuiButton mainmenubutton");
-		for (int i = 0; i < 5 && !Popup.comp.doingPopup; i++)
-			Commands.Run("wait 1");
-		for (int i = 0; i < 5 && (Popup.comp.doingPopup || Popup.popupQueue[0] != Popup.popupid.NONE); i++)
-		{
-			Until(() => Popup.comp.popupStatus == Popup.popupstatus.WAITING_FOR_INPUT);
-			Commands.Run("key escape");
-			Commands.Run("wait 1");
-		}
+		Play();
 		Assert.Equal(40, Tiles().Length);
 	}
 
@@ -102,7 +62,7 @@ public class BoardTests : GameTest
 		TapTile(36);
 		WaitForText("MJtutorial7Mess");
 		for (int i = 0; i < 3; i++)
-			RemoveAFreePair();
+			Assert.True(TapAFreePair());
 	}
 
 	[Fact]
@@ -120,7 +80,6 @@ public class BoardTests : GameTest
 		menu = ScreenText();
 		Assert.Contains("\"" + Text("playMess") + "\"", menu);
 		Assert.Contains("NuiText challengelabel at 568 112 \"" + Text("challengeMess") + "\"", menu);
-		Assert.Empty(Engine.Exceptions);
 	}
 
 	[Fact]
@@ -138,7 +97,7 @@ public class BoardTests : GameTest
 
 		WaitForText("MJtutorial7Mess");
 		for (int i = 0; i < 3; i++)
-			RemoveAFreePair();
+			Assert.True(TapAFreePair());
 		Assert.Equal(32, Tiles().Length);
 		coins = Coins();
 		Tap("NuiButton undobutton");
@@ -147,13 +106,13 @@ public class BoardTests : GameTest
 		Assert.Equal(34, Tiles().Length);
 		Assert.Equal(coins - PlayerProgress.getcostperundo(), Coins());
 		// From now on undo asks no more; a pair undone while it still flies off stays on the board.
-		RemoveAFreePair();
+		Assert.True(TapAFreePair());
 		Tap("NuiButton undobutton");
 		Commands.Run("wait 2");
 		Assert.Equal(34, Tiles().Length);
 
 		while (Tiles().Length > 0)
-			RemoveAFreePair();
+			Assert.True(TapAFreePair());
 		coins = Coins();
 		int reward = TextDataCreator.comp.getSectionReward(Grid.comp.validGrids[0]);
 		// The section's popups, each closed by its button, up to the map.
@@ -169,7 +128,6 @@ public class BoardTests : GameTest
 		Assert.Empty(Tiles());
 		Assert.Contains("MapIcon", ScreenText());
 		Assert.True(PlayerProgress.HasPlayerBeatenFirstPuzzle());
-		Assert.Empty(Engine.Exceptions);
 	}
 
 	[Fact]
@@ -211,12 +169,11 @@ public class BoardTests : GameTest
 		// The first shuffle beats the first quest.
 		WaitForPopupButton();
 		Tap("NuiButton popupbutton");
-		Until(() => !Popup.comp.doingPopup);
+		RunUntil(() => !Popup.comp.doingPopup);
 
 		Commands.Run("key escape");
 		WaitForPopupButton();
 		Assert.Contains("NuiText popupTitle at 671 588 \"" + Text("pauseMess") + "\"", ScreenText());
-		Assert.Empty(Engine.Exceptions);
 	}
 
 	[Fact]
@@ -262,7 +219,6 @@ public class BoardTests : GameTest
 		Assert.Contains("NuiText popupTitle at 671 588 \"" + Text("notenoughcoinsMess") + "\"", popup);
 		Assert.DoesNotContain(Text("coinsgift2Mess"), popup);
 		Assert.Contains("\"" + Text("getmoreMess") + "\"", popup);
-		Assert.Empty(Engine.Exceptions);
 	}
 
 	[Fact]
@@ -279,13 +235,13 @@ public class BoardTests : GameTest
 			TapTile(pair[0]);
 			TapTile(pair[1]);
 		}
-		Until(() => Tiles().Count(l => l.EndsWith(" flashing")) == 2);
+		RunUntil(() => Tiles().Count(l => l.EndsWith(" flashing")) == 2);
 		Assert.EndsWith(" free flashing", Tile(29));
 		Assert.EndsWith(" free flashing", Tile(31));
 
 		TapTile(29);
 		TapTile(31);
-		Until(() => Popup.comp.popupID == Popup.popupid.NO_MORE_MOVES && Popup.comp.popupStatus == Popup.popupstatus.WAITING_FOR_INPUT);
+		WaitFor(Popup.popupid.NO_MORE_MOVES);
 		string popup = ScreenText();
 		Assert.Contains("NuiText popupTitle at 671 588 \"" + Text("MJnomoremovesMess") + "\"", popup);
 		Assert.Contains("\"" + Text("MJuseshuffleMess") + "\"", popup);
@@ -296,13 +252,17 @@ public class BoardTests : GameTest
 		Commands.Run("wait 3");
 		Assert.Empty(Tiles());
 		Assert.Contains("MapIcon", ScreenText());
-		Assert.Empty(Engine.Exceptions);
 	}
 
 	[Fact]
 	public void TheFirstPuzzleTutorialGoesStepByStep()
 	{
-		OpenFirstPuzzle();
+		// Today's gift and the help already had: no popup over the tutorial's first steps.
+		PlayerPrefs.SetInt("dailyrewardday", Today());
+		PlayerPrefs.SetInt("helpatstartshown", 1);
+		PlayerPrefs.Save();
+		StartGame();
+		TapPlay();
 		WaitForText("MJtutorial1Mess");
 		WaitForText("MJtutorial2Mess");
 		TapTile(36);
@@ -325,40 +285,27 @@ public class BoardTests : GameTest
 		WaitForText("MJtutorial7Mess");
 		Assert.Contains("NuiButton undobutton at 770 597 Hud_Undo_An.png locked", ScreenText());
 		for (int i = 0; i < 3; i++)
-			RemoveAFreePair();
+			Assert.True(TapAFreePair());
 		string screen = ScreenText();
 		Assert.Contains("\"" + Text("MJtutorial8Mess") + "\"", screen);
 		Assert.Contains("NuiButton undobutton at 770 597 Hud_Undo_An.png\n", screen.Replace("\r", ""));
 		Assert.Contains("NuiButton shufflebutton at 636 597 Hud_Shuffle_An.png\n", screen.Replace("\r", ""));
 		WaitForText("MJtutorial9Mess");
 		for (int i = 0; i < 3; i++)
-			RemoveAFreePair();
+			Assert.True(TapAFreePair());
 		Commands.Run("wait 1");
 		Assert.DoesNotContain("puzzleonetutorial", ScreenText());
-		Assert.Empty(Engine.Exceptions);
 	}
 
 	[Fact]
 	public void OnTheMapTheLessonTipsComeInTurn()
 	{
 		PlayerProgress.UpdateIndividualPuzzle(PlayerProgress.firstpuzzleX, PlayerProgress.firstpuzzleY, 2);
-		StartGame();
-		Tap("NuiButton mainmenubutton");
-		// The daily gift and the help, each closed by its own button (the back key would also
-		// drop a tip that waits behind them).
-		for (int i = 0; i < 5 && !Popup.comp.doingPopup; i++)
-			Commands.Run("wait 1");
-		for (int i = 0; i < 5 && (Popup.comp.doingPopup || Popup.popupQueue[0] != Popup.popupid.NONE); i++)
-		{
-			WaitForPopupButton();
-			Tap(ScreenText().Contains("NuiButton popupxbutton at ") ? "NuiButton popupxbutton" : "NuiButton popupbutton");
-			Commands.Run("wait 1");
-		}
+		Play();
 		WaitForText("tutorialtext18Mess");
 		Assert.True(PlayerProgress.AreFirstNewPuzzlesOpen());
 		Commands.Run("wait 1");
 		Tap("NuiButton tutorialxbutton");
 		WaitForText("MJtutorialtext6Mess");
-		Assert.Empty(Engine.Exceptions);
 	}
 }

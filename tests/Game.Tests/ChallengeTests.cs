@@ -1,5 +1,4 @@
 using System;
-using System.Reflection;
 using UnityEngine;
 using Xunit;
 
@@ -8,36 +7,12 @@ using Xunit;
 // PlayerProgress's own setters before the start loads it.
 public class ChallengeTests : GameTest
 {
-	static readonly int Today = (int)(DateTime.Today.Ticks / TimeSpan.TicksPerDay);
-
 	public ChallengeTests()
 	{
 		for (int x = 11; x <= 13; x++)
 			PlayerProgress.UpdateIndividualPuzzle(x, PlayerProgress.firstpuzzleY, 2);
 		PlayerProgress.SetAchievementWon(0);
 		PlayerPrefs.SetInt("helpatstartshown", 1);
-	}
-
-	public override void Dispose()
-	{
-		int exceptions = Engine.Exceptions.Count;
-		string first = exceptions > 0 ? Engine.Exceptions[0].ToString() : "";
-		base.Dispose();
-		Assert.True(exceptions == 0, first);
-	}
-
-	static void WaitFor(Popup.popupid id)
-	{
-		RunUntil(() => Popup.comp.doingPopup && Popup.comp.popupID == id && Popup.comp.popupStatus == Popup.popupstatus.WAITING_FOR_INPUT);
-	}
-
-	// The start menu's Play button, listed after the challenge button of the same name.
-	static void TapPlay()
-	{
-		string[] lines = ScreenText().Split('\n');
-		string line = Array.FindLast(lines, l => l.StartsWith("NuiButton mainmenubutton at "));
-		string[] w = line.Split(' ');
-		Commands.Run("tap " + w[3] + " " + w[4].Trim());
 	}
 
 	// Takes the board's pairs off in the order it was dealt to be solvable (the hint's order), each
@@ -61,7 +36,7 @@ public class ChallengeTests : GameTest
 		// played to be sure of a new one.
 		PlayerProgress.SetChallengeTimeStamp();
 		PlayerProgress.SetChallengeNumGames(2);
-		PlayerPrefs.SetInt("dailyrewardday", Today);
+		PlayerPrefs.SetInt("dailyrewardday", Today());
 		PlayerProgress.SetNumTournamentGamesPlayed(PlayerProgress.NumGamesPlayedToDefoGetNewTile);
 		for (int i = 1; i < 144; i++)
 			PlayerProgress.SetTilesetOwned(i);
@@ -136,14 +111,17 @@ public class ChallengeTests : GameTest
 	public void TheFirstGameScreenOfADayGivesTheStreaksGift()
 	{
 		// The gift was last opened yesterday, on the second day of a streak.
-		PlayerPrefs.SetInt("dailyrewardday", Today - 1);
-		PlayerPrefs.SetInt("rewardday", Today - 1);
+		PlayerPrefs.SetInt("dailyrewardday", Today() - 1);
+		PlayerPrefs.SetInt("rewardday", Today() - 1);
 		PlayerPrefs.SetInt("rewardstreak", 2);
 		RestartGame();
 		Commands.Run("wait 1");
 		Assert.False(Popup.comp.doingPopup);
 		TapPlay();
 		WaitFor(Popup.popupid.GIVE_DAILY_REWARDS);
+		// The gift has no X: the back key leaves it unopened where it is.
+		Commands.Run("key escape");
+		Commands.Run("wait 1");
 		Assert.Matches("NuiText popupTitle at \\d+ \\d+ \"Daily reward\"", ScreenText());
 		int tokens = PlayerProgress.GetTokens();
 		Tap("NuiButton popupbutton");

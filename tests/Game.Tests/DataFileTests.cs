@@ -105,17 +105,16 @@ public class DataFileTests : GameTest
 	}
 
 	/// <summary>
-	/// Each distinct layout is dealt as InitialSetupOfTiles deals it for its first puzzle, with FrontEnd's own
-	/// FindAFreePair, EngineerAFreePair and FreeATileFromTheBoard, and must come out whole; then the stored
-	/// removal order must clear the dealt board pair by pair with IsThisTileFree.
+	/// Each distinct layout is dealt by FrontEnd's own InitialSetupOfTiles in the started game, for its first
+	/// puzzle's place on the map; then the stored removal order must clear the dealt board pair by pair with
+	/// IsThisTileFree.
 	/// </summary>
 	[Fact]
 	public void EveryLayoutDealsAndClearsByFrontEndRules()
 	{
-		TextDataCreator data = Add<TextDataCreator>();
-		data.setupPuzzles();
-		Grid grid = Add<Grid>();
-		FrontEnd board = Add<FrontEnd>();
+		StartGame();
+		TextDataCreator data = TextDataCreator.comp;
+		FrontEnd board = FrontEnd.comp;
 
 		int[] seen = new int[3];
 		HashSet<string> layouts = new HashSet<string>();
@@ -132,81 +131,31 @@ public class DataFileTests : GameTest
 			{
 				continue;
 			}
-			grid.puzzledoing = p;
-			TextDataCreator.SetSeed((uint)(p % 25 + 1), (uint)(p / 25 + 1));
-			Assert.True(Deal(board, data, p), "puzzle " + p + " does not deal");
-			Assert.True(Clears(board, n), "puzzle " + p + " does not clear");
+			// Set as Grid.MakeThePuzzle sets them before it deals; a failed deal leaves zeros in the order.
+			Grid.comp.puzzledoing = p;
+			Grid.comp.gridX = p % 25;
+			Grid.comp.gridY = p / 25;
+			Array.Clear(board.OrderToRemove);
+			board.InitialSetupOfTiles(p);
+			Assert.Equal(key.Split(' ').Order(), Enumerable.Range(0, n).Select(i => board.tilelayoutinfo[i].xco + "," + board.tilelayoutinfo[i].yco + "," + board.tilelayoutinfo[i].zco).Order());
+			Assert.True(Clears(board, n), "puzzle " + p + " does not deal and clear");
 		}
 		// The 24-hour challenge draws puzzles 0 to 398 until one has the difficulty it wants.
 		Assert.DoesNotContain(0, seen);
 	}
 
-	// InitialSetupOfTiles' deal, without its sprites.
-	static bool Deal(FrontEnd board, TextDataCreator data, int p)
-	{
-		int n = data.getNumTilesInPuzzle(p);
-		for (int attempt = 0; attempt < 2; attempt++)
-		{
-			int[] order = Enumerable.Range(0, n).ToArray();
-			for (int i = 0; i < n; i++)
-			{
-				int j = TextDataCreator.GetIntRandomRange(0, n - 1);
-				int t = order[i];
-				order[i] = order[j];
-				order[j] = t;
-			}
-			for (int i = 0; i < board.boardspacefree.Length; i++)
-			{
-				board.boardspacefree[i] = true;
-			}
-			for (int i = 0; i < 144; i++)
-			{
-				board.tilelayoutinfo[i].onoroff = i < n ? 1 : 0;
-				if (i < n)
-				{
-					board.tilelayoutinfo[i].xco = data.getTileXCoordfromPuzzle(order[i], p);
-					board.tilelayoutinfo[i].yco = data.getTileYCoordfromPuzzle(order[i], p);
-					board.tilelayoutinfo[i].zco = data.getTileZCoordfromPuzzle(order[i], p);
-					board.FillInFreeWhenATileIsReplaced(i);
-				}
-			}
-			int pairs = 0;
-			for (int tries = 0; pairs < n / 2 && tries < 10; )
-			{
-				int found;
-				while ((found = board.FindAFreePair()) != -1)
-				{
-					foreach (int t in new[] { found / 256, found % 256 })
-					{
-						board.tilelayoutinfo[t].onoroff = 0;
-						board.FreeATileFromTheBoard(t);
-					}
-					board.OrderToRemove[pairs * 2] = found / 256;
-					board.OrderToRemove[pairs * 2 + 1] = found % 256;
-					pairs++;
-					board.EngineerAFreePair();
-				}
-				if (pairs != n / 2)
-				{
-					board.EngineerAFreePair();
-					tries++;
-				}
-			}
-			if (pairs == n / 2)
-			{
-				return true;
-			}
-		}
-		return false;
-	}
-
-	// Lays the dealt tiles back down and removes the stored pairs in order: both of each pair free and of one face.
+	// The dealt board has every tile's cells filled, and the stored pairs come off it in order: both of each pair
+	// free and of one face.
 	static bool Clears(FrontEnd board, int n)
 	{
+		bool[] dealt = (bool[])board.boardspacefree.Clone();
 		for (int i = 0; i < n; i++)
 		{
-			board.tilelayoutinfo[i].onoroff = 1;
 			board.FillInFreeWhenATileIsReplaced(i);
+		}
+		if (!dealt.SequenceEqual(board.boardspacefree))
+		{
+			return false;
 		}
 		for (int k = 0; k < n; k += 2)
 		{

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using System.Reflection;
 using UnityEngine;
 using Xunit;
 
@@ -9,14 +8,6 @@ using Xunit;
 // on what `screen` lists ("MapIcon 11,7 at 537 276 MapEasy_Ao.png": column,row, centre, picture).
 public class MapTests : GameTest
 {
-	public override void Dispose()
-	{
-		int exceptions = Engine.Exceptions.Count;
-		string first = exceptions > 0 ? Engine.Exceptions[0].ToString() : "";
-		base.Dispose();
-		Assert.True(exceptions == 0, first);
-	}
-
 	static string[] Lines(string kind)
 	{
 		return ScreenText().Split('\n').Select(l => l.TrimEnd('\r')).Where(l => l.StartsWith(kind)).ToArray();
@@ -26,39 +17,6 @@ public class MapTests : GameTest
 	static string Icon(string name)
 	{
 		return Lines("MapIcon " + name + " at ").FirstOrDefault();
-	}
-
-	static void TapAt(string line)
-	{
-		string[] w = line.Split(' ');
-		Commands.Run("tap " + w[3] + " " + w[4]);
-	}
-
-	// The tile picture in "Tile 36 at 624 231 Tile Character 1.png free".
-	static string Picture(string tile)
-	{
-		return tile.Substring(0, tile.IndexOf(".png")).Split(new char[] { ' ' }, 6)[5];
-	}
-
-	// Taps free tiles with the same picture, a pair at a time, until the board is empty.
-	static void TapPairsOff()
-	{
-		for (int i = 0; i < 100 && Lines("Tile ").Length > 0; i++)
-		{
-			string[] free = Lines("Tile ").Where(l => l.EndsWith(" free")).ToArray();
-			string a = free.FirstOrDefault(t => free.Any(u => u != t && Picture(u) == Picture(t)));
-			if (a == null)
-			{
-				Commands.Run("wait 1");
-				continue;
-			}
-			int tiles = Lines("Tile ").Length;
-			TapAt(a);
-			TapAt(free.First(u => u != a && Picture(u) == Picture(a)));
-			if (Lines("Tile ").Length == tiles)
-				Commands.Run("wait 1");
-		}
-		Assert.Empty(Lines("Tile "));
 	}
 
 	// Closes tips and popups (their X, else their one button) until the map shows with none; returns
@@ -81,32 +39,16 @@ public class MapTests : GameTest
 		return seen;
 	}
 
-	// A new player's Play, the daily gift and help closed by the back key, the first puzzle's
-	// tutorial pair and then its other pairs tapped off, and the popups that follow, to the map.
+	// A new player's Play with the first popups closed, the first puzzle's tutorial pair and then
+	// its other pairs tapped off, and the popups that follow, to the map.
 	List<string> BeatTheFirstPuzzle()
 	{
-		StartGame();
-		Tap("NuiButton mainmenubutton");
-		for (int i = 0; i < 5 && !Popup.comp.doingPopup; i++)
-			Commands.Run("wait 1");
-		while (Popup.comp.doingPopup || Popup.popupQueue[0] != Popup.popupid.NONE)
-		{
-			RunUntil(() => Popup.comp.popupStatus == Popup.popupstatus.WAITING_FOR_INPUT);
-			Commands.Run("key escape");
-			Commands.Run("wait 1");
-		}
+		Play();
 		RunUntil(() => ScreenText().Contains("\"" + Dravevia.TextHandler.GetString("MJtutorial3Mess") + "\""));
 		TapAt(Lines("Tile 39 at ")[0]);
 		TapAt(Lines("Tile 36 at ")[0]);
 		TapPairsOff();
 		return TapThroughToTheMap();
-	}
-
-	// Taps the button under a popup label's text.
-	static void TapLabel(string text)
-	{
-		TapAt(Lines("NuiFlowingText popuplabel at ").First(l => l.EndsWith(" \"" + text + "\"")));
-		Commands.Run("wait 1");
 	}
 
 	// Opens a puzzle from the map: its icon, then the title box's play button.

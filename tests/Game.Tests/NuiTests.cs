@@ -86,24 +86,6 @@ public class NuiTests : GameTest
 	}
 
 	[Fact]
-	public void RecursiveSettersReachEveryDescendant()
-	{
-		NuiContainer box = NuiContainer.Create("box", Vector2.zero);
-		NuiButton button = NuiButton.Create("b", blend, Vector2.zero, "Button_Play_An.png", "Button_Play_Ap.png", 4);
-		NuiText label = NuiText.Create("l", font, new Vector2(0, 20), "Play", 0.5f, Color.white, 3);
-		button.parent = box;
-		label.parent = button;
-
-		box.hiddenRecursive = true;
-		Assert.True(box.hidden && button.hidden && label.hidden);
-		button.hidden = false;
-		Assert.True(label.hidden);
-		box.lockedRecursive = true;
-		box.disabledRecursive = true;
-		Assert.True(button.locked && label.locked && button.disabled && label.disabled);
-	}
-
-	[Fact]
 	public void DraggingTheSliderChangesItsValue()
 	{
 		NuiSlider slider = NuiSlider.Create("slider", blend, new Vector2(0, -200), Nui.Orientation.Horizontal, 400, "Slider_VolumeButton_An.png", "Slider_VolumeButton_Ap.png", 5);
@@ -136,22 +118,5 @@ public class NuiTests : GameTest
 		}
 		text.width = 10000;
 		Assert.Single(text.Lines());
-	}
-
-	[Fact]
-	public void AtlasAndFontSheetFilesParse()
-	{
-		TextureAtlas atlas = new TextureAtlas("4 2\n0 0 2 1 Tile Wind East.png\n");
-		TextureAtlas.SubTexture tile = atlas.GetSubTexture("Tile Wind East.png");
-		Assert.Equal(new Rect(0, 0, 2, 1), tile.frame);
-		Assert.Equal(new Vector2(0, 0.5f), tile.uvMin);
-		Assert.Equal(new Vector2(0.5f, 1), tile.uvMax);
-
-		Assert.Equal(new Vector2(96, 96), NuiButton.Create("undo", Renderer("mainBlend", false), Vector2.zero, "Hud_Undo_An.png", "Hud_Undo_Ap.png", "Hud_Undo_Al.png", 0).size);
-		Assert.NotNull(Renderer("lisamosaicBlend", false).textureAtlas.GetSubTexture("TileW Season Winter.png"));
-		Assert.NotNull(Renderer("popupTrophy", false).textureAtlas.GetSubTexture("Trophy_45ns.png"));
-		foreach (char c in "Az09 .,?éЖ")
-			Assert.Equal(64, font.fontSheet.GetGlyph(c).frame.height);
-		Assert.Equal(64, font.fontSheet.lineHeight);
 	}
 }

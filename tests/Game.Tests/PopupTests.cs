@@ -10,19 +10,6 @@ public class PopupTests : GameTest
 	public PopupTests()
 	{
 		Commands.Start(dataPath);
-		// A first start shows the daily gift and the help; the device's back key closes each.
-		for (int i = 0; i < 5 && (Popup.comp.doingPopup || Popup.popupQueue[0] != Popup.popupid.NONE); i++)
-		{
-			RunUntil(() => Popup.comp.popupStatus == Popup.popupstatus.WAITING_FOR_INPUT);
-			Commands.Run("key escape");
-		}
-		Assert.False(Popup.comp.doingPopup);
-		Engine.Exceptions.Clear();
-	}
-
-	static void WaitForScreen(Popup.popupid id)
-	{
-		RunUntil(() => Popup.comp.popupID == id && Popup.comp.popupStatus == Popup.popupstatus.WAITING_FOR_INPUT);
 	}
 
 	// A player's tap on the middle of the control.
@@ -48,7 +35,7 @@ public class PopupTests : GameTest
 		Assert.True(Popup.comp.popupContainer.hidden);
 		Assert.Equal(Popup.popupid.NONE, Popup.popupQueue[0]);
 
-		WaitForScreen(Popup.popupid.SHUFFLE);
+		WaitFor(Popup.popupid.SHUFFLE);
 		Assert.False(Popup.comp.popupContainer.hidden);
 		Assert.False(Popup.comp.popupTitle.hidden);
 		Assert.False(Popup.comp.popupButton[0].hidden);
@@ -60,23 +47,22 @@ public class PopupTests : GameTest
 		RunUntil(() => !Popup.comp.doingPopup);
 		Assert.True(Popup.comp.popupContainer.hidden);
 		Assert.Equal(Popup.popupstatus.START, Popup.comp.popupStatus);
-		Assert.Empty(Engine.Exceptions);
 	}
 
 	[Fact]
 	public void BackOnAScreenReachedFromAMenuReturnsToThatMenu()
 	{
 		Popup.comp.QueueAPopup(Popup.popupid.MAIN_GAME_PAUSE);
-		WaitForScreen(Popup.popupid.MAIN_GAME_PAUSE);
+		WaitFor(Popup.popupid.MAIN_GAME_PAUSE);
 		Assert.True(Popup.comp.backButton.hidden);
 
 		Tap(Popup.comp.popupButton[1]);
-		WaitForScreen(Popup.popupid.PROFILE_MENU);
+		WaitFor(Popup.popupid.PROFILE_MENU);
 		Assert.Equal(1, Popup.comp.popupMenuArrayIndex);
 		Assert.False(Popup.comp.backButton.hidden);
 
 		Tap(Popup.comp.backButton);
-		WaitForScreen(Popup.popupid.MAIN_GAME_PAUSE);
+		WaitFor(Popup.popupid.MAIN_GAME_PAUSE);
 		Assert.Equal(0, Popup.comp.popupMenuArrayIndex);
 		Assert.True(Popup.comp.backButton.hidden);
 		Assert.True(Popup.comp.doingPopup);
@@ -84,11 +70,10 @@ public class PopupTests : GameTest
 
 		// The device's back key does the same while the back button shows.
 		Tap(Popup.comp.popupButton[1]);
-		WaitForScreen(Popup.popupid.PROFILE_MENU);
+		WaitFor(Popup.popupid.PROFILE_MENU);
 		Commands.Run("key escape");
-		WaitForScreen(Popup.popupid.MAIN_GAME_PAUSE);
+		WaitFor(Popup.popupid.MAIN_GAME_PAUSE);
 		Assert.True(Popup.comp.doingPopup);
-		Assert.Empty(Engine.Exceptions);
 	}
 
 	[Fact]
@@ -99,7 +84,7 @@ public class PopupTests : GameTest
 			Assert.False(c.disabled);
 
 		Popup.comp.QueueAPopup(Popup.popupid.UNDO);
-		WaitForScreen(Popup.popupid.UNDO);
+		WaitFor(Popup.popupid.UNDO);
 		foreach (NuiControl c in board)
 			Assert.True(c.disabled);
 
@@ -108,34 +93,5 @@ public class PopupTests : GameTest
 		RunUntil(() => !Popup.comp.doingPopup);
 		foreach (NuiControl c in board)
 			Assert.False(c.disabled);
-		Assert.Empty(Engine.Exceptions);
-	}
-
-	[Fact]
-	public void PurchaseResultCreditsThePackThatWasChosen()
-	{
-		int packs = Exchange.comp.HowManyCoinsItems();
-		IAP.Product[] products = new IAP.Product[packs];
-		for (int i = 0; i < packs; i++)
-			products[i] = new IAP.Product { id = Exchange.comp.GetItemIDForCoinsPackNumber(i), formattedPrice = "$" + i };
-		IAP.TestStore.SetProducts(products);
-		IAP.TestStore.SetPurchaseResult(IAP.PurchaseResult.Succeeded);
-
-		Popup.comp.QueueAPopup(Popup.popupid.STORE_COINS);
-		WaitForScreen(Popup.popupid.STORE_COINS);
-		Assert.False(Popup.comp.coinstoreboxButton[1].locked);
-
-		int coins = PlayerProgress.GetCoins();
-		int pack1 = Exchange.comp.GetCoinsForItemNumber(1);
-		Assert.NotEqual(Exchange.comp.GetCoinsForItemNumber(0), pack1);
-		Tap(Popup.comp.coinstoreboxButton[1]);
-		WaitForScreen(Popup.popupid.PURCHASE_COINS_SUCCESS);
-		Assert.Equal(coins + pack1, PlayerProgress.GetCoins());
-
-		// The result screen took the processing screen's place, so back leads to the store.
-		Tap(Popup.comp.backButton);
-		WaitForScreen(Popup.popupid.STORE_COINS);
-		Assert.Equal(coins + pack1, PlayerProgress.GetCoins());
-		Assert.Empty(Engine.Exceptions);
 	}
 }

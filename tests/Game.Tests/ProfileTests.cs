@@ -1,5 +1,4 @@
 using System;
-using System.IO;
 using System.Linq;
 using System.Reflection;
 using UnityEngine;
@@ -8,22 +7,6 @@ using Xunit;
 // Progress, settings, social and promotion, and the back key, from the start as a player reaches them.
 public class ProfileTests : GameTest
 {
-	// The start, Play, and the first start's popups (daily gift, help) closed by their buttons.
-	void Play(bool start = true)
-	{
-		if (start)
-			StartGame();
-		TapText("Play");
-		Commands.Run("wait 2");
-		for (int i = 0; i < 5 && (Popup.comp.doingPopup || Popup.popupQueue[0] != Popup.popupid.NONE); i++)
-		{
-			RunUntil(() => !Popup.comp.xButton.hidden || !Popup.comp.popupButton[0].hidden);
-			Tap(Popup.comp.xButton.hidden ? "NuiButton popupbutton" : "NuiButton popupxbutton");
-			Commands.Run("wait 1");
-		}
-		Assert.False(Popup.comp.doingPopup);
-	}
-
 	// A tap on the first shown text that reads so (the button under a label takes it).
 	static void TapText(string text)
 	{
@@ -40,23 +23,6 @@ public class ProfileTests : GameTest
 		string[] lines = ScreenText().Split('\n').Where(l => l.StartsWith(control + " at ")).ToArray();
 		Assert.True(lines.Length > n, control + " is not on screen:\n" + ScreenText());
 		return lines[n].Substring(control.Length + 4).Split(' ');
-	}
-
-	// What the commands print, as the start shows it.
-	static string Output(Action commands)
-	{
-		TextWriter console = Console.Out;
-		StringWriter output = new StringWriter();
-		Console.SetOut(output);
-		try
-		{
-			commands();
-		}
-		finally
-		{
-			Console.SetOut(console);
-		}
-		return output.ToString();
 	}
 
 	[Fact]
@@ -86,8 +52,10 @@ public class ProfileTests : GameTest
 
 		Commands.Run("key escape");
 		Commands.Run("key escape");
+		// The achievements page has no line of its own at the bottom: no other screen's text stands there.
 		TapText("Achievements");
 		Assert.Contains("\"Up and running (0%)\"", ScreenText());
+		Assert.DoesNotContain("popuptext2", ScreenText());
 		TapText("2");
 		Assert.Contains("\"Section expert (0%)\"", ScreenText());
 		Tap("NuiButton popupbackbutton");
@@ -95,7 +63,6 @@ public class ProfileTests : GameTest
 		string stats = ScreenText();
 		Assert.Contains("\"1/45\"", stats);
 		Assert.Contains("\"1/57\"", stats);
-		Assert.Empty(Engine.Exceptions);
 	}
 
 	[Fact]
@@ -135,7 +102,6 @@ public class ProfileTests : GameTest
 		Assert.Equal(Example.comp.musicVolume, PlayerPrefs.GetFloat("musicVolume"));
 		Assert.Equal(1, PlayerPrefs.GetInt("tilestyle"));
 		Assert.Equal(2, PlayerPrefs.GetInt("visualstyle"));
-		Assert.Empty(Engine.Exceptions);
 	}
 
 	[Fact]
@@ -161,7 +127,8 @@ public class ProfileTests : GameTest
 			Assert.Contains("achievements shown", Output(() => Tap("NuiButton googleachievements")));
 
 			// The menu shows the other games instead of the social buttons every other return to it.
-			Play(false);
+			TapPlay();
+			CloseTheFirstPopups();
 			Tap("NuiButton tutorialxbutton");
 			Tap("NuiButton pauseButton");
 			Assert.Contains("FE_MORE_GAMES_CLICKED", Output(() => TapText("More games")));
@@ -172,8 +139,7 @@ public class ProfileTests : GameTest
 			string[] games = { "wbws", "wbcw", "wbsd", "wbjs", "wbpc", "occw" };
 			foreach (string game in games)
 				Assert.Contains("OpenURL: market://details?id=com.valterix." + game, Output(() => Tap("NuiButton Promo" + game.ToUpper())));
-			Assert.Empty(Engine.Exceptions);
-		}
+			}
 		finally
 		{
 			signedIn.SetValue(null, false);
@@ -217,7 +183,6 @@ public class ProfileTests : GameTest
 		Assert.Equal(tokens + Dravevia.ConfigHandler.GetInt("NumTokensForQuestFacebookPost") + Dravevia.ConfigHandler.GetInt("NumTokensForQuestTweet"), PlayerProgress.GetTokens());
 		Assert.DoesNotContain("NuiButton facebookbutton", ScreenText());
 		Assert.DoesNotContain("NuiButton twitterButton", ScreenText());
-		Assert.Empty(Engine.Exceptions);
 	}
 
 	[Fact]
@@ -240,6 +205,5 @@ public class ProfileTests : GameTest
 		TapText("Yes");
 		Commands.Run("wait 2");
 		Assert.Contains("Android: moveTaskToBack", Output(() => Commands.Run("key escape")));
-		Assert.Empty(Engine.Exceptions);
 	}
 }

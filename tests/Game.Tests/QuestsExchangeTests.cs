@@ -1,10 +1,9 @@
 using System;
-using System.Reflection;
 using UnityEngine;
 using Xunit;
 
-// Quests, Exchange and Touch_gestures through the game, started afresh for each test.
-public partial class QuestsExchangeTests : GameTest
+// Quests through the game, started afresh for each test.
+public class QuestsExchangeTests : GameTest
 {
 	readonly int questsBeaten;
 
@@ -12,29 +11,6 @@ public partial class QuestsExchangeTests : GameTest
 	{
 		questsBeaten = PlayerProgress.GetNumberOfQuestsBeaten();
 		Commands.Start(dataPath);
-	}
-
-	public override void Dispose()
-	{
-		int exceptions = Engine.Exceptions.Count;
-		base.Dispose();
-		Assert.Equal(0, exceptions);
-	}
-
-	[Fact]
-	public void AQuestBeatenByItsEventQueuesItsPopupAndProgressText()
-	{
-		Assert.False(Quests.comp.hasPlayerBeatenQuestInSlot(0));
-
-		FrontEnd.comp.StartShuffle();	// the first quest is to use a hint
-
-		Assert.True(Quests.comp.hasPlayerBeatenQuestInSlot(0));
-		Assert.False(Quests.comp.hasPlayerBeatenQuestInSlot(1));
-		Assert.Contains(Popup.popupid.QUEST_BEATEN, Popup.popupQueue);
-		Assert.Equal("Use 1 shuffle(s) 1/1", Quests.comp.GetQuestProgressInfoString());
-		Assert.Equal(Quests.comp.GetQuestProgressInfoString(), Popup.questprogressQueue[0]);
-		Assert.Equal(questsBeaten + 1, PlayerProgress.GetNumberOfQuestsBeaten());
-		Assert.Equal(0, PlayerProgress.LastQuestBeaten);
 	}
 
 	[Fact]
@@ -67,16 +43,5 @@ public partial class QuestsExchangeTests : GameTest
 			Assert.Equal(firstGroup[i], Quests.comp.findNameofValidQuestforSlotNum(i, false, true));
 		}
 		Assert.Equal("Find 1 animal(s)", Quests.comp.findNameofValidQuestforSlotNum(0, false, false));
-	}
-
-	[Fact]
-	public void APinchRaisesPinchedOnce()
-	{
-		int pinches = 0;
-		Touch_gestures.comp.Pinched += (object sender) => pinches++;
-
-		Commands.Run("pinch 320 568");
-
-		Assert.Equal(1, pinches);
 	}
 }

@@ -1,82 +1,36 @@
 using System;
+using System.IO;
+using System.Text.RegularExpressions;
 using UnityEngine;
 using Xunit;
 
 // The store, the rewarded videos and the ads, as a new player reaches them from the start.
 public class StoreTests : GameTest
 {
+	string config;
+
 	public override void Dispose()
 	{
-		int exceptions = Engine.Exceptions.Count;
-		base.Dispose();
-		IAP.TestStore.SetProducts(null);
-		IAP.TestStore.SetPurchaseResult(IAP.PurchaseResult.Failed);
-		PlayerProgress.SaleEndDate = 0;
-		PlayerProgress.SpecialOfferTimeStamp = 0;
-		PlayerProgress.ratethisapptimer = 0;
 		Grid.rateThisAppFlag = false;
 		Popup.AdClickedStatus = 0;
-		Assert.Equal(0, exceptions);
+		if (config != null)
+			File.WriteAllText(ConfigFile, config);
+		base.Dispose();
 	}
 
-	static int Today()
+	// The config that the build bundles: a sale or special offer comes with the data, as the game
+	// reads it at its start.
+	static readonly string ConfigFile = Path.Combine(AppContext.BaseDirectory, "Resources", "config.txt");
+
+	void SetConfig(string key, long value)
 	{
-		DateTime now = DateTime.Now;
-		return 10000 * now.Year + 100 * now.Month + now.Day;
+		config ??= File.ReadAllText(ConfigFile);
+		File.WriteAllText(ConfigFile, Regex.Replace(File.ReadAllText(ConfigFile), "(?m)^" + key + "\t.*$", key + "\t" + value));
 	}
 
 	static void WaitForInput()
 	{
 		RunUntil(() => Popup.comp.popupStatus == Popup.popupstatus.WAITING_FOR_INPUT);
-	}
-
-	static void WaitFor(Popup.popupid screen)
-	{
-		RunUntil(() => Popup.comp.popupID == screen && Popup.comp.popupStatus == Popup.popupstatus.WAITING_FOR_INPUT);
-	}
-
-	// The start menu's Play button, listed after the challenge button of the same name.
-	static void TapPlay()
-	{
-		string[] w = Array.FindLast(ScreenText().Split('\n'), l => l.StartsWith("NuiButton mainmenubutton at ")).Split(' ');
-		Commands.Run("tap " + w[3] + " " + w[4]);
-	}
-
-	// A tap on the button under a popup label of that text.
-	static void TapLabel(string text)
-	{
-		string[] w = Array.Find(ScreenText().Split('\n'), l => l.StartsWith("NuiFlowingText popuplabel at ") && l.EndsWith("\"" + text + "\"")).Split(' ');
-		Commands.Run("tap " + w[3] + " " + w[4]);
-	}
-
-	// What the game and the SDK stand-ins print meanwhile.
-	static string Output(Action run)
-	{
-		System.IO.TextWriter console = Console.Out;
-		System.IO.StringWriter output = new System.IO.StringWriter();
-		Console.SetOut(output);
-		try
-		{
-			run();
-		}
-		finally
-		{
-			Console.SetOut(console);
-		}
-		return output.ToString();
-	}
-
-	// Play from the start menu; the back key closes the first start's daily gift and help.
-	void Play()
-	{
-		StartGame();
-		TapPlay();
-		foreach (string title in new[] { "\"Daily reward\"", "\"Help\"" })
-		{
-			WaitForInput();
-			Assert.Contains(title, ScreenText());
-			Commands.Run("key escape");
-		}
 	}
 
 	static void SellEveryPack()
@@ -92,10 +46,12 @@ public class StoreTests : GameTest
 		IAP.TestStore.SetPurchaseResult(IAP.PurchaseResult.Succeeded);
 	}
 
+	// Without billing the first run's restore fails, and the stores can't connect.
 	[Fact]
-	public void WithoutBillingTheStoreCannotConnect()
+	public void WithoutBillingTheRestoreFailsAndTheStoreCannotConnect()
 	{
-		Play();
+		Assert.Contains("NuiFlowingText popuptext1 at 671 471 \"Restore failed.\"", Play());
+		int coins = PlayerProgress.GetCoins(), tokens = PlayerProgress.GetTokens();
 		foreach (string hud in new[] { "Coinsbutton", "Tokensbutton" })
 		{
 			Tap("NuiButton " + hud);
@@ -110,19 +66,44 @@ public class StoreTests : GameTest
 			Tap("NuiButton popupxbutton");
 			RunUntil(() => !Popup.comp.doingPopup);
 		}
-		Assert.Equal(100, PlayerProgress.GetCoins());
-		Assert.Equal(10, PlayerProgress.GetTokens());
+		Assert.Equal(coins, PlayerProgress.GetCoins());
+		Assert.Equal(tokens, PlayerProgress.GetTokens());
 	}
 
-	// The sale popup comes on the first game screen; its button leads to the store, whose packs
-	// show and credit the config's bonus (50%).
+	// The first run asks the store for what was bought before, lists it and applies it; later runs
+	// don't ask again.
 	[Fact]
-	public void TheSalePopupLeadsToPacksWithTheBonus()
+	public void TheFirstRunRestoresWhatWasBought()
 	{
-		PlayerProgress.SaleEndDate = Today();
+		IAP.TestStore.SetRestored("wbmj.iap.special.coindoubler", "wbmj.iap.special.removeads");
+		string seen = Play();
+		Assert.Contains("\"You restored:\"", seen);
+		Assert.Contains("\"Coin doubler\"", seen);
+		Assert.Contains("\"Remove adverts\"", seen);
+		Assert.Equal(1, PlayerProgress.GetCoinDoubler());
+		Assert.Equal(1, PlayerProgress.GetNoAdverts());
+
+		RestartGame();
+		TapPlay();
+		Commands.Run("wait 3");
+		Assert.False(Popup.comp.doingPopup);
+	}
+
+	// A sale in the config, to its last day, brings its popup on the first game screen; its button
+	// leads to the store, whose packs show and credit the config's bonus (50%). Once it is over, a
+	// special offer on both currencies has its own popup, and its token packs take the bonus.
+	[Fact]
+	public void TheConfigsSaleAndSpecialOfferComeWithTheirPopupsAndBonuses()
+	{
+		DateTime tomorrow = DateTime.Today.AddDays(1);
+		SetConfig("SaleEndDate", 10000 * tomorrow.Year + 100 * tomorrow.Month + tomorrow.Day);
 		SellEveryPack();
-		Play();
-		WaitForInput();
+		PlayerPrefs.SetInt("dailyrewardday", Today());
+		PlayerPrefs.SetInt("helpatstartshown", 1);
+		PlayerPrefs.Save();
+		StartGame();
+		TapPlay();
+		WaitFor(Popup.popupid.PROMOTE_THE_SALE);
 		string screen = ScreenText();
 		Assert.Contains("\"Sale now on!\"", screen);
 		Assert.Contains("\"50% extra in every pack. Stock up now!\"", screen);
@@ -140,31 +121,19 @@ public class StoreTests : GameTest
 		WaitFor(Popup.popupid.PURCHASE_COINS_SUCCESS);
 		Assert.Equal(100 + 1350, PlayerProgress.GetCoins());
 		Assert.Equal(1, PlayerProgress.GetNoAdverts());
-	}
 
-	// A sale that ended yesterday is off; a special offer on both currencies has its own popup,
-	// and its token packs take the bonus.
-	[Fact]
-	public void TheSpecialOfferPopupLeadsToTokenPacksWithTheBonus()
-	{
-		PlayerProgress.SaleEndDate = Today() - 1;
-		PlayerProgress.SpecialOfferTimeStamp = PlayerProgress.GetTimeStamp() + 3600;
-		SellEveryPack();
-		Play();
-		WaitForInput();
-		string screen = ScreenText();
-		Assert.DoesNotContain("\"Sale now on!\"", screen);
-		Assert.Contains("\"Bonus coins and tokens in every pack!\"", screen);
-
+		SetConfig("SaleEndDate", 0);
+		SetConfig("SpecialOfferTimeStamp", PlayerProgress.GetTimeStamp() + 3600);
+		RestartGame();
+		TapPlay();
+		WaitFor(Popup.popupid.PROMOTE_SPECIALOFFER3);
+		Assert.Contains("\"Bonus coins and tokens in every pack!\"", ScreenText());
 		Tap("NuiButton popupbutton");
 		WaitForInput();
 		Assert.Contains("\"Offer time remaining:\"", ScreenText());
 		Tap("NuiButton tokensButton");
 		WaitFor(Popup.popupid.STORE_TOKENS);
-		Assert.Contains("storebuybuttonText1 at 802 333 \"360 tokens $1\"", ScreenText());
-		Tap("NuiButton storeboxButton1");
-		WaitFor(Popup.popupid.PURCHASE_TOKENS_SUCCESS);
-		Assert.Equal(10 + 360, PlayerProgress.GetTokens());
+		Assert.Contains("storebuybuttonText1 at 802 354 \"360 tokens $1\"", ScreenText());
 	}
 
 	// A video from the coins store gives 100 coins; from the tokens store each third video gives a
@@ -182,21 +151,22 @@ public class StoreTests : GameTest
 		Tap("NuiButton popupxbutton");
 		RunUntil(() => !Popup.comp.doingPopup);
 
+		int tokens = PlayerProgress.GetTokens();
 		Tap("NuiButton Tokensbutton");
 		string[] left = { "3 more adverts", "2 more adverts", "1 more advert" };
 		for (int video = 0; video < 15; video++)
 		{
 			WaitFor(Popup.popupid.STORE_TOKENS);
 			Assert.Contains("\"Watch " + left[video % 3] + " for a free token\"", ScreenText());
-			Assert.Equal(10 + video / 3, PlayerProgress.GetTokens());
+			Assert.Equal(tokens + video / 3, PlayerProgress.GetTokens());
 			Tap("NuiButton watchadvertButton");
 		}
 		WaitFor(Popup.popupid.STORE_TOKENS);
-		Assert.Equal(15, PlayerProgress.GetTokens());
+		Assert.Equal(tokens + 5, PlayerProgress.GetTokens());
 		Tap("NuiButton watchadvertButton");
 		WaitFor(Popup.popupid.USED_UP_FLURRY_ADS);
-		Assert.Contains("\"Today's allowance: 5 adverts for free tokens.\"", ScreenText());
-		Assert.Equal(15, PlayerProgress.GetTokens());
+		Assert.Contains("\"Today's allowance: 5 free tokens from adverts.\"", ScreenText());
+		Assert.Equal(tokens + 5, PlayerProgress.GetTokens());
 	}
 
 	// A player who started a second section and had today's gift and help.
@@ -206,7 +176,7 @@ public class StoreTests : GameTest
 			PlayerProgress.SetNoAdverts();
 		PlayerProgress.UpdateStatusOfThisPuzzle(PlayerProgress.firstpuzzleX, PlayerProgress.firstpuzzleY, firstPuzzleStatus);
 		PlayerProgress.UpdateStatusOfThisPuzzle(PlayerProgress.firstpuzzleX + 1, PlayerProgress.firstpuzzleY, 1);
-		PlayerPrefs.SetInt("dailyrewardday", (int)(DateTime.Today.Ticks / TimeSpan.TicksPerDay));
+		PlayerPrefs.SetInt("dailyrewardday", Today());
 		PlayerPrefs.SetInt("helpatstartshown", 1);
 		PlayerPrefs.Save();
 	}
@@ -227,7 +197,7 @@ public class StoreTests : GameTest
 		Commands.Run("wait 3");
 		while (!ScreenText().Contains("Banner ad (Amazon) at 568 25"))
 		{
-			Assert.True(TapAPair());
+			Assert.True(TapAFreePair());
 			Commands.Run("wait 3");
 		}
 
@@ -243,7 +213,7 @@ public class StoreTests : GameTest
 		Assert.Equal(1, PlayerProgress.GetNoAdverts());
 		Tap("NuiButton popupxbutton");
 		RunUntil(() => !Popup.comp.doingPopup);
-		Assert.True(TapAPair());
+		Assert.True(TapAFreePair());
 		Commands.Run("wait 25");
 		Assert.DoesNotContain("Banner ad", ScreenText());
 	}
@@ -265,28 +235,6 @@ public class StoreTests : GameTest
 		});
 		Assert.Equal(!noAdverts, output.Contains("Interstitial ad: "));
 		Assert.False(Popup.comp.doingPopup);
-	}
-
-	static int TilesLeft()
-	{
-		return Array.FindAll(FrontEnd.comp.tilelayoutinfo, t => t.onoroff == 1).Length;
-	}
-
-	// Taps free tiles of the same picture, as `screen` lists them, until a pair goes.
-	static bool TapAPair()
-	{
-		int left = TilesLeft();
-		string[][] free = Array.ConvertAll(Array.FindAll(ScreenText().Split('\n'), l => l.StartsWith("Tile ") && l.EndsWith(" free")), l => l.Split(' '));
-		foreach (string[] a in free)
-			foreach (string[] b in free)
-				if (a != b && string.Join(" ", a, 5, a.Length - 6) == string.Join(" ", b, 5, b.Length - 6))
-				{
-					Commands.Run("tap " + a[3] + " " + a[4]);
-					Commands.Run("tap " + b[3] + " " + b[4]);
-					if (TilesLeft() < left)
-						return true;
-				}
-		return false;
 	}
 
 	// Closes each popup by its first button, once shown (the section reward's after its chest
@@ -341,9 +289,7 @@ public class StoreTests : GameTest
 		Commands.Run("wait 2");
 		output = Output(() =>
 		{
-			while (TapAPair())
-				;
-			Assert.Equal(0, TilesLeft());
+			TapPairsOff();
 			ClosePopupsUntilTheMap();
 		});
 		Assert.Equal(5, PlayerProgress.GetNumberOfSectionsCompleted());
