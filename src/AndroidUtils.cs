@@ -14,7 +14,7 @@ public static class AndroidUtils
 		return false;
 	}
 	
-	static AndroidJavaClass Environment;
+	static AndroidJavaClass Environment = new AndroidJavaClass("android.os.Environment");
 	const string Environment_MEDIA_MOUNTED = "mounted";
 	public static string bundleid = "com.valterix.wbmj";
 	public static string licenseKey = "YOUR_GOOGLE_PLAY_LICENSE_KEY";

@@ -28,6 +28,7 @@ public class FacebookWBCW : MonoBehaviour
 	void OnDestroy()
 	{
 		m_component = null;
+		postSuccessfulAction = null;
 	}
 
 	public void Post(string message)

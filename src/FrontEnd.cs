@@ -247,9 +247,9 @@ public class FrontEnd : MonoBehaviour
 
                 // determine if it is possible to play a challenge game
                 Vector2 scale = new Vector2(0.85f, 0.85f);
-                // The stored day of month is compared with today's. A new day resets the count of
+                // The stored day is compared with today's. A new day resets the count of
                 // games to 1, the count of wins to 0, and unlocks the button.
-                if (System.DateTime.Now.Day != PlayerProgress.GetChallengeTimeStamp())
+                if (System.DateTime.Today.Ticks / System.TimeSpan.TicksPerDay != PlayerProgress.GetChallengeTimeStamp())
                 {
                     PlayerProgress.SetChallengeTimeStamp();
                     PlayerProgress.SetChallengeNumGames(1);
@@ -1157,7 +1157,7 @@ public class FrontEnd : MonoBehaviour
         }
 
         // The tile further right goes into the first slot, which animates to the left target
-        // (-60). tilexadd values below are still computed from t1 and t2 as given.
+        // (-60). The offsets below are taken from the tile in each slot.
         if (mahjongtiles[t1].transform.localPosition.x < mahjongtiles[t2].transform.localPosition.x)
         {	// they are sometimes out of order, so need to check that here
             tile1totakeoff = t2;
@@ -1174,13 +1174,13 @@ public class FrontEnd : MonoBehaviour
         {
             yaim = 50;
         }
-        t1xadd = -60f - mahjongtiles[t1].transform.localPosition.x;
-        t1yadd = yaim - mahjongtiles[t1].transform.localPosition.y;
+        t1xadd = -60f - mahjongtiles[tile1totakeoff].transform.localPosition.x;
+        t1yadd = yaim - mahjongtiles[tile1totakeoff].transform.localPosition.y;
         // Difference between the 1.5 target scale and the tile's current size relative to the base
         // sprite.
         t1scaleadd = 1.50f - (mahjongtiles[t1].size.x / mahjongtilesSpritesSize[0].x);
-        t2xadd = 60f - mahjongtiles[t2].transform.localPosition.x;
-        t2yadd = yaim - mahjongtiles[t2].transform.localPosition.y;
+        t2xadd = 60f - mahjongtiles[tile2totakeoff].transform.localPosition.x;
+        t2yadd = yaim - mahjongtiles[tile2totakeoff].transform.localPosition.y;
 
         takeofftimer = 1f;
         takeofftimer2 = 1f;
@@ -1499,8 +1499,8 @@ public class FrontEnd : MonoBehaviour
     }
 
     /// <summary>
-    /// Lays 144 tiles out in rows of 16, with rows 140 apart and columns 100 apart, on layer 0.
-    /// These coordinates are far outside the 40 x 20 grid.
+    /// Lays 144 tiles out in nine rows of 16 on layer 0, each tile on its own 2x2 block of the
+    /// 40 x 20 grid.
     /// </summary>
     public void InitialSetupOfTilesChallenge()
     {
@@ -1514,14 +1514,14 @@ public class FrontEnd : MonoBehaviour
             if ((tileNum % 16) == 0)
             {
                 xc = 0;
-                yc += 140;
+                yc += 2;
             }
 
             tilelayoutinfo[tileNum].xco = xc;
             tilelayoutinfo[tileNum].yco = yc;
             tilelayoutinfo[tileNum].zco = 0;
             tilelayoutinfo[tileNum].onoroff = 1;
-            xc += 100;
+            xc += 2;
         }
 
         for (int tileNum = 0; tileNum < tilesdone; tileNum++)
@@ -3216,7 +3216,7 @@ public class FrontEnd : MonoBehaviour
         int prev = -2;
         while (gotaboard == false)
         {
-            gonni = UnityEngine.Random.Range(0, 399);
+            gonni = UnityEngine.Random.Range(0, 400);
             int dd = TextDataCreator.comp.getDifficulty(gonni);
             if (difficulty == dd)
             {

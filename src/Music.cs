@@ -16,6 +16,7 @@ public class Music : MonoBehaviour
 
     AudioSource _audioSource;
     static int _currentClipNum;
+    bool _halted;
 
     public static Music instance
     {
@@ -57,6 +58,7 @@ public class Music : MonoBehaviour
         
         SetVolume();
         
+        _halted = false;
         _audioSource.Play();
 
         
@@ -64,9 +66,8 @@ public class Music : MonoBehaviour
 
     private void PlayRandom()
     {
-        // Range's upper bound is exclusive, so the last clip is only reached by the bump step. A
-        // repeat of the current clip moves on one, wrapping to 0.
-        int newClipNum = UnityEngine.Random.Range(0,clips.objects.Length-1);
+        // Any clip may be picked. A repeat of the current clip moves on one, wrapping to 0.
+        int newClipNum = UnityEngine.Random.Range(0,clips.objects.Length);
         if (newClipNum == _currentClipNum)
         {
             newClipNum++;
@@ -93,11 +94,11 @@ public class Music : MonoBehaviour
     }
 
     /// <summary>
-    /// Starts another random track whenever nothing is playing, including after Stop or Pause.
+    /// Starts another random track whenever nothing is playing, except after Stop or Pause.
     /// </summary>
     void Update()
     {
-        if (!_audioSource.isPlaying)
+        if (!_halted && !_audioSource.isPlaying)
         {
             PlayRandom();
             
@@ -106,17 +107,20 @@ public class Music : MonoBehaviour
 
     public void Stop()
     {
+        _halted = true;
         _audioSource.Stop();
     }
     
     public void Pause()
     {
+        _halted = true;
         _audioSource.Pause();
     }
     
     public void Resume()
     {
         SetVolume();
+        _halted = false;
         _audioSource.Play();
     }
     public void SetVolume()

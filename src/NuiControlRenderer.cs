@@ -53,10 +53,10 @@ public class NuiControlRenderer : NuiMonoBehaviour
         {
             if (compoundTexture != null)
             {
-                // The as-cast yields null when the asset is of the other kind, and the next line
-                // then throws instead of returning null.
+                // The as-cast yields null when the asset is of the other kind, and null is returned.
                 NuiTextureAtlasAsset textureAtlas = compoundTexture as NuiTextureAtlasAsset;
-                return textureAtlas.textureAtlas;
+                if (textureAtlas != null)
+                    return textureAtlas.textureAtlas;
             }
 
             return null;
@@ -70,7 +70,8 @@ public class NuiControlRenderer : NuiMonoBehaviour
             if (compoundTexture != null)
             {
                 NuiFontSheetAsset fontSheet = compoundTexture as NuiFontSheetAsset;
-                return fontSheet.fontSheet;
+                if (fontSheet != null)
+                    return fontSheet.fontSheet;
             }
 
             return null;

@@ -352,7 +352,7 @@ public static class PlayerProgress
 
 	// The day of the month the challenge count was last reset.
 	public static int GetChallengeTimeStamp() { return Get(Key.challengeday); }
-	public static void SetChallengeTimeStamp() { Set(Key.challengeday, DateTime.Now.Day); }
+	public static void SetChallengeTimeStamp() { Set(Key.challengeday, Today()); }
 
 	// The last 50 challenge boards, oldest first; -1 marks an empty slot.
 	public static int[] challengeBoardsPlayed

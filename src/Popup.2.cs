@@ -264,7 +264,7 @@ public partial class Popup : MonoBehaviour
 				{
 					u = ( -110 - 45 * i ) * 1.4f;
 					statsLabel[i+4].localPositionY = u;
-					statsDataLabel[4].localPositionY = u;
+					statsDataLabel[i+4].localPositionY = u;
 				}
 
 				for ( i = 0; i < 4; i++ )

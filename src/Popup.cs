@@ -285,13 +285,18 @@ public partial class Popup : MonoBehaviour
         setSpecialBackgroundFlag = false;
         backToMapModeFlag = false;
 
-        // Adds one handler per Start call. GivePlayerFlurryReward runs every time onRewardGiven is
-        // raised.
-        FAARewards.onRewardGiven += () => GivePlayerFlurryReward();
+        // GivePlayerFlurryReward runs every time onRewardGiven is raised, until this Popup is
+        // destroyed.
+        FAARewards.onRewardGiven += GivePlayerFlurryReward;
 
         // Runs after Unity has applied Inspector data, so any values set on this public array in
         // the Inspector are replaced by five zeros.
         newTilePieces = new int[5];
+    }
+
+    private void OnDestroy()
+    {
+        FAARewards.onRewardGiven -= GivePlayerFlurryReward;
     }
 
 

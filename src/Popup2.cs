@@ -452,8 +452,8 @@ public class Popup2:MonoBehaviour{
 			FacebookWBCW.comp.Post (intro);
 		};
 
-		// This handler is added to a static event each time CreatePopup runs. Calling CreatePopup
-		// again would therefore add a second handler, and the reward would be granted twice.
+		// This handler is added to a static event each time CreatePopup runs; FacebookWBCW drops it
+		// when the scene is destroyed.
 		FacebookWBCW.postSuccessfulAction += delegate(bool success, string msg) {
 			
 			if (Popup.comp.facebookposttype == 0 || Popup.comp.facebookposttype == 2) {

@@ -13,8 +13,9 @@ public class SceneLoader : MonoBehaviour
 
     private void OnDestroy()
     {
-        // Clears the instance even when another loader has since replaced it.
-        m_Instance = null;
+        // Clears the instance only if no other loader has since replaced it.
+        if (m_Instance == this)
+            m_Instance = null;
     }
 
     public float progress

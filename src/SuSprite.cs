@@ -104,7 +104,8 @@ public class SuSprite : MonoBehaviour
 
     public void Initialise()
     {
-        this.mesh = new UnityEngine.Mesh();
+        if (this.mesh == null)
+            this.mesh = new UnityEngine.Mesh();
         this.meshFilter = base.gameObject.GetComponent<UnityEngine.MeshFilter>();
         this.meshFilter.sharedMesh = this.mesh;
         this.meshRenderer = base.gameObject.GetComponent<UnityEngine.MeshRenderer>();

@@ -441,7 +441,7 @@ public class TextDataCreator : MonoBehaviour
             }
             case Quests.questType.FINDATROPHY:
             {
-                int num = 50 - PlayerProgress.GetNumberOfTrophiesOwned();
+                int num = 45 - PlayerProgress.GetNumberOfTrophiesOwned();
                 if (num < required)
                 {
                     return false;

@@ -35,6 +35,11 @@ public class VideoAdCascade : MonoBehaviour
         instance = this;
     }
 
+    private void OnDestroy()
+    {
+        VGLSystem.onAdPlayed -= VGLCompleteAction;
+    }
+
     void Start()
     {
         // The first availability check runs after 1 s, and later checks every 10 s.

@@ -54,7 +54,8 @@ namespace Dravevia
 						values[i - 1] = words[i];
 					}
 
-					m_Dictionary.Add(key, values);
+					if (!m_Dictionary.ContainsKey(key))
+						m_Dictionary.Add(key, values);
 				}
 			}
 		}
@@ -85,7 +86,8 @@ namespace Dravevia
 						values[i - 1] = words[i];
 					}
 
-					m_Dictionary.Add(key, values);
+					if (!m_Dictionary.ContainsKey(key))
+						m_Dictionary.Add(key, values);
 				}
 			}
 		}

@@ -13,5 +13,7 @@ public class BootTests : GameTest
 		Assert.Equal("Main", Application.loadedLevelName);
 		Assert.Null(Boot.instance);
 		Assert.Equal(((TextAsset)Resources.Load("WBMJ_Puzzle", typeof(TextAsset))).text, Data.instance.GetText("WBMJ_Puzzle"));
+		// No storage is mounted, so there is no expansion file path.
+		Assert.Null(AndroidUtils.GetExpansionFilePath());
 	}
 }

@@ -85,6 +85,19 @@ public class ChallengeTests : GameTest
 	}
 
 	[Fact]
+	public void TheChallengeBoardLaysAllItsTilesOnTheGrid()
+	{
+		StartGame();
+		FrontEnd f = FrontEnd.comp;
+		f.InitialSetupOfTilesChallenge();
+		for (int i = 0; i < 144; i++)
+		{
+			int x = f.tilelayoutinfo[i].xco, y = f.tilelayoutinfo[i].yco;
+			Assert.True(f.tilelayoutinfo[i].onoroff == 1 && x + 1 < 40 && y + 1 < 20 && !f.boardspacefree[x + 1 + (y + 1) * 40]);
+		}
+	}
+
+	[Fact]
 	public void TheNextChallengeWaitsForANewDay()
 	{
 		PlayerProgress.SetChallengeTimeStamp();
@@ -97,9 +110,9 @@ public class ChallengeTests : GameTest
 		Assert.Equal(0, Example.gameStatus);
 		Assert.False(Popup.comp.doingPopup);
 
-		// The saved day of the month is another day's.
+		// The saved day is yesterday.
 		Engine.Quit();
-		PlayerPrefs.SetInt("challengeday", DateTime.Now.Day % 28 + 1);
+		PlayerPrefs.SetInt("challengeday", Today() - 1);
 		RestartGame();
 		Assert.Contains("NuiText challengelabel at 568 112 \"24 hour challenge\"", ScreenText());
 		Tap("NuiButton mainmenubutton");

@@ -86,6 +86,13 @@ public class NuiTests : GameTest
 	}
 
 	[Fact]
+	public void ARendererHasNoSheetOfTheOtherKind()
+	{
+		Assert.Null(font.textureAtlas);
+		Assert.Null(blend.fontSheet);
+	}
+
+	[Fact]
 	public void DraggingTheSliderChangesItsValue()
 	{
 		NuiSlider slider = NuiSlider.Create("slider", blend, new Vector2(0, -200), Nui.Orientation.Horizontal, 400, "Slider_VolumeButton_An.png", "Slider_VolumeButton_Ap.png", 5);

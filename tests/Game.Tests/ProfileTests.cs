@@ -78,6 +78,12 @@ public class ProfileTests : GameTest
 		Commands.Run("drag " + sound[0] + " " + sound[1] + " 440 " + sound[1]);
 		Assert.InRange(Example.comp.musicVolume, 0.4f, 0.6f);
 		Assert.Equal(Example.comp.musicVolume, Music.instance.GetComponent<AudioSource>().volume);
+		// Paused music stays paused until it is resumed.
+		Music.instance.Pause();
+		Commands.Run("wait 1");
+		Assert.False(Music.instance.GetComponent<AudioSource>().isPlaying);
+		Music.instance.Resume();
+		Assert.True(Music.instance.GetComponent<AudioSource>().isPlaying);
 		Assert.InRange(Example.comp.sfxVolume, 0f, 0.1f);
 		Tap("NuiButton tilestyle2Button");
 		Tap("NuiButton style3button");

@@ -44,4 +44,19 @@ public class QuestsExchangeTests : GameTest
 		}
 		Assert.Equal("Find 1 animal(s)", Quests.comp.findNameofValidQuestforSlotNum(0, false, false));
 	}
+
+	[Fact]
+	public void AQuestNeedingMoreTrophiesThanAreLeftIsNotValidAndAFullProgressQueueKeepsItsOrder()
+	{
+		for (int i = 0; i < 44; i++)
+			PlayerProgress.SetPlayerOwnsTrophy(i);
+		Assert.True(TextDataCreator.comp.checkValidQuest(Quests.questType.FINDATROPHY, 1, string.Empty));
+		Assert.False(TextDataCreator.comp.checkValidQuest(Quests.questType.FINDATROPHY, 3, string.Empty));
+
+		for (int i = 0; i < 9; i++)
+			Popup.questprogressQueue[i] = "progress " + i;
+		Popup2.comp.QueueAQuestProgress();
+		Assert.Equal("progress 1", Popup.questprogressQueue[1]);
+		Assert.Equal(Quests.comp.GetQuestProgressInfoString(), Popup.questprogressQueue[9]);
+	}
 }

@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Reflection;
 using System.Text.RegularExpressions;
 using UnityEngine;
 using Xunit;
@@ -167,6 +168,13 @@ public class StoreTests : GameTest
 		WaitFor(Popup.popupid.USED_UP_FLURRY_ADS);
 		Assert.Contains("\"Today's allowance: 5 free tokens from adverts.\"", ScreenText());
 		Assert.Equal(tokens + 5, PlayerProgress.GetTokens());
+
+		// A reward that the ads SDK grants after the start ran again is given once.
+		RestartGame();
+		tokens = PlayerProgress.GetTokens();
+		FAARewards.numRewards = 2;
+		((Action)typeof(FAARewards).GetField("onRewardGiven", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null))();
+		Assert.Equal(tokens + 2, PlayerProgress.GetTokens());
 	}
 
 	// A player who started a second section and had today's gift and help.
