@@ -249,7 +249,7 @@ public class FrontEnd : MonoBehaviour
                 Vector2 scale = new Vector2(0.85f, 0.85f);
                 // The stored day is compared with today's. A new day resets the count of
                 // games to 1, the count of wins to 0, and unlocks the button.
-                if (System.DateTime.Today.Ticks / System.TimeSpan.TicksPerDay != PlayerProgress.GetChallengeTimeStamp())
+                if (PlayerProgress.Today() != PlayerProgress.GetChallengeTimeStamp())
                 {
                     PlayerProgress.SetChallengeTimeStamp();
                     PlayerProgress.SetChallengeNumGames(1);

@@ -140,7 +140,7 @@ public static class PlayerProgress
 		return (int)DateTimeOffset.UtcNow.ToUnixTimeSeconds();
 	}
 
-	static int Today()
+	public static int Today()
 	{
 		return (int)(DateTime.Today.Ticks / TimeSpan.TicksPerDay);
 	}

@@ -77,13 +77,14 @@ public class ProfileTests : GameTest
 		string[] sound = At("NuiSlider slider", 1);
 		Commands.Run("drag " + sound[0] + " " + sound[1] + " 440 " + sound[1]);
 		Assert.InRange(Example.comp.musicVolume, 0.4f, 0.6f);
-		Assert.Equal(Example.comp.musicVolume, Music.instance.GetComponent<AudioSource>().volume);
+		AudioSource musicSource = Music.instance.GetComponent<AudioSource>();
+		Assert.Equal(Example.comp.musicVolume, musicSource.volume);
 		// Paused music stays paused until it is resumed.
 		Music.instance.Pause();
 		Commands.Run("wait 1");
-		Assert.False(Music.instance.GetComponent<AudioSource>().isPlaying);
+		Assert.False(musicSource.isPlaying);
 		Music.instance.Resume();
-		Assert.True(Music.instance.GetComponent<AudioSource>().isPlaying);
+		Assert.True(musicSource.isPlaying);
 		Assert.InRange(Example.comp.sfxVolume, 0f, 0.1f);
 		Tap("NuiButton tilestyle2Button");
 		Tap("NuiButton style3button");
