@@ -247,7 +247,7 @@ public class Example : MonoBehaviour
 		}
 
 		// Back key: the menu quits, the map and the board pause.
-		backStatus = (int)(gameStatus == 0 ? backstatus.QUITGAME : backstatus.SHUTDOWNGAME);
+		backStatus = (int)(gameStatus == (int)gamestatus.MENU ? backstatus.QUITGAME : backstatus.SHUTDOWNGAME);
 
 		// Once the fade has switched to SAVING, the progress is saved and the start menu comes back.
 		if (newGameStatus == (int)newgamestatus.SAVING && gameStatus == (int)newgamestatus.SAVING)

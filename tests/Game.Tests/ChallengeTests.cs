@@ -79,7 +79,7 @@ public class ChallengeTests : GameTest
 		Commands.Run("key escape");
 		Assert.Contains("NuiButton gatchaDone", ScreenText());
 		Tap("NuiButton gatchaDone");
-		RunUntil(() => Example.gameStatus == 0 && !Popup.comp.doingPopup);
+		RunUntil(() => Example.gameStatus == (int)Example.gamestatus.MENU && !Popup.comp.doingPopup);
 		Assert.DoesNotContain("tilefanfare", ScreenText());
 		Assert.Contains("NuiText challengelabel at 568 112 \"24 hour challenge\"", ScreenText());
 	}
@@ -107,7 +107,7 @@ public class ChallengeTests : GameTest
 		Assert.Contains("NuiText challengelabel at 568 112 locked \"Next challenge\"", ScreenText());
 		Tap("NuiButton mainmenubutton");
 		Commands.Run("wait 1");
-		Assert.Equal(0, Example.gameStatus);
+		Assert.Equal((int)Example.gamestatus.MENU, Example.gameStatus);
 		Assert.False(Popup.comp.doingPopup);
 
 		// The saved day is yesterday.
