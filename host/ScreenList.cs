@@ -41,8 +41,7 @@ public static class ScreenList
 			float y = ((p.y * 1.2f - Grid.comp.GridBoxOffset * 0.5f) / cam.orthographicSize + 1f) * 0.5f * Screen.height;
 			if (x < 0f || x > Screen.width || y < 0f || y > Screen.height)
 				continue;
-			string line = "MapIcon " + icon.name + " at " + Math.Round(x) + " " + Math.Round(y) + PictureName(Example.comp.gridBlendRenderer, icon);
-			lines.Add(line);
+			lines.Add("MapIcon " + icon.name + " at " + Math.Round(x) + " " + Math.Round(y) + PictureName(Example.comp.gridBlendRenderer, icon));
 		}
 	}
 

@@ -174,9 +174,8 @@ public class Example : MonoBehaviour
 		musicVolume = PlayerPrefs.GetFloat("musicVolume", 1f);
 		sfxVolume = PlayerPrefs.GetFloat("sfxVolume", 1f);
 
-		Camera cam = referenceCamera;
 		realAspectRatio = (float)Screen.width / (float)Screen.height;
-		orthosizescalefactor = Mathf.Max(1f, cam.aspect / realAspectRatio);
+		orthosizescalefactor = Mathf.Max(1f, referenceCamera.aspect / realAspectRatio);
 		BaseGridRect = gridFontRenderer.renderingCamera.GetComponent<Camera>().rect;
 
 		ConfigHandler.Init(Data.instance.GetText("config"));
