@@ -350,7 +350,7 @@ public static class PlayerProgress
 	public static void SetChallengeNumGamesBeaten(int n) { Set(Key.challengebeaten, n); }
 	public static int GetChallengeThreshold() { return 3; }
 
-	// The day of the month the challenge count was last reset.
+	// The day (as Today counts days) the challenge count was last reset.
 	public static int GetChallengeTimeStamp() { return Get(Key.challengeday); }
 	public static void SetChallengeTimeStamp() { Set(Key.challengeday, Today()); }
 
