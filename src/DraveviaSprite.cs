@@ -199,10 +199,10 @@ public class DraveviaSprite
     // Debugging
     override public string ToString()
     {
-        string pString = String.Empty;
+        string pPositions = String.Empty;
         foreach (var position in m_Positions)
         {
-            pString += position.ToString();
+            pPositions += position.ToString();
         }
 
         string pUVs = String.Empty;
@@ -215,7 +215,7 @@ public class DraveviaSprite
         return String.Format("[Sprite] m_Id={0}, m_Priority={1}, m_Positions={2}, m_UVs={3}, m_Colour={4}, m_Depth={5}, m_Hidden={6}",
                              m_Id,
                              m_Priority,
-                             pString,
+                             pPositions,
                              pUVs,
                              m_Colour,
                              m_Depth,

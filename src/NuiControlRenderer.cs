@@ -54,9 +54,9 @@ public class NuiControlRenderer : NuiMonoBehaviour
             if (compoundTexture != null)
             {
                 // The as-cast yields null when the asset is of the other kind, and null is returned.
-                NuiTextureAtlasAsset textureAtlas = compoundTexture as NuiTextureAtlasAsset;
-                if (textureAtlas != null)
-                    return textureAtlas.textureAtlas;
+                NuiTextureAtlasAsset textureAtlasAsset = compoundTexture as NuiTextureAtlasAsset;
+                if (textureAtlasAsset != null)
+                    return textureAtlasAsset.textureAtlas;
             }
 
             return null;
@@ -69,9 +69,9 @@ public class NuiControlRenderer : NuiMonoBehaviour
         {
             if (compoundTexture != null)
             {
-                NuiFontSheetAsset fontSheet = compoundTexture as NuiFontSheetAsset;
-                if (fontSheet != null)
-                    return fontSheet.fontSheet;
+                NuiFontSheetAsset fontSheetAsset = compoundTexture as NuiFontSheetAsset;
+                if (fontSheetAsset != null)
+                    return fontSheetAsset.fontSheet;
             }
 
             return null;

@@ -14,8 +14,8 @@ public static class NuiHelper
 
     public static Vector2 OrthoSize(NuiControlRenderer renderer)
     {
-        Camera primaryCamera = renderer.primaryCamera == null ? renderer.renderingCamera.GetComponent<Camera>() : renderer.primaryCamera.GetComponent<Camera>();
-        return OrthoSize(primaryCamera);
+        Camera camera = renderer.primaryCamera == null ? renderer.renderingCamera.GetComponent<Camera>() : renderer.primaryCamera.GetComponent<Camera>();
+        return OrthoSize(camera);
     }
 
     public static Rect TransformTouchBoxRect(Rect rect, NuiControlRenderer renderer)

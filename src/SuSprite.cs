@@ -54,12 +54,12 @@ public class SuSprite : MonoBehaviour
             // Corners run top-left, top-right, bottom-right, bottom-left, which matches the
             // triangle list in Initialise. The origin is subtracted, so an origin of (0.5, 0)
             // moves the quad 0.5 units left.
-            UnityEngine.Vector2 vector = this.size * 0.5f;
-            UnityEngine.Vector3 vector2 = this.origin;
-            this._positions[0] = new UnityEngine.Vector3(-vector.x, vector.y, 0f) - vector2;
-            this._positions[1] = new UnityEngine.Vector3(vector.x, vector.y, 0f) - vector2;
-            this._positions[2] = new UnityEngine.Vector3(vector.x, -vector.y, 0f) - vector2;
-            this._positions[3] = new UnityEngine.Vector3(-vector.x, -vector.y, 0f) - vector2;
+            UnityEngine.Vector2 halfSize = this.size * 0.5f;
+            UnityEngine.Vector3 offset = this.origin;
+            this._positions[0] = new UnityEngine.Vector3(-halfSize.x, halfSize.y, 0f) - offset;
+            this._positions[1] = new UnityEngine.Vector3(halfSize.x, halfSize.y, 0f) - offset;
+            this._positions[2] = new UnityEngine.Vector3(halfSize.x, -halfSize.y, 0f) - offset;
+            this._positions[3] = new UnityEngine.Vector3(-halfSize.x, -halfSize.y, 0f) - offset;
             this.mesh.vertices = this._positions;
             this.mesh.RecalculateBounds();
         }

@@ -130,9 +130,9 @@ namespace Dravevia
 		public static int GetInt(string key, int index)
 		{
 			string str = GetString(key, index);
-			int num = 0;
-			int.TryParse(str, out num);
-			return num;
+			int value = 0;
+			int.TryParse(str, out value);
+			return value;
 		}
 		
 		public static float GetFloat(string key)
@@ -143,9 +143,9 @@ namespace Dravevia
 		public static float GetFloat(string key, int index)
 		{
 			string str = GetString(key, index);
-			float num = 0.0f;
-			float.TryParse(str, out num);
-			return num;
+			float value = 0.0f;
+			float.TryParse(str, out value);
+			return value;
 		}
 		
 		public static IEnumerator WaitUntilReady()

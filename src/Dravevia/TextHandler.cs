@@ -35,7 +35,7 @@ namespace Dravevia
             }
             string[] lines = TextUtils.Lines( file.text );
 
-            int letheadings = 0;
+            int gotheadings = 0;
             foreach( string str in lines )
             {
                 if ( str.StartsWith( "//" ) )
@@ -46,24 +46,24 @@ namespace Dravevia
                 if ( count > 1 )
                 {
                     // add language headings
-                    if( letheadings == 0 && items[0] == "langageheadingsMess" )
+                    if( gotheadings == 0 && items[0] == "langageheadingsMess" )
                     {
                         NumberOfLanguages = 0;
-                        bool isitanum = true;
-                        while (isitanum)
+                        bool readingnames = true;
+                        while (readingnames)
                         {
                             string languagename = items[NumberOfLanguages+1];
-                            int jj;
-                            bool testy = false;
-                            testy = int.TryParse(languagename, out jj);
-                            if( testy == false )
+                            int number;
+                            bool isanum = false;
+                            isanum = int.TryParse(languagename, out number);
+                            if( isanum == false )
                             {
                                 languagenames[NumberOfLanguages] = languagename;
                                 NumberOfLanguages++;
                             }
                             else
                             {
-                                isitanum = false;
+                                readingnames = false;
                             }
                         }
 
@@ -75,7 +75,7 @@ namespace Dravevia
                             }
                         }
 
-                        letheadings = 1;
+                        gotheadings = 1;
                     }
                     // Labels are lowercased here and in GetString, so lookups ignore case.
                     string label = items[ 0 ].ToLower();
@@ -99,7 +99,7 @@ namespace Dravevia
 
             string[] lines = TextUtils.Lines(filetext);
 
-            int letheadings = 0;
+            int gotheadings = 0;
             foreach (string str in lines)
             {
                 if (str.StartsWith("//"))
@@ -110,24 +110,24 @@ namespace Dravevia
                 if (count > 1)
                 {
                     // add language headings
-                    if (letheadings == 0 && items[0] == "languagefilenames")
+                    if (gotheadings == 0 && items[0] == "languagefilenames")
                     {
                         NumberOfLanguages = 0;
-                        bool isitanum = true;
-                        while (isitanum)
+                        bool readingnames = true;
+                        while (readingnames)
                         {
                             string languagename = items[NumberOfLanguages + 1];
-                            int jj;
-                            bool testy = false;
-                            testy = int.TryParse(languagename, out jj);
-                            if (testy == false)
+                            int number;
+                            bool isanum = false;
+                            isanum = int.TryParse(languagename, out number);
+                            if (isanum == false)
                             {
                                 languagenames[NumberOfLanguages] = languagename;
                                 NumberOfLanguages++;
                             }
                             else
                             {
-                                isitanum = false;
+                                readingnames = false;
                             }
                         }
 
@@ -139,7 +139,7 @@ namespace Dravevia
                             }
                         }
 
-                        letheadings = 1;
+                        gotheadings = 1;
                     }
                     string label = items[0].ToLower();
                     if (label.EndsWith("mess"))
