@@ -71,7 +71,6 @@ public static class NuiHelper
     {
         float halfOrthoWidth = orthoSize.x * 0.5f;
         float halfOrthoHeight = orthoSize.y * 0.5f;
-        Vector2 orthoPosition = new Vector2(pos.x * (halfOrthoWidth), pos.y * (halfOrthoHeight));
-        return orthoPosition;
+        return new Vector2(pos.x * (halfOrthoWidth), pos.y * (halfOrthoHeight));
     }
 }

@@ -114,9 +114,8 @@ namespace Dravevia
 			{
 				key = key.ToLower();
 				string[] words = m_Dictionary[key];
-				string s = words[index];
 				
-				return s;
+				return words[index];
 			}
 			
 			return string.Empty;
