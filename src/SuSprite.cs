@@ -106,9 +106,9 @@ public class SuSprite : MonoBehaviour
     {
         if (this.mesh == null)
             this.mesh = new UnityEngine.Mesh();
-        this.meshFilter = base.gameObject.GetComponent<UnityEngine.MeshFilter>();
+        this.meshFilter = this.gameObject.GetComponent<UnityEngine.MeshFilter>();
         this.meshFilter.sharedMesh = this.mesh;
-        this.meshRenderer = base.gameObject.GetComponent<UnityEngine.MeshRenderer>();
+        this.meshRenderer = this.gameObject.GetComponent<UnityEngine.MeshRenderer>();
         this.meshRenderer.castShadows = false;
         this.meshRenderer.receiveShadows = false;
         this.mesh.Clear();
