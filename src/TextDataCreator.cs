@@ -95,46 +95,42 @@ public class TextDataCreator : MonoBehaviour
     /// </summary>
     public void setupPuzzles()
     {
-        bool flag = false;
-        string text = "WBMJ_Puzzle";
-        string text2 = Data.instance.GetText(text);
+        string sheet = Data.instance.GetText("WBMJ_Puzzle");
         Dravevia.TextUtils.LineFilter lineFilter = new Dravevia.TextUtils.LineFilter();
-        int num = 0;
-        int num2 = 0;
+        int puzzle = 0;
+        int trophy = 0;
         lineFilter.m_StartsWith.m_Require = new string[]
         {
             "TROPHYDATA"
         };
-        string[] array = Dravevia.TextUtils.Lines(text2, lineFilter);
-        string[] array2 = array;
-        for (int i = 0; i < array2.Length; i++)
+        string[] lines = Dravevia.TextUtils.Lines(sheet, lineFilter);
+        for (int i = 0; i < lines.Length; i++)
         {
-            string text3 = array2[i];
-            string[] array3 = text3.Split(new char[]
+            string line = lines[i];
+            string[] cells = line.Split(new char[]
             {
                 '\t'
             }, StringSplitOptions.RemoveEmptyEntries);
             // Cell 0 holds the tag. Trophies are numbered by row order and must not exceed 45
             // rows.
-            flag = int.TryParse(array3[1], out this.trophydata[num2].collectionnum);
-            this.trophydata[num2].collectionname = array3[2];
-            this.trophydata[num2].trophynum = num2;
-            flag = int.TryParse(array3[3], out this.trophydata[num2].puzzlenum);
-            flag = int.TryParse(array3[4], out this.trophydata[num2].rownum);
-            this.trophydata[num2].word = array3[5];
-            num2++;
+            int.TryParse(cells[1], out this.trophydata[trophy].collectionnum);
+            this.trophydata[trophy].collectionname = cells[2];
+            this.trophydata[trophy].trophynum = trophy;
+            int.TryParse(cells[3], out this.trophydata[trophy].puzzlenum);
+            int.TryParse(cells[4], out this.trophydata[trophy].rownum);
+            this.trophydata[trophy].word = cells[5];
+            trophy++;
         }
-        num = 0;
+        puzzle = 0;
         lineFilter.m_StartsWith.m_Require = new string[]
         {
             "TOKENCOST"
         };
-        array = Dravevia.TextUtils.Lines(text2, lineFilter);
-        string[] array4 = array;
-        for (int i = 0; i < array4.Length; i++)
+        lines = Dravevia.TextUtils.Lines(sheet, lineFilter);
+        for (int i = 0; i < lines.Length; i++)
         {
-            string text4 = array4[i];
-            string[] array5 = text4.Split(new char[]
+            string line = lines[i];
+            string[] cells = line.Split(new char[]
             {
                 '\t'
             }, StringSplitOptions.RemoveEmptyEntries);
@@ -142,135 +138,131 @@ public class TextDataCreator : MonoBehaviour
             // entries.
             for (int j = 0; j < 25; j++)
             {
-                flag = int.TryParse(array5[1 + j], out this.TokenCostPerPuzzle[num]);
-                num++;
+                int.TryParse(cells[1 + j], out this.TokenCostPerPuzzle[puzzle]);
+                puzzle++;
             }
         }
-        num = 0;
+        puzzle = 0;
         lineFilter.m_StartsWith.m_Require = new string[]
         {
             "SECTIONREWARDS"
         };
-        array = Dravevia.TextUtils.Lines(text2, lineFilter);
-        string[] array6 = array;
-        for (int i = 0; i < array6.Length; i++)
+        lines = Dravevia.TextUtils.Lines(sheet, lineFilter);
+        for (int i = 0; i < lines.Length; i++)
         {
-            string text5 = array6[i];
-            string[] array7 = text5.Split(new char[]
+            string line = lines[i];
+            string[] cells = line.Split(new char[]
             {
                 '\t'
             }, StringSplitOptions.RemoveEmptyEntries);
             for (int k = 0; k < 25; k++)
             {
-                flag = int.TryParse(array7[1 + k], out this.sectionRewards[num]);
-                num++;
+                int.TryParse(cells[1 + k], out this.sectionRewards[puzzle]);
+                puzzle++;
             }
         }
         lineFilter.m_StartsWith.m_Require = new string[]
         {
             "QUESTREWARDS"
         };
-        array = Dravevia.TextUtils.Lines(text2, lineFilter);
-        string[] array8 = array;
-        for (int i = 0; i < array8.Length; i++)
+        lines = Dravevia.TextUtils.Lines(sheet, lineFilter);
+        for (int i = 0; i < lines.Length; i++)
         {
-            string text6 = array8[i];
-            string[] array9 = text6.Split(new char[]
+            string line = lines[i];
+            string[] cells = line.Split(new char[]
             {
                 '\t'
             }, StringSplitOptions.RemoveEmptyEntries);
             // Every QUESTREWARDS row writes indices 0 to 19, so only the last row's values remain.
             for (int l = 0; l < 20; l++)
             {
-                flag = int.TryParse(array9[1 + l], out this.questRewards[l]);
+                int.TryParse(cells[1 + l], out this.questRewards[l]);
             }
         }
-        num = 0;
+        puzzle = 0;
         lineFilter.m_StartsWith.m_Require = new string[]
         {
             "PUZZLETAGS"
         };
-        array = Dravevia.TextUtils.Lines(text2, lineFilter);
-        string[] array10 = array;
-        for (int i = 0; i < array10.Length; i++)
+        lines = Dravevia.TextUtils.Lines(sheet, lineFilter);
+        for (int i = 0; i < lines.Length; i++)
         {
-            string text7 = array10[i];
-            string[] array11 = text7.Split(new char[]
+            string line = lines[i];
+            string[] cells = line.Split(new char[]
             {
                 '\t'
             }, StringSplitOptions.RemoveEmptyEntries);
-            this.isItAnAnimal[num] = false;
-            this.isItFlight[num] = false;
-            this.isItTransport[num] = false;
-            this.isItPeople[num] = false;
-            this.isItFood[num] = false;
-            int m;
+            this.isItAnAnimal[puzzle] = false;
+            this.isItFlight[puzzle] = false;
+            this.isItTransport[puzzle] = false;
+            this.isItPeople[puzzle] = false;
+            this.isItFood[puzzle] = false;
+            int tag;
             // Cell 1 is skipped. A tag is set only when its cell parses to exactly 1.
-            flag = int.TryParse(array11[2], out m);
-            if (m == 1)
+            int.TryParse(cells[2], out tag);
+            if (tag == 1)
             {
-                this.isItAnAnimal[num] = true;
+                this.isItAnAnimal[puzzle] = true;
             }
-            flag = int.TryParse(array11[3], out m);
-            if (m == 1)
+            int.TryParse(cells[3], out tag);
+            if (tag == 1)
             {
-                this.isItFlight[num] = true;
+                this.isItFlight[puzzle] = true;
             }
-            flag = int.TryParse(array11[4], out m);
-            if (m == 1)
+            int.TryParse(cells[4], out tag);
+            if (tag == 1)
             {
-                this.isItTransport[num] = true;
+                this.isItTransport[puzzle] = true;
             }
-            flag = int.TryParse(array11[5], out m);
-            if (m == 1)
+            int.TryParse(cells[5], out tag);
+            if (tag == 1)
             {
-                this.isItPeople[num] = true;
+                this.isItPeople[puzzle] = true;
             }
-            flag = int.TryParse(array11[6], out m);
-            if (m == 1)
+            int.TryParse(cells[6], out tag);
+            if (tag == 1)
             {
-                this.isItFood[num] = true;
+                this.isItFood[puzzle] = true;
             }
-            num++;
+            puzzle++;
         }
-        int num3 = 0;
-        num = 0;
+        int tileCount = 0;
+        puzzle = 0;
         lineFilter.m_StartsWith.m_Require = new string[]
         {
             "LAYOUTCOORDS"
         };
-        array = Dravevia.TextUtils.Lines(text2, lineFilter);
-        string[] array12 = array;
-        for (int i = 0; i < array12.Length; i++)
+        lines = Dravevia.TextUtils.Lines(sheet, lineFilter);
+        for (int i = 0; i < lines.Length; i++)
         {
-            string text8 = array12[i];
-            string[] array13 = text8.Split(new char[]
+            string line = lines[i];
+            string[] cells = line.Split(new char[]
             {
                 '\t'
             }, StringSplitOptions.RemoveEmptyEntries);
             // Cell 1 is the tile count and cell 2 is skipped. From cell 3 onward each cell is
             // "x,y,z". The count must not exceed 144, or the tiles spill into the next puzzle's
             // slots.
-            flag = int.TryParse(array13[1], out num3);
-            this.numtilesinpuzzle[num] = num3;
-            for (int n = 0; n < num3; n++)
+            int.TryParse(cells[1], out tileCount);
+            this.numtilesinpuzzle[puzzle] = tileCount;
+            for (int n = 0; n < tileCount; n++)
             {
-                string text9 = array13[3 + n];
-                string[] array14 = text9.Split(new char[]
+                string coords = cells[3 + n];
+                string[] xyz = coords.Split(new char[]
                 {
                     ','
                 }, StringSplitOptions.RemoveEmptyEntries);
-                int num4;
-                int.TryParse(array14[0], out num4);
-                int num5;
-                int.TryParse(array14[1], out num5);
-                int num6;
-                int.TryParse(array14[2], out num6);
-                this.layoutdata[num * 144 + n].x = num4;
-                this.layoutdata[num * 144 + n].y = num5;
-                this.layoutdata[num * 144 + n].z = num6;
+                int x;
+                int.TryParse(xyz[0], out x);
+                int y;
+                int.TryParse(xyz[1], out y);
+                int z;
+                int.TryParse(xyz[2], out z);
+                this.layoutdata[puzzle * 144 + n].x = x;
+                this.layoutdata[puzzle * 144 + n].y = y;
+                this.layoutdata[puzzle * 144 + n].z = z;
             }
-            num++;
+            puzzle++;
         }
     }
 
@@ -350,13 +342,13 @@ public class TextDataCreator : MonoBehaviour
 
     public int getDifficulty(int puzzle)
     {
-        int num = this.numtilesinpuzzle[puzzle];
+        int tileCount = this.numtilesinpuzzle[puzzle];
         // Below 72 tiles gives 0, from 72 to 143 gives 1, and 144 gives 2.
-        if (num < 72)
+        if (tileCount < 72)
         {
             return 0;
         }
-        if (num < 144)
+        if (tileCount < 144)
         {
             return 1;
         }
@@ -367,10 +359,10 @@ public class TextDataCreator : MonoBehaviour
     {
         // Column becomes a letter and row becomes a 1-based number. For example, puzzle 27 gives
         // column 2 ('C') and row 1, which builds "MJC2Mess".
-        int num = puzzle % 25;
-        int num2 = puzzle / 25;
-        char c = (char)num;
-        string key = "MJ" + (char)(c + 'A') + (num2 + 1) + "Mess";
+        int column = puzzle % 25;
+        int row = puzzle / 25;
+        char c = (char)column;
+        string key = "MJ" + (char)(c + 'A') + (row + 1) + "Mess";
         return Dravevia.TextHandler.GetString(key);
     }
 
@@ -432,8 +424,8 @@ public class TextDataCreator : MonoBehaviour
             case Quests.questType.FINDANANIMAL:
             case Quests.questType.FINDFOOD:
             {
-                int num = 400 - PlayerProgress.GetNumberOfSectionsCompleted();
-                if (num < required)
+                int remaining = 400 - PlayerProgress.GetNumberOfSectionsCompleted();
+                if (remaining < required)
                 {
                     return false;
                 }
@@ -441,8 +433,8 @@ public class TextDataCreator : MonoBehaviour
             }
             case Quests.questType.FINDATROPHY:
             {
-                int num = 45 - PlayerProgress.GetNumberOfTrophiesOwned();
-                if (num < required)
+                int remaining = 45 - PlayerProgress.GetNumberOfTrophiesOwned();
+                if (remaining < required)
                 {
                     return false;
                 }
@@ -450,7 +442,7 @@ public class TextDataCreator : MonoBehaviour
             }
             case Quests.questType.COMPLETEATROPHYSET:
             {
-                int num = 0;
+                int unfinishedSets = 0;
                 // Counts trophy sets that still have at least one unowned trophy. There are 15
                 // sets of 3.
                 for (int i = 0; i < 15; i++)
@@ -459,12 +451,12 @@ public class TextDataCreator : MonoBehaviour
                     {
                         if (PlayerProgress.GetDoesPlayerOwnTrophy(i * 3 + j) != 1)
                         {
-                            num++;
+                            unfinishedSets++;
                             break;
                         }
                     }
                 }
-                if (num < required)
+                if (unfinishedSets < required)
                 {
                     return false;
                 }
@@ -472,17 +464,17 @@ public class TextDataCreator : MonoBehaviour
             }
             case Quests.questType.COMPLETETOPROW:
             {
-                int num = 0;
+                int completed = 0;
                 // The top row is puzzles 0 to 24 and the bottom row is 375 to 399. A line is
                 // invalid only once all its puzzles have status 2 or higher.
                 for (int i = 0; i < 25; i++)
                 {
                     if (PlayerProgress.GetStatusOfThisPuzzle(i) >= 2)
                     {
-                        num++;
+                        completed++;
                     }
                 }
-                if (num == 25)
+                if (completed == 25)
                 {
                     return false;
                 }
@@ -490,15 +482,15 @@ public class TextDataCreator : MonoBehaviour
             }
             case Quests.questType.COMPLETEBOTTOMROW:
             {
-                int num = 0;
+                int completed = 0;
                 for (int k = 375; k < 400; k++)
                 {
                     if (PlayerProgress.GetStatusOfThisPuzzle(k) >= 2)
                     {
-                        num++;
+                        completed++;
                     }
                 }
-                if (num == 25)
+                if (completed == 25)
                 {
                     return false;
                 }
@@ -506,17 +498,17 @@ public class TextDataCreator : MonoBehaviour
             }
             case Quests.questType.COMPLETELEFTCOLUMN:
             {
-                int num = 0;
+                int completed = 0;
                 // A column has 16 puzzles with a stride of 25. The left column starts at 0 and the
                 // right column at 24.
                 for (int i = 0; i < 16; i++)
                 {
                     if (PlayerProgress.GetStatusOfThisPuzzle(i * 25) >= 2)
                     {
-                        num++;
+                        completed++;
                     }
                 }
-                if (num == 16)
+                if (completed == 16)
                 {
                     return false;
                 }
@@ -524,15 +516,15 @@ public class TextDataCreator : MonoBehaviour
             }
             case Quests.questType.COMPLETERIGHTCOLUMN:
             {
-                int num = 0;
+                int completed = 0;
                 for (int i = 0; i < 16; i++)
                 {
                     if (PlayerProgress.GetStatusOfThisPuzzle(i * 25 + 24) >= 2)
                     {
-                        num++;
+                        completed++;
                     }
                 }
-                if (num == 16)
+                if (completed == 16)
                 {
                     return false;
                 }
@@ -563,9 +555,8 @@ public class TextDataCreator : MonoBehaviour
 
     public static double GetUniform()
     {
-        uint uint2 = TextDataCreator.GetUint();
         // Adding 1 before scaling keeps the result above 0 and below 1.
-        return ((double)uint2 + 1.0) * 2.328306435454494E-10;
+        return ((double)TextDataCreator.GetUint() + 1.0) * 2.328306435454494E-10;
     }
 
     public static int GetIntRandomRange(int start, int end)
