@@ -66,9 +66,9 @@ public class Info : MonoBehaviour
     /// </summary>
     public void UpDateTokenText()
     {
-        float timealteredateadertoken;
+        float timesincetokentick;
 
-        timealteredateadertoken = Time.time - tokenoldtime;
+        timesincetokentick = Time.time - tokenoldtime;
 
 
 
@@ -103,7 +103,7 @@ public class Info : MonoBehaviour
                         Sfx.instance.Play("fanfare3");
                     }
                 }
-                if (timealteredateadertoken> tick)
+                if (timesincetokentick> tick)
                 {
                     PlayerProgress.OldTokensBeforeReward++;
                     // Big gaps step faster: over 50 adds 2 per tick, over 100 adds 7.

@@ -141,8 +141,8 @@ public class Titles : MonoBehaviour {
 		titleboxxButton.parent = titleboxContainer;
 		titleboxxButton.onTouchEnded += (a, b) => { TitleBoxXButtonPressed(); };
 
-		string[] mp3 = { "Icon_PuzzleProgress_Al.png", "Icon_PuzzleProgress_Ao.png", "Icon_PuzzleProgress_Acs.png", "Icon_PuzzleProgress_Ap.png" };
-		titleboxTLicon = NuiMultiPicture.Create("titleboxTLicon", Example.comp.gridBlendRenderer, new Vector2(-220.0f, 244.0f), mp3, 0.0f);
+		string[] iconpictures = { "Icon_PuzzleProgress_Al.png", "Icon_PuzzleProgress_Ao.png", "Icon_PuzzleProgress_Acs.png", "Icon_PuzzleProgress_Ap.png" };
+		titleboxTLicon = NuiMultiPicture.Create("titleboxTLicon", Example.comp.gridBlendRenderer, new Vector2(-220.0f, 244.0f), iconpictures, 0.0f);
 		titleboxTLicon.parent = titleboxContainer;
 		
 		titleboxtickButton = NuiButton.Create("titleboxtickButton", Example.comp.gridBlendRenderer, new Vector2(0.0f, -190.0f), "Button_Continue_An.png", "Button_Continue_An.png", 0.0f);
