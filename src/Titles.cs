@@ -323,8 +323,7 @@ public class Titles : MonoBehaviour {
 	}
 	
 	public int getReplayReward() {
-		int repl = 0;
-		return repl;
+		return 0;
 	}
 	
 	public void updateGridTitles() {
