@@ -372,7 +372,7 @@ public class Info : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
-        if (Example.newGameStatus==0)
+        if (Example.newGameStatus==(int)Example.newgamestatus.OFF)
         {
             tophudonoffaim = 0;
         }
