@@ -604,13 +604,13 @@ public partial class Popup : MonoBehaviour
         }
     }
 
-    public void processtylestyle1ButtonPressed() { setTileStyle(0); }
-    public void processtylestyle2ButtonPressed() { setTileStyle(1); }
-    public void processtylestyle3ButtonPressed() { setTileStyle(2); }
-    public void processtylestyle4ButtonPressed() { setTileStyle(3); }
-    public void processtylestyle5ButtonPressed() { setTileStyle(4); }
-    public void processtylestyleqm1ButtonPressed() { showTileCollection(); }
-    public void processtylestyleqm2ButtonPressed() { showTileCollection(); }
+    public void processtilestyle1ButtonPressed() { setTileStyle(0); }
+    public void processtilestyle2ButtonPressed() { setTileStyle(1); }
+    public void processtilestyle3ButtonPressed() { setTileStyle(2); }
+    public void processtilestyle4ButtonPressed() { setTileStyle(3); }
+    public void processtilestyle5ButtonPressed() { setTileStyle(4); }
+    public void processtilestyleqm1ButtonPressed() { showTileCollection(); }
+    public void processtilestyleqm2ButtonPressed() { showTileCollection(); }
 
     void setTileStyle(int style)
     {

@@ -1209,30 +1209,30 @@ public class Popup2:MonoBehaviour{
 		Popup.comp.tilestyleqm2Button.parent = Popup.comp.popupContainer;
 		
 		Popup.comp.tilestyle1Button.onTouchEnded += delegate(NuiButton sender, CustomTouch touch) {
-			Popup.comp.processtylestyle1ButtonPressed ();
+			Popup.comp.processtilestyle1ButtonPressed ();
 		};
 		Popup.comp.tilestyle2Button.onTouchEnded += delegate(NuiButton sender, CustomTouch touch) {
-			Popup.comp.processtylestyle2ButtonPressed ();
+			Popup.comp.processtilestyle2ButtonPressed ();
 		};
 		
 		Popup.comp.tilestyle3Button.onTouchEnded += delegate(NuiButton sender, CustomTouch touch) {
-			Popup.comp.processtylestyle3ButtonPressed ();
+			Popup.comp.processtilestyle3ButtonPressed ();
 		};
 		
 		Popup.comp.tilestyle4Button.onTouchEnded += delegate(NuiButton sender, CustomTouch touch) {
-			Popup.comp.processtylestyle4ButtonPressed ();
+			Popup.comp.processtilestyle4ButtonPressed ();
 		};
 
 		Popup.comp.tilestyle5Button.onTouchEnded += delegate(NuiButton sender, CustomTouch touch) {
-			Popup.comp.processtylestyle5ButtonPressed ();
+			Popup.comp.processtilestyle5ButtonPressed ();
 		};
 		
 		Popup.comp.tilestyleqm1Button.onTouchEnded += delegate(NuiButton sender, CustomTouch touch) {
-			Popup.comp.processtylestyleqm1ButtonPressed ();
+			Popup.comp.processtilestyleqm1ButtonPressed ();
 		};
 		
 		Popup.comp.tilestyleqm2Button.onTouchEnded += delegate(NuiButton sender, CustomTouch touch) {
-			Popup.comp.processtylestyleqm2ButtonPressed ();
+			Popup.comp.processtilestyleqm2ButtonPressed ();
 		};
 		Popup.comp.page1Button = NuiButton.Create ("page1button", Example.comp.popupBlendRenderer, new Vector2 (-308, -420f), "Button_PlayingTips_Ano.png", "Button_PlayingTips_Apo.png", "Button_PlayingTips_Ano.png", layer);
 		Popup.comp.page2Button = NuiButton.Create ("page2button", Example.comp.popupBlendRenderer, new Vector2 (308, -420f), "Button_PlayingTips_Ano.png", "Button_PlayingTips_Apo.png", "Button_PlayingTips_Ano.png", layer);
