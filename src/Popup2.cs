@@ -382,9 +382,9 @@ public class Popup2:MonoBehaviour{
 			VideoAdCascade.instance.ShowAVideoAd(false);
 		};
 		
-		UnityEngine.Color d = UnityEngine.Color.grey;
-		d.a = 0.5f;
-		Popup.comp.playchallenge2button.lockedColour = d;
+		UnityEngine.Color lockedColour = UnityEngine.Color.grey;
+		lockedColour.a = 0.5f;
+		Popup.comp.playchallenge2button.lockedColour = lockedColour;
 		
 		
 		Popup.comp.playchallenge2button.parent = Popup.comp.popupContainer;
@@ -466,11 +466,11 @@ public class Popup2:MonoBehaviour{
 					PlayerProgress.SetNumFaceBookPosts (PlayerProgress.GetNumFaceBookPosts () + 1);
 				} else {
 					PlayerProgress.SetNumFaceBookPosts (PlayerProgress.GetNumFaceBookPosts () + 1);
-					int x = PlayerProgress.GetNumFaceBookPosts ();
+					int posts = PlayerProgress.GetNumFaceBookPosts ();
 					
-					int y = Dravevia.ConfigHandler.GetInt("NumFaceBookPostsForFreeToken");
+					int postsForFreeToken = Dravevia.ConfigHandler.GetInt("NumFaceBookPostsForFreeToken");
 					
-					if (x > y) {
+					if (posts > postsForFreeToken) {
 						PlayerProgress.SetNumFaceBookPosts (0);
 					}
 				}
@@ -551,7 +551,7 @@ public class Popup2:MonoBehaviour{
 		
 		y0 = 140.0f;
 		
-		float list = 100.0f;
+		float buttonSpacing = 100.0f;
 		
 		// Positions are written in unscaled units and multiplied by 2 * 0.7 = 1.4, which is the UI
 		// scale used throughout. For example, y0 = 140 gives 196.
@@ -589,7 +589,7 @@ public class Popup2:MonoBehaviour{
 			// The five menu buttons are 100 units apart in unscaled y starting at 140, so 140, 40,
 			// -60, -160, -240... more exactly 140, 40, -60, -160, -260. Unlike the buttons further
 			// down, these positions are not multiplied by 1.4.
-			Popup.comp.popupButton [i] = NuiButton.Create ("popupbutton", Example.comp.popupBlendRenderer, new Vector2 (0, y0 - (i * list)), "Button_Menu_An.png", "Button_Menu_An.png", "Button_Menu_An.png", 4);
+			Popup.comp.popupButton [i] = NuiButton.Create ("popupbutton", Example.comp.popupBlendRenderer, new Vector2 (0, y0 - (i * buttonSpacing)), "Button_Menu_An.png", "Button_Menu_An.png", "Button_Menu_An.png", 4);
 			Popup.comp.popupButton [i].upColour = Grid.popupbuttoncolup;
 			Popup.comp.popupButton [i].downColour = Grid.popupbuttoncoldown;
 			Popup.comp.popupButton [i].lockedColour = Grid.popupbuttoncoldown;
@@ -617,7 +617,7 @@ public class Popup2:MonoBehaviour{
 			processPopupButtonPress4 ();
 		};
 		// Buttons 5 and 6 sit side by side at (y0 - 300) * 1.4 = -224, with x at +245 and -245.
-		Popup.comp.popupButton [5] = NuiButton.Create ("popupbutton", Example.comp.popupBlendRenderer, new Vector2 (245, ((y0 - (3 * list)) * (2.0f * 0.7f))), "Button_Menu_Cn.png", "Button_Menu_Cn.png", 4);
+		Popup.comp.popupButton [5] = NuiButton.Create ("popupbutton", Example.comp.popupBlendRenderer, new Vector2 (245, ((y0 - (3 * buttonSpacing)) * (2.0f * 0.7f))), "Button_Menu_Cn.png", "Button_Menu_Cn.png", 4);
 		Popup.comp.popupButton [5].upColour = Grid.popupbuttoncolup;
 		Popup.comp.popupButton [5].downColour = Grid.popupbuttoncoldown;
 		
@@ -629,7 +629,7 @@ public class Popup2:MonoBehaviour{
 		
 		Popup.comp.popupButton [5].scale = new UnityEngine.Vector2 (2.0f * 0.7f, 2.0f * 0.7f);
 		
-		Popup.comp.popupButton [6] = NuiButton.Create ("popupbutton", Example.comp.popupBlendRenderer, new Vector2 (-245, ((y0 - (3 * list)) * (2.0f * 0.7f))), "Button_Menu_Cn.png", "Button_Menu_Cn.png", 4);
+		Popup.comp.popupButton [6] = NuiButton.Create ("popupbutton", Example.comp.popupBlendRenderer, new Vector2 (-245, ((y0 - (3 * buttonSpacing)) * (2.0f * 0.7f))), "Button_Menu_Cn.png", "Button_Menu_Cn.png", 4);
 		Popup.comp.popupButton [6].upColour = Grid.popupbuttoncolup;
 		Popup.comp.popupButton [6].downColour = Grid.popupbuttoncoldown;
 		
@@ -658,7 +658,7 @@ public class Popup2:MonoBehaviour{
 		
 		// Buttons 8 and 9 mirror each other about x = 0 at ±145 * 1.4 = ±203. Their y is (140 + 50
 		// - 342) * 1.4 = -212.8.
-		Popup.comp.popupButton [8] = NuiButton.Create ("popupbutton", Example.comp.popupBlendRenderer, new Vector2 (-145.0f * (2.0f * 0.7f), ((y0 + (0.5f * list) - 342) * (2.0f * 0.7f))), "Button_Menu_Bn.png", "Button_Menu_Bn.png", 4);
+		Popup.comp.popupButton [8] = NuiButton.Create ("popupbutton", Example.comp.popupBlendRenderer, new Vector2 (-145.0f * (2.0f * 0.7f), ((y0 + (0.5f * buttonSpacing) - 342) * (2.0f * 0.7f))), "Button_Menu_Bn.png", "Button_Menu_Bn.png", 4);
 		Popup.comp.popupButton [8].upColour = Grid.popupbuttoncolup;
 		Popup.comp.popupButton [8].downColour = Grid.popupbuttoncoldown;
 		Popup.comp.popupButton [8].parent = Popup.comp.popupContainer;
@@ -668,7 +668,7 @@ public class Popup2:MonoBehaviour{
 		
 		Popup.comp.popupButton [8].scale = new UnityEngine.Vector2 (2.0f * 0.7f, 2.0f * 0.7f);
 		
-		Popup.comp.popupButton [9] = NuiButton.Create ("popupbutton", Example.comp.popupBlendRenderer, new Vector2 (-(-(145.0f * (2.0f * 0.7f))), ((y0 + (0.5f * list) - 342) * (2.0f * 0.7f))), "Button_Menu_Bn.png", "Button_Menu_Bn.png", 4);
+		Popup.comp.popupButton [9] = NuiButton.Create ("popupbutton", Example.comp.popupBlendRenderer, new Vector2 (-(-(145.0f * (2.0f * 0.7f))), ((y0 + (0.5f * buttonSpacing) - 342) * (2.0f * 0.7f))), "Button_Menu_Bn.png", "Button_Menu_Bn.png", 4);
 		Popup.comp.popupButton [9].upColour = Grid.popupbuttoncolup;
 		Popup.comp.popupButton [9].downColour = Grid.popupbuttoncoldown;
 		Popup.comp.popupButton [9].parent = Popup.comp.popupContainer;
@@ -1160,15 +1160,15 @@ public class Popup2:MonoBehaviour{
 		Popup.comp.achievementsMenuItemContainer = NuiContainer.Create ("achievementsmenuitemContainer", new Vector2 (0, 0 * (2.0f * 0.7f)));
 		Popup.comp.achievementsMenuItemContainer.parent = Popup.comp.popupContainer;
 		
-		float x4 = 205.0f;
+		float achievementY = 205.0f;
 		string[] achievementsPaths = { "Box_Achievement_An.png", "Box_Achievement_Ac.png" };
 
-		// The ten achievement rows step down by 131.6 each. After row 4 the x4 value is reset to
+		// The ten achievement rows step down by 131.6 each. After row 4 the y value is reset to
 		// 287 and the next step takes it to 155.4, so the second group of five starts at a
 		// different height. All of them share one container, and paging presumably chooses which
 		// five are shown.
 		for (int i = 0; i < 10; i++) {
-			Popup.comp.achievements [i].trophyPic = NuiMultiPicture.Create ("achievementspic", Example.comp.popupBlendRenderer, new Vector2 (0, (x4 * (2.0f * 0.7f))), achievementsPaths, layer);
+			Popup.comp.achievements [i].trophyPic = NuiMultiPicture.Create ("achievementspic", Example.comp.popupBlendRenderer, new Vector2 (0, (achievementY * (2.0f * 0.7f))), achievementsPaths, layer);
 			Popup.comp.achievements [i].trophyPic.scale = new UnityEngine.Vector2 (2.0f * 0.7f, 2.0f * 0.7f);
 			
 			Popup.comp.achievements [i].textTitle = NuiText.Create ("achievementtitle", Example.comp.popupFontRenderer, new Vector2 (0, 58.8f), string.Empty, 0.7f * 0.7f, textcol, layer);
@@ -1181,10 +1181,10 @@ public class Popup2:MonoBehaviour{
 			Popup.comp.achievements [i].textTitle.parent = Popup.comp.achievements [i].trophyPic;
 			Popup.comp.achievements [i].textTask.parent = Popup.comp.achievements [i].trophyPic;
 			
-			x4 -= 131.6f;
+			achievementY -= 131.6f;
 			
 			if (i == 4) {
-				x4 = 287.0f;
+				achievementY = 287.0f;
 			}
 		}
 		
@@ -1327,8 +1327,8 @@ public class Popup2:MonoBehaviour{
 		Popup.comp.trophyContainer = NuiContainer.Create ("trophyContainer", new Vector2 (0 , 0 * (2.0f * 0.7f)));
 		Popup.comp.trophyContainer.parent = Popup.comp.popupContainer;
 		
-		x4 = -200f;
-		float k = 180f;
+		float trophyX = -200f;
+		float trophyY = 180f;
 		
 		string[] sharedTrophyStringSet = { "Icon_TrophyLockedSmall_An.png", "Icon_Trophy_01n.png", "Icon_Trophy_01ns.png" };
 		
@@ -1337,17 +1337,17 @@ public class Popup2:MonoBehaviour{
 		// 1.4 scale.
 		for (int i = 0; i < 15; i++) {
 			if (i % 3 == 0 && i > 0) {
-				x4 = -200f;
-				k = k - 110f;
+				trophyX = -200f;
+				trophyY = trophyY - 110f;
 			}
 			
-			Popup.comp.trophySet [i].button = NuiButton.Create ("trophybutton", Example.comp.popupTrophyRenderer, new Vector2 (x4 * (2.0f * 0.7f), k * (2.0f * 0.7f)), "Button_TrophyGroup_An.png", "Button_TrophyGroup_Ap.png", layer);
+			Popup.comp.trophySet [i].button = NuiButton.Create ("trophybutton", Example.comp.popupTrophyRenderer, new Vector2 (trophyX * (2.0f * 0.7f), trophyY * (2.0f * 0.7f)), "Button_TrophyGroup_An.png", "Button_TrophyGroup_Ap.png", layer);
 			Popup.comp.trophySet [i].button.scale = new UnityEngine.Vector2 (2.0f * 0.7f, 2.0f * 0.7f);
 			
 			Popup.comp.trophySet [i].button.parent = Popup.comp.trophyContainer;
 			//---
 			string title = TextDataCreator.comp.GetTrophyCollectionName (i * 3);
-			Popup.comp.trophySet [i].trophysetTitle = NuiText.Create ("trophysettitle", Example.comp.popupFontRenderer, new Vector2 (x4 * (2.0f * 0.7f), (k + 54.0f) * (2.0f * 0.7f)), title, 0.66f * 0.7f, textcol, layer);
+			Popup.comp.trophySet [i].trophysetTitle = NuiText.Create ("trophysettitle", Example.comp.popupFontRenderer, new Vector2 (trophyX * (2.0f * 0.7f), (trophyY + 54.0f) * (2.0f * 0.7f)), title, 0.66f * 0.7f, textcol, layer);
 			Popup.comp.trophySet [i].trophysetTitle.parent = Popup.comp.popupContainer;
 			//---
 			Popup.comp.trophySet [i].Trophy1Background = NuiPicture.Create ("trophy1background", Example.comp.popupTrophyRenderer, new Vector2 (0, 0), "Box_Trophy_An.png", 5);
@@ -1383,7 +1383,7 @@ public class Popup2:MonoBehaviour{
 			Popup.comp.trophySet [i].trophy3.parent = Popup.comp.trophySet [i].button;
 			Popup.comp.trophySet [i].trophy3.scale = new Vector2 (2.0f * 0.7f, 2.0f * 0.7f);	
 					
-			x4 = x4 + 200;
+			trophyX = trophyX + 200;
 		}
 		
 		Popup.comp.trophySet [0].button.onTouchEnded += delegate(NuiButton sender, CustomTouch touch) {
@@ -1505,9 +1505,9 @@ public class Popup2:MonoBehaviour{
 	/// Records which set was tapped, so that CircleAction can work out a flat trophy index, and
 	/// pushes the trophy view.
 	/// </summary>
-	public void gotoThisTrophySet(int num){
+	public void gotoThisTrophySet(int whichSet){
 		Sfx.instance.Play ("select");
-		Popup.comp.whichTrophySet = num;
+		Popup.comp.whichTrophySet = whichSet;
 		Popup.comp.popupMenuArrayIndex++;
 		Popup.popupMenuArray [Popup.comp.popupMenuArrayIndex] = Popup.popupid.SHOW_TROPHY;
 		Popup.comp.popupStatus = Popup.popupstatus.GOTO_MENU;
@@ -1545,7 +1545,7 @@ public class Popup2:MonoBehaviour{
 		}
 	}
 	
-	public void CircleAction(int num){
+	public void CircleAction(int whichTrophy){
 		
 		Sfx.instance.Play ("select");
 		
@@ -1556,7 +1556,7 @@ public class Popup2:MonoBehaviour{
 		case Popup.popupid.SHOW_TROPHY:
 		case Popup.popupid.TROPHY_WORD_FOUND:
 			// spend to get
-			Popup.trophytobuy = (Popup.comp.whichTrophySet * 3) + num;
+			Popup.trophytobuy = (Popup.comp.whichTrophySet * 3) + whichTrophy;
 			Popup.comp.popupMenuArrayIndex++;
 			Popup.popupMenuArray [Popup.comp.popupMenuArrayIndex] = Popup.popupid.BUY_TROPHY;
 			Popup.comp.popupStatus = Popup.popupstatus.GOTO_MENU;
@@ -1591,8 +1591,8 @@ public class Popup2:MonoBehaviour{
 	/// again, and stores its index for skipping. It also swaps the share and action buttons for the
 	/// page controls.
 	/// </summary>
-	private void qbutoff(int num) {
-		Popup.questtoskip = num;
+	private void qbutoff(int slot) {
+		Popup.questtoskip = slot;
 		Popup.comp.page1Button.hiddenRecursive = false;
 		Popup.comp.page2Button.hiddenRecursive = false;
 		Popup.comp.popuptext2.hiddenRecursive = false;
@@ -1632,7 +1632,7 @@ public class Popup2:MonoBehaviour{
 		Sfx.instance.Play ("select");
 		Popup.comp.buttonPress = 7;
 		
-		int caseSwitch = 0;
+		int adStatus = 0;
 		
 		// Only a cache failure or an invalid status blocks the ad, and only a cache failure starts
 		// a new fetch. Any other status opens the advert screen. AdClickedStatus is left at 0 when
@@ -1644,17 +1644,17 @@ public class Popup2:MonoBehaviour{
 				Example.comp.startFAAFullscreenRewardFetchCache ();
 			}
 		} else {
-			caseSwitch = 1;
+			adStatus = 1;
 				
 		}
 		
-		if(caseSwitch == 1){
+		if(adStatus == 1){
 			Popup.comp.adprovider = 0;
 			Popup.comp.popupMenuArrayIndex++;
 			Popup.popupMenuArray [Popup.comp.popupMenuArrayIndex] = Popup.popupid.SHOWING_ADVERT;
 			Popup.comp.popupStatus = Popup.popupstatus.GOTO_MENU;
 		}
-		Popup.AdClickedStatus = caseSwitch;
+		Popup.AdClickedStatus = adStatus;
 		Example.comp.setUpFlurryAnalyticsEvent(Example.flurryEvent.FE_NEW_REWARDED_AD_CLICKED);
 	}
 	
@@ -1698,22 +1698,22 @@ public class Popup2:MonoBehaviour{
 				Example.comp.setUpFlurryAnalyticsEvent(Example.flurryEvent.FE_NEW_REWARDED_AD_CLICKED);
 				
 			} else {
-				int p = 0;
+				int tokensAdStatus = 0;
 				if (VideoAdCascade.instance.IsAVideoAdAvailable()) {
-					p = 1;
+					tokensAdStatus = 1;
 				}
 				
 				Popup.comp.popupMenuArrayIndex++;
 				
-				if (p == 0) {
+				if (tokensAdStatus == 0) {
 					Popup.popupMenuArray [Popup.comp.popupMenuArrayIndex] = Popup.popupid.FLURRY_ADS_NOT_AVAILABLE;
 				}
-				if (p == 1) {
+				if (tokensAdStatus == 1) {
 					Popup.popupMenuArray [Popup.comp.popupMenuArrayIndex] = Popup.popupid.SHOWING_ADVERT;
 				}
 				Popup.comp.popupStatus = Popup.popupstatus.GOTO_MENU;
 				
-				Popup.AdClickedStatus=p;
+				Popup.AdClickedStatus=tokensAdStatus;
 				Example.comp.setUpFlurryAnalyticsEvent(Example.flurryEvent.FE_NEW_REWARDED_AD_CLICKED);
 			}
 			break;
@@ -1721,22 +1721,22 @@ public class Popup2:MonoBehaviour{
 			// The coins flow sets this flag before checking, so it stays set even when no ad is
 			// available. The check excludes Tapjoy as a source here.
 			Main.coinsstorerewardedad = true;
-			int o = 0;
+			int coinsAdStatus = 0;
 			if (VideoAdCascade.instance.IsAVideoAdAvailableNoTapJoy()) {
-				o = 1;
+				coinsAdStatus = 1;
 			}
 			
 			Popup.comp.popupMenuArrayIndex++;
 			
-			if (o == 0) {
+			if (coinsAdStatus == 0) {
 				Popup.popupMenuArray [Popup.comp.popupMenuArrayIndex] = Popup.popupid.FLURRY_ADS_NOT_AVAILABLE;
 			}
-			if (o == 1) {
+			if (coinsAdStatus == 1) {
 				Popup.popupMenuArray [Popup.comp.popupMenuArrayIndex] = Popup.popupid.SHOWING_ADVERT;
 			}
 			Popup.comp.popupStatus = Popup.popupstatus.GOTO_MENU;
 			
-			Popup.AdClickedStatus=o;
+			Popup.AdClickedStatus=coinsAdStatus;
 			
 			Example.comp.setUpFlurryAnalyticsEvent(Example.flurryEvent.FE_NEW_REWARDED_AD_CLICKED);
 
@@ -1819,8 +1819,8 @@ public class Popup2:MonoBehaviour{
 			System.Collections.Generic.Dictionary<string, object> data = new System.Collections.Generic.Dictionary<string, object> ();
 			
 			//Pass attributes
-			int x = PlayerProgress.GetlifetimeIAPvalue();
-			data.Add ("Lifetime IAP", x);
+			int lifetimeIAP = PlayerProgress.GetlifetimeIAPvalue();
+			data.Add ("Lifetime IAP", lifetimeIAP);
 						
 			int y = PlayerProgress.GetTokens();
 			data.Add ("Tokens balance", y);
@@ -1837,23 +1837,23 @@ public class Popup2:MonoBehaviour{
 			// Lifetime IAP value is bucketed into help-desk tags: 0 is non-payer, 1-3 is tier0,
 			// 4-9 is tier1, 10-19 is tier2 and above 19 is big-spender. The ranges do not overlap,
 			// so "hs-tags" is only added once and Dictionary.Add cannot throw on a duplicate key.
-			if (x == 0) {
+			if (lifetimeIAP == 0) {
 				data.Add ("hs-tags", new string[]{"non-payer"});
 			}
 
-			if ((x > 0) && (x <= 3)) {
+			if ((lifetimeIAP > 0) && (lifetimeIAP <= 3)) {
 				data.Add ("hs-tags",new string [] {"paid","tier0"});
 			}
 
-			if ((x > 3) && (x <= 9)) {
+			if ((lifetimeIAP > 3) && (lifetimeIAP <= 9)) {
 				data.Add ("hs-tags", new string[]{"paid","tier1"});
 			}
 			
-			if ((x > 9) && (x <= 19)) {
+			if ((lifetimeIAP > 9) && (lifetimeIAP <= 19)) {
 				data.Add ("hs-tags", new string[]{"paid","tier2"});
 			}
 
-			if (x > 19) {
+			if (lifetimeIAP > 19) {
 				data.Add ("hs-tags", new string[]{"paid","big-spender"});
 			}
 			
