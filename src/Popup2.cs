@@ -1822,17 +1822,13 @@ public class Popup2:MonoBehaviour{
 			int lifetimeIAP = PlayerProgress.GetlifetimeIAPvalue();
 			data.Add ("Lifetime IAP", lifetimeIAP);
 						
-			int y = PlayerProgress.GetTokens();
-			data.Add ("Tokens balance", y);
+			data.Add ("Tokens balance", PlayerProgress.GetTokens());
 
-			int z = PlayerProgress.GetCoins();
-			data.Add ("Coins balance", z);
+			data.Add ("Coins balance", PlayerProgress.GetCoins());
 
-			int q = PlayerProgress.GetNumberOfSectionsCompleted();
-			data.Add ("Puzzles complete", q);
+			data.Add ("Puzzles complete", PlayerProgress.GetNumberOfSectionsCompleted());
 			
-			string intro = PlayerProgress.getTimeString();
-			data.Add("Time in game", intro);
+			data.Add("Time in game", PlayerProgress.getTimeString());
 			
 			// Lifetime IAP value is bucketed into help-desk tags: 0 is non-payer, 1-3 is tier0,
 			// 4-9 is tier1, 10-19 is tier2 and above 19 is big-spender. The ranges do not overlap,
