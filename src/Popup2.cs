@@ -403,9 +403,9 @@ public class Popup2:MonoBehaviour{
 		Popup.comp.challengebutton2label2.parent = Popup.comp.playchallenge2button;
 		
 		UnityEngine.Color green = UnityEngine.Color.green;
-		green.r = ((0.4737255f));
-		green.g = ((0.74352944f));
-		green.b = ((0.056470588f));
+		green.r = 0.4737255f;
+		green.g = 0.74352944f;
+		green.b = 0.056470588f;
 		Popup.comp.faceBookButton = NuiButton.Create ("facebookbutton", Example.comp.popupBlendRenderer, new Vector2 (230, 40), "Button_Facebook_Bn.png", "Button_Facebook_Bp.png", 4);
 		Popup.comp.faceBookButton.parent = Popup.comp.popupContainer;
 		Popup.comp.faceBookButtonText = NuiText.Create ("facebookbuttonText", Example.comp.popupFontRenderer, new Vector2 (25, -12.5f), string.Empty, 0.40625f, green, 4);
@@ -668,7 +668,7 @@ public class Popup2:MonoBehaviour{
 		
 		Popup.comp.popupButton [8].scale = new UnityEngine.Vector2 (2.0f * 0.7f, 2.0f * 0.7f);
 		
-		Popup.comp.popupButton [9] = NuiButton.Create ("popupbutton", Example.comp.popupBlendRenderer, new Vector2 (-(-(145.0f * (2.0f * 0.7f))), ((y0 + (0.5f * buttonSpacing) - 342) * (2.0f * 0.7f))), "Button_Menu_Bn.png", "Button_Menu_Bn.png", 4);
+		Popup.comp.popupButton [9] = NuiButton.Create ("popupbutton", Example.comp.popupBlendRenderer, new Vector2 (145.0f * (2.0f * 0.7f), ((y0 + (0.5f * buttonSpacing) - 342) * (2.0f * 0.7f))), "Button_Menu_Bn.png", "Button_Menu_Bn.png", 4);
 		Popup.comp.popupButton [9].upColour = Grid.popupbuttoncolup;
 		Popup.comp.popupButton [9].downColour = Grid.popupbuttoncoldown;
 		Popup.comp.popupButton [9].parent = Popup.comp.popupContainer;
@@ -1272,25 +1272,25 @@ public class Popup2:MonoBehaviour{
 		
 		UnityEngine.Color bc = UnityEngine.Color.white;
 
-		bc.r = ((0.69019616f));
-		bc.g = ((0.8784314f));
-		bc.b = ((1.0f));
+		bc.r = 0.69019616f;
+		bc.g = 0.8784314f;
+		bc.b = 1.0f;
 		Popup.comp.style1Button.upColour = bc;
-		bc.r = ((1.0f));
-		bc.g = ((0.7529412f));
-		bc.b = ((0.9411765f));
+		bc.r = 1.0f;
+		bc.g = 0.7529412f;
+		bc.b = 0.9411765f;
 		Popup.comp.style2Button.upColour = bc;
-		bc.r = ((1.0f));
-		bc.g = ((0.627451f));
-		bc.b = ((0.4392157f));
+		bc.r = 1.0f;
+		bc.g = 0.627451f;
+		bc.b = 0.4392157f;
 		Popup.comp.style3Button.upColour = bc;
-		bc.r = ((0.5647059f));
-		bc.g = ((1.0f));
-		bc.b = ((0.627451f));
+		bc.r = 0.5647059f;
+		bc.g = 1.0f;
+		bc.b = 0.627451f;
 		Popup.comp.style4Button.upColour = bc;
-		bc.r = (0.627451f);
-		bc.g = (0.4392157f);
-		bc.b = (1.0f);
+		bc.r = 0.627451f;
+		bc.g = 0.4392157f;
+		bc.b = 1.0f;
 		Popup.comp.style5Button.upColour = bc;
 		Popup.comp.style1Button.onTouchEnded += delegate(NuiButton sender, CustomTouch touch) {
 			Popup.comp.processstyle1ButtonPressed ();
