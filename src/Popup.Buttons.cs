@@ -59,10 +59,6 @@ public partial class Popup : MonoBehaviour
 		PURCHASE_RESTORE_SUCCESS,								// 37
 		PURCHASE_TOKENS_PROCESSING,								// 38
 		PURCHASE_COINS_PROCESSING,								// 39
-		/// <summary>
-		/// Adds the timestamp's time of day as seconds since local midnight. For example, 14:30:15
-		/// gives 14*3600 + 30*60 + 15 = 52215.
-		/// </summary>
 		PURCHASE_SPECIALS_PROCESSING,							// 40
 		PURCHASE_RESTORE_FAIL,									// 41
 		PURCHASE_RESTORE_PROCESSING,							// 42
@@ -708,6 +704,8 @@ public partial class Popup : MonoBehaviour
 		}		
 		challengetext2.hiddenRecursive = false;
 		TimeSpan mytime = DateTime.Now.TimeOfDay;
+		// The time of day as seconds since local midnight. For example, 14:30:15 gives
+		// 14*3600 + 30*60 + 15 = 52215.
 		int timephone = (mytime.Hours * 3600) + (mytime.Minutes * 60) + mytime.Seconds;
 		// Seconds left until local midnight, from the 86400 seconds in a day. For 52215 that
 		// leaves 34185, and at exactly midnight it is the full 86400.

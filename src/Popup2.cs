@@ -120,8 +120,7 @@ public class Popup2:MonoBehaviour{
 				int i;
 
 				// These are the flight targets for the five prize balls, stored as pairs (endX,
-				// endY). Ball i reads row[i*2] and row[i*2+1], so ball 2 flies to (-720... no, to
-				// (-720,170)? Ball 2 uses row[4] and row[5], which give (-690,0).
+				// endY). Ball i reads row[i*2] and row[i*2+1], so ball 2 flies to (-690,0).
 				int[] row = { -610, 300, -720, 170, -690, 0, -540, 0, -500, 170 };
 				
 				for (i = 0; i < 5; i++) {
@@ -587,8 +586,7 @@ public class Popup2:MonoBehaviour{
 		
 		for (int i = 0; i < 5; i++) {
 			// The five menu buttons are 100 units apart in unscaled y starting at 140, so 140, 40,
-			// -60, -160, -240... more exactly 140, 40, -60, -160, -260. Unlike the buttons further
-			// down, these positions are not multiplied by 1.4.
+			// -60, -160, -260. Unlike the buttons further down, these positions are not multiplied by 1.4.
 			Popup.comp.popupButton [i] = NuiButton.Create ("popupbutton", Example.comp.popupBlendRenderer, new Vector2 (0, y0 - (i * buttonSpacing)), "Button_Menu_An.png", "Button_Menu_An.png", "Button_Menu_An.png", 4);
 			Popup.comp.popupButton [i].upColour = Grid.popupbuttoncolup;
 			Popup.comp.popupButton [i].downColour = Grid.popupbuttoncoldown;
