@@ -13,7 +13,7 @@ public partial class Popup : MonoBehaviour
 	/// </summary>
 	public void processPopup ()
 	{
-		int a;
+		int purchasedtier;
 
 		Color highScoreColor = new Color ( 0f, 0.5f, 0f, 1f );
 
@@ -445,8 +445,8 @@ public partial class Popup : MonoBehaviour
 						}
 						else
 						{
-							int numtokensforfp = Dravevia.ConfigHandler.GetInt ( "NumTokensForTweet" );
-							twitterButtonText.text = "+" + numtokensforfp;
+							int numtokensfortweet = Dravevia.ConfigHandler.GetInt ( "NumTokensForTweet" );
+							twitterButtonText.text = "+" + numtokensfortweet;
 						}
 
 						break;
@@ -718,7 +718,7 @@ public partial class Popup : MonoBehaviour
 
 					case popupid.THEMED_SECTION_BEATEN:
 
-						string message3 = string.Empty;
+						string sectionsmessage = string.Empty;
 
 						Example.comp.setUpFlurryAnalyticsEvent ( Example.flurryEvent.FE_SECTION_COMPLETE );
 						facebookposttype = 0;
@@ -755,8 +755,8 @@ public partial class Popup : MonoBehaviour
 						}
 						else
 						{
-							int numtokensforfp = Dravevia.ConfigHandler.GetInt ( "NumTokensForTweet" );
-							twitterButtonText.text = "+" + numtokensforfp;
+							int numtokensfortweet = Dravevia.ConfigHandler.GetInt ( "NumTokensForTweet" );
+							twitterButtonText.text = "+" + numtokensfortweet;
 						}
 
 						xButton.hiddenRecursive = true;
@@ -785,24 +785,24 @@ public partial class Popup : MonoBehaviour
 						popupTitle.localPositionY = 85f;
 
 						popuptext2.hiddenRecursive = false;
-						int rr = PlayerProgress.GetNumberOfSectionsCompleted ();
+						int sectionscompleted = PlayerProgress.GetNumberOfSectionsCompleted ();
 						// There are 400 sections. Reaching 400 uses the final message, and exactly
 						// one uses the singular message, which overrides the count text.
-						if ( rr == 400 )
+						if ( sectionscompleted == 400 )
 						{
-							message3 = Dravevia.TextHandler.GetString("lastbeatenMess");
+							sectionsmessage = Dravevia.TextHandler.GetString("lastbeatenMess");
 						}
 						else
 						{
-							message3 = Dravevia.TextHandler.GetString("youvebeatenMess") + " " + rr + " " + Dravevia.TextHandler.GetString("sectionsMess") + " " + ( 400 - rr ) + " " + Dravevia.TextHandler.GetString("togoMess");
+							sectionsmessage = Dravevia.TextHandler.GetString("youvebeatenMess") + " " + sectionscompleted + " " + Dravevia.TextHandler.GetString("sectionsMess") + " " + ( 400 - sectionscompleted ) + " " + Dravevia.TextHandler.GetString("togoMess");
 						}
 
-						if ( rr == 1 )
+						if ( sectionscompleted == 1 )
 						{
-							message3 = Dravevia.TextHandler.GetString("MJyouvebeatensingleMess");
+							sectionsmessage = Dravevia.TextHandler.GetString("MJyouvebeatensingleMess");
 						}
 
-						popuptext2.text = message3;
+						popuptext2.text = sectionsmessage;
 						popuptext2.scale = new Vector2(0.46875f, 0.46875f);
 						popuptext2.localPositionY = -12.5f;
 						popuptext2.localPositionX = -165f;
@@ -923,11 +923,11 @@ public partial class Popup : MonoBehaviour
 						statsLabel[7].hidden = false;
 						// Level = quests beaten / 3 + offset. For example, 7 beaten with offset 1
 						// gives level 3 and the key "PCstatuslevel3Mess".
-						string aa = "PCstatuslevel" + ( PlayerProgress.GetNumberOfQuestsBeaten () / 3 + questgroupoffset ) + "Mess";
+						string levelkey = "PCstatuslevel" + ( PlayerProgress.GetNumberOfQuestsBeaten () / 3 + questgroupoffset ) + "Mess";
 
-						string bb = string.Empty + ( PlayerProgress.GetNumberOfQuestsBeaten () / 3 + questgroupoffset ) + ". " + Dravevia.TextHandler.GetString ( aa );
+						string leveltext = string.Empty + ( PlayerProgress.GetNumberOfQuestsBeaten () / 3 + questgroupoffset ) + ". " + Dravevia.TextHandler.GetString ( levelkey );
 
-						statsDataLabel[7].text = bb;
+						statsDataLabel[7].text = leveltext;
 						statsDataLabel[7].hidden = false;
 
 						statsPanel.hidden = false;
@@ -1391,33 +1391,33 @@ public partial class Popup : MonoBehaviour
 
 
 						popuptext2.hiddenRecursive = false;
-						string result2 = Achievements.comp.achievements[currentAchievement].title;
-						popuptext2.text = Dravevia.TextHandler.GetString ( result2 );
+						string achievementkey = Achievements.comp.achievements[currentAchievement].title;
+						popuptext2.text = Dravevia.TextHandler.GetString ( achievementkey );
 						popuptext2.scale = new Vector2(0.84f,0.84f);
 						popuptext2.localPositionY = 196f;
 
 						popuptext3.hiddenRecursive = false;
-						result2 = Achievements.comp.achievements[currentAchievement].task2;
-						popuptext3.text = Dravevia.TextHandler.GetString ( result2 );
+						achievementkey = Achievements.comp.achievements[currentAchievement].task2;
+						popuptext3.text = Dravevia.TextHandler.GetString ( achievementkey );
 						popuptext3.scale = new Vector2(0.7f,0.7f);
 
 						// post achievement to game circle/other.
 						string[] achievementList = new string[] {   "wbmj_ach_upandrunning","wbmj_ach_easyexpert","wbmj_ach_squareeyes","wbmj_ach_quizexplorer","wbmj_ach_mediummaster","wbmj_ach_sectionmaster",
 							"wbmj_ach_chargingahead","wbmj_ach_headofhard","wbmj_ach_surprise","wbmj_ach_sectionexpert"
 						};
-						int num = 0;
-						// The loop leaves num equal to currentAchievement clamped to 0–20. It
+						int achievementindex = 0;
+						// The loop leaves achievementindex equal to currentAchievement clamped to 0–20. It
 						// indexes both the id list and the percentage table.
 						for ( int ii = 0; ii < 20; ii++ )
 						{
 							if ( ii < currentAchievement )
 							{
-								num++;
+								achievementindex++;
 							}
 						}
 						// Refreshes achievementPerCent before the value is reported.
 						Achievements.comp.getAchievementPerCent ();
-						SocialGamingManager.system.ReportAchievement ( achievementList[num],Achievements.achievementPerCent[num] );
+						SocialGamingManager.system.ReportAchievement ( achievementList[achievementindex],Achievements.achievementPerCent[achievementindex] );
 
 						break;
 
@@ -1666,19 +1666,19 @@ public partial class Popup : MonoBehaviour
 								// When the last ball lands, five tiles are drawn.
 								if ( ballData[4].status >= 1 )
 								{
-									bool notdoneyet = false;
-									int num = 0;
-									int num2 = 0;
+									bool alldrawn = false;
+									int tileid = 0;
+									int numdrawn = 0;
 									bool used;
 									// Rejection sampling of five distinct ids from 0–143. It
 									// always ends, because only five of 144 are needed.
-									while ( !notdoneyet )
+									while ( !alldrawn )
 									{
-										num = UnityEngine.Random.Range ( 0, 144 );
+										tileid = UnityEngine.Random.Range ( 0, 144 );
 										used = false;
-										for ( i = 0; i < num2; i++ )
+										for ( i = 0; i < numdrawn; i++ )
 										{
-											if ( num == newTilePieces[i] )
+											if ( tileid == newTilePieces[i] )
 											{
 												used = true;
 												break;
@@ -1687,11 +1687,11 @@ public partial class Popup : MonoBehaviour
 
 										if ( !used )
 										{
-											newTilePieces[num2] = num;
-											num2++;
-											if ( num2 == 5 )
+											newTilePieces[numdrawn] = tileid;
+											numdrawn++;
+											if ( numdrawn == 5 )
 											{
-												notdoneyet = true;
+												alldrawn = true;
 											}
 										}
 									}
@@ -1705,14 +1705,14 @@ public partial class Popup : MonoBehaviour
 										FrontEnd.comp.ChangeMahjongTileStylePanel ( 4 );
 									}
 
-									// Despite its name, numtilesowned counts drawn tiles the
+									// numtilesnotowned counts drawn tiles the
 									// player does not own yet.
-									int numtilesowned = 0;
+									int numtilesnotowned = 0;
 									for ( i = 0; i < 5; i++ )
 									{
 										if ( PlayerProgress.GetTilesetOwned ( newTilePieces[i] ) == false )
 										{
-											numtilesowned++;
+											numtilesnotowned++;
 										}
 									}
 
@@ -1720,30 +1720,30 @@ public partial class Popup : MonoBehaviour
 									// draws are duplicates, one random slot is replaced by a
 									// uniformly chosen unowned tile. If every tile is already
 									// owned, the range is empty and no slot is replaced.
-									if ( ( PlayerProgress.NumTournamentGamesPlayed >= PlayerProgress.NumGamesPlayedToDefoGetNewTile ) && ( numtilesowned == 0 ) )
+									if ( ( PlayerProgress.NumTournamentGamesPlayed >= PlayerProgress.NumGamesPlayedToDefoGetNewTile ) && ( numtilesnotowned == 0 ) )
 									{
-										int lucky = UnityEngine.Random.Range ( 0, 5 );
-										numtilesowned = 0;
+										int replacedslot = UnityEngine.Random.Range ( 0, 5 );
+										numtilesnotowned = 0;
 										for ( i = 0; i < 144; i++ )
 										{
 											if ( PlayerProgress.GetTilesetOwned ( i ) == false )
 											{
-												numtilesowned++;
+												numtilesnotowned++;
 											}
 										}
-										int banana = UnityEngine.Random.Range ( 0, numtilesowned );
-										int speedo = 0;
+										int unownedpick = UnityEngine.Random.Range ( 0, numtilesnotowned );
+										int unownedseen = 0;
 
 										for ( i = 0; i < 144; i++ )
 										{
 											if ( PlayerProgress.GetTilesetOwned ( i ) == false )
 											{
-												if ( speedo == banana )
+												if ( unownedseen == unownedpick )
 												{
-													newTilePieces[lucky] = i;
+													newTilePieces[replacedslot] = i;
 													break;
 												}
-												speedo++;
+												unownedseen++;
 											}
 										}
 									}
@@ -1886,16 +1886,16 @@ public partial class Popup : MonoBehaviour
 										// immediately instead.
 										if ( PlayerProgress.GetTilesetOwned ( newTilePieces[i] ) == false )
 										{
-											float pingpong = ballData[i].time;
+											float flighttime = ballData[i].time;
 
-											pingpong += UnityEngine.Time.deltaTime;
+											flighttime += UnityEngine.Time.deltaTime;
 
-											if ( pingpong >= ballData[i].duration )
+											if ( flighttime >= ballData[i].duration )
 											{
-												pingpong = ballData[i].duration;
+												flighttime = ballData[i].duration;
 											}
 
-											float jpoint = pingpong / ballData[i].duration;
+											float jpoint = flighttime / ballData[i].duration;
 
 											int startx = ballData[i].startX;
 											int endx = ballData[i].endX;
@@ -1951,7 +1951,7 @@ public partial class Popup : MonoBehaviour
 											FrontEnd.comp.mahjongprizetiles[i].transform.localPosition = ll3;
 											FrontEnd.comp.mahjongprizetiles[i].size = ll2;
 
-											ballData[i].time = pingpong;
+											ballData[i].time = flighttime;
 											// On arrival the scales are swapped so the status-6
 											// pulse grows from the grid size and restores to it.
 											if ( ballData[i].time == comp.ballData[i].duration )
@@ -2243,11 +2243,11 @@ public partial class Popup : MonoBehaviour
 									// 144-tile grid, 16 per row, 9 rows at half scale. Columns
 									// start at x = −215 in steps of 50; rows start at y = 215 in
 									// steps of 70.
-									float yy = 370f * SquareSpacing;
-									float xx = -135f;
+									float xoffset = 370f * SquareSpacing;
+									float yoffset = -135f;
 
-									float x = -800f * SquareSpacing + yy;
-									float y = 840f * SquareSpacing + xx;
+									float x = -800f * SquareSpacing + xoffset;
+									float y = 840f * SquareSpacing + yoffset;
 
 									Color jj = Color.white;
 
@@ -2255,7 +2255,7 @@ public partial class Popup : MonoBehaviour
 									{
 										if ( ( jei % 16 ) == 0 )
 										{
-											x = -800f * SquareSpacing + yy;
+											x = -800f * SquareSpacing + xoffset;
 											y -= 140f * SquareSpacing;
 										}
 
@@ -2330,23 +2330,23 @@ public partial class Popup : MonoBehaviour
 						secondsincemidnightchallenge = 86400 - secondsincemidnightchallenge;
 						challengetext2.text = FrontEnd.comp.makeatimestring ( secondsincemidnightchallenge, 0 );
 
-						Color nurgle = challengebutton2label1.colour;
+						Color labelcolour = challengebutton2label1.colour;
 
 						// The second play option needs a non-Tapjoy video ad; without one it is
 						// locked and dimmed to 50%.
 						if ( VideoAdCascade.instance.IsAVideoAdAvailableNoTapJoy () == false )
 						{
 							playchallenge2button.locked = true;
-							nurgle.a = 0.5f;
+							labelcolour.a = 0.5f;
 						}
 						else
 						{
 							playchallenge2button.locked = false;
-							nurgle.a = 1f;
+							labelcolour.a = 1f;
 						}
 
-						challengebutton2label1.colour = nurgle;
-						challengebutton2label2.colour = nurgle;
+						challengebutton2label1.colour = labelcolour;
+						challengebutton2label2.colour = labelcolour;
 						break;
 
 					case popupid.MORE_GAMES:
@@ -2479,10 +2479,10 @@ public partial class Popup : MonoBehaviour
 								popupMenuArray[popupMenuArrayIndex] = popupid.PURCHASE_TOKENS_SUCCESS;
 								popupStatus = popupstatus.GOTO_MENU;
 
-								int ll = Exchange.comp.GetTokensForItemNumber ( whichTokenPack );
-								PlayerProgress.SetTokens ( PlayerProgress.GetTokens () + ll );
+								int numtokens = Exchange.comp.GetTokensForItemNumber ( whichTokenPack );
+								PlayerProgress.SetTokens ( PlayerProgress.GetTokens () + numtokens );
 								PlayerProgress.AddtolifetimeIAPvalue ( Exchange.comp.GetIntegerPriceTierForTokensPackNumber ( whichTokenPack ) );
-								PlayerProgress.LogTokensPurchase ( ll );
+								PlayerProgress.LogTokensPurchase ( numtokens );
 
 								// Any paid purchase also turns adverts off and forces a save.
 								PlayerProgress.SetNoAdverts ();
@@ -2512,12 +2512,12 @@ public partial class Popup : MonoBehaviour
 								popupMenuArray[popupMenuArrayIndex] = popupid.PURCHASE_COINS_SUCCESS;
 								popupStatus = popupstatus.GOTO_MENU;
 
-								int ll = Exchange.comp.GetCoinsForItemNumber ( whichCoinPack );
+								int numcoins = Exchange.comp.GetCoinsForItemNumber ( whichCoinPack );
 
-								PlayerProgress.SetCoins ( PlayerProgress.GetCoins () + ll );
+								PlayerProgress.SetCoins ( PlayerProgress.GetCoins () + numcoins );
 								PlayerProgress.SetCoinsShowing ( PlayerProgress.GetCoins () );
 								PlayerProgress.AddtolifetimeIAPvalue ( Exchange.comp.GetIntegerPriceTierForCoinsPackNumber ( whichCoinPack ) );
-								PlayerProgress.LogCoinsPurchase ( ll );
+								PlayerProgress.LogCoinsPurchase ( numcoins );
 
 								PlayerProgress.SetNoAdverts ();
 								PlayerProgress.ForcePrefsSave ();
@@ -2538,10 +2538,10 @@ public partial class Popup : MonoBehaviour
 							// targets the end of the final sale day.
 							int n = ( PlayerProgress.SaleEndDate + 1 ) * 86400;
 							System.DateTime today = System.DateTime.Now;
-							int secondsincemidnight = ( 10000 * today.Year + 100 * today.Month + today.Day ) * 86400
+							int nowstamp = ( 10000 * today.Year + 100 * today.Month + today.Day ) * 86400
 								+ today.TimeOfDay.Hours * 3600 + today.TimeOfDay.Minutes * 60 + today.TimeOfDay.Seconds;
 
-							n -= secondsincemidnight;
+							n -= nowstamp;
 							popuptext3.text = FrontEnd.comp.makeatimestring ( n, 0 );
 							popuptext3.hiddenRecursive = false;
 							popuptext3.localPositionY = -322f;
@@ -2609,10 +2609,10 @@ public partial class Popup : MonoBehaviour
 
 							int n = ( PlayerProgress.SaleEndDate + 1 ) * 86400;
 							System.DateTime today = System.DateTime.Now;
-							int secondsincemidnight = ( 10000 * today.Year + 100 * today.Month + today.Day ) * 86400
+							int nowstamp = ( 10000 * today.Year + 100 * today.Month + today.Day ) * 86400
 								+ today.TimeOfDay.Hours * 3600 + today.TimeOfDay.Minutes * 60 + today.TimeOfDay.Seconds;
 
-							n -= secondsincemidnight;
+							n -= nowstamp;
 							popuptext3.text = FrontEnd.comp.makeatimestring ( n, 1 );
 							popuptext3.hiddenRecursive = false;
 							popuptext3.localPositionY = -250f;
@@ -2633,13 +2633,13 @@ public partial class Popup : MonoBehaviour
 
 					case popupid.STORE_TOKENS:
 
-						int bcount = PlayerProgress.GetVungleRewardedAdsPriority ();
-						bcount += PlayerProgress.GetFlurryRewardedAdsPriority ();
-						bcount += PlayerProgress.GetUnityRewardedAdsPriority ();
+						int adpriority = PlayerProgress.GetVungleRewardedAdsPriority ();
+						adpriority += PlayerProgress.GetFlurryRewardedAdsPriority ();
+						adpriority += PlayerProgress.GetUnityRewardedAdsPriority ();
 
 						// The token count-down text is set only when at least one rewarded-ad
 						// provider has a priority above 0.
-						if ( bcount > 0 )
+						if ( adpriority > 0 )
 						{
 							int myadverts = PlayerProgress.GetAdvertsNeededToGetAToken ();
 							myadverts -= PlayerProgress.GetAdvertsWatchedCount ();
@@ -2736,8 +2736,8 @@ public partial class Popup : MonoBehaviour
 								rattlecount -= UnityEngine.Time.deltaTime;
 								if ( rattlecount < 0f )
 								{
-									int alfi = TextDataCreator.GetIntRandomRange ( 1, 4 );
-									string r = "nut_pickup" + alfi;
+									int roll = TextDataCreator.GetIntRandomRange ( 1, 4 );
+									string r = "nut_pickup" + roll;
 									Sfx.instance.Play ( r );
 									rattlecount = 0.05f;
 								}
@@ -2922,11 +2922,11 @@ public partial class Popup : MonoBehaviour
 							rattlecount -= UnityEngine.Time.deltaTime;
 							if ( rattlecount < 0f )
 							{
-								int alfi = TextDataCreator.GetIntRandomRange ( 1, 4 );
-								string r = "nut_pickup" + alfi;
+								int roll = TextDataCreator.GetIntRandomRange ( 1, 4 );
+								string r = "nut_pickup" + roll;
 								Sfx.instance.Play ( r );
-								alfi = TextDataCreator.GetIntRandomRange ( 1, 10 );
-								rattlecount = 0.1f + ( (float)alfi / 100f );
+								roll = TextDataCreator.GetIntRandomRange ( 1, 10 );
+								rattlecount = 0.1f + ( (float)roll / 100f );
 							}
 							if ( rattlecount > 0.3f )
 							{
@@ -2981,11 +2981,11 @@ public partial class Popup : MonoBehaviour
 								rattlecount -= UnityEngine.Time.deltaTime;
 								if ( rattlecount < 0f )
 								{
-									int alfi = TextDataCreator.GetIntRandomRange ( 1, 4 );
-									string r = "nut_pickup" + alfi;
+									int roll = TextDataCreator.GetIntRandomRange ( 1, 4 );
+									string r = "nut_pickup" + roll;
 									Sfx.instance.Play ( r );
-									alfi = TextDataCreator.GetIntRandomRange ( 1, 10 );
-									rattlecount = 0.1f + ( (float)alfi / 100f );
+									roll = TextDataCreator.GetIntRandomRange ( 1, 10 );
+									rattlecount = 0.1f + ( (float)roll / 100f );
 								}
 								if ( rattlecount > 0.3f )
 								{
@@ -3013,11 +3013,11 @@ public partial class Popup : MonoBehaviour
 								rattlecount -= UnityEngine.Time.deltaTime;
 								if ( rattlecount < 0f )
 								{
-									int alfi = TextDataCreator.GetIntRandomRange ( 1, 4 );
-									string r = "nut_pickup" + alfi;
+									int roll = TextDataCreator.GetIntRandomRange ( 1, 4 );
+									string r = "nut_pickup" + roll;
 									Sfx.instance.Play ( r );
-									alfi = TextDataCreator.GetIntRandomRange ( 1, 10 );
-									rattlecount = 0.05f + ( (float)alfi / 200f );
+									roll = TextDataCreator.GetIntRandomRange ( 1, 10 );
+									rattlecount = 0.05f + ( (float)roll / 200f );
 								}
 								if ( rattlecount > 0.3f )
 								{
@@ -3048,10 +3048,10 @@ public partial class Popup : MonoBehaviour
 									mark2 = ( 3f - rewardjigglestatus ) * 2.5f;
 									mark2 = UnityEngine.Mathf.Sin ( mark2 ) * 120f;
 
-									int speedo = PlayerProgress.GetTokens ();
+									int tokensheld = PlayerProgress.GetTokens ();
 									// The gift is tokens while the player holds fewer than 60,
 									// otherwise coins.
-									if ( speedo < 60 )
+									if ( tokensheld < 60 )
 									{
 										bonusreward = giftboxtokensreward;
 									}
@@ -3193,7 +3193,7 @@ public partial class Popup : MonoBehaviour
 							mark = mark2;
 							mark /= 24f;
 							mark += 0.3f;
-							float speedo = mark;
+							float pulsealpha = mark;
 
 							quest1background.hiddenRecursive = false;
 
@@ -3218,7 +3218,7 @@ public partial class Popup : MonoBehaviour
 							Color xxx = quest1background.upColour;
 							if ( ( questtodelete % 3 ) == 0 )
 							{
-								xxx.a = speedo;
+								xxx.a = pulsealpha;
 							}
 							else
 							{
@@ -3248,7 +3248,7 @@ public partial class Popup : MonoBehaviour
 							xxx = quest2background.upColour;
 							if ( ( questtodelete % 3 ) == 1 )
 							{
-								xxx.a = speedo;
+								xxx.a = pulsealpha;
 							}
 							else
 							{
@@ -3279,7 +3279,7 @@ public partial class Popup : MonoBehaviour
 							xxx = quest3background.upColour;
 							if ( ( questtodelete % 3 ) == 2 )
 							{
-								xxx.a = speedo;
+								xxx.a = pulsealpha;
 							}
 							else
 							{
@@ -3520,11 +3520,11 @@ public partial class Popup : MonoBehaviour
 									// By this point the count includes the new group, so the
 									// offset is always 1.
 									int questgroupoffset = 1;
-									string aa = "PCstatuslevel" + ( PlayerProgress.GetNumberOfQuestsBeaten () / 3 + questgroupoffset ) + "Mess";
+									string levelkey = "PCstatuslevel" + ( PlayerProgress.GetNumberOfQuestsBeaten () / 3 + questgroupoffset ) + "Mess";
 
-									string bb = string.Empty + ( PlayerProgress.GetNumberOfQuestsBeaten () / 3 + questgroupoffset ) + ". " + Dravevia.TextHandler.GetString ( aa );
+									string leveltext = string.Empty + ( PlayerProgress.GetNumberOfQuestsBeaten () / 3 + questgroupoffset ) + ". " + Dravevia.TextHandler.GetString ( levelkey );
 
-									statsDataLabel[7].text = bb;
+									statsDataLabel[7].text = leveltext;
 
 									eggs = statsDataLabel[7].colour;
 									timer = popupTimer - 9.5f;
@@ -3557,8 +3557,8 @@ public partial class Popup : MonoBehaviour
 									twitterButton.localPositionY = -371f;
 									twitterButtonText.hidden = false;
 									twitterButtonPicture.hidden = false;
-									numtokensforfp = Dravevia.ConfigHandler.GetInt ( "NumTokensForQuestTweet" );
-									twitterButtonText.text = "+" + numtokensforfp;
+									int numtokensfortweet = Dravevia.ConfigHandler.GetInt ( "NumTokensForQuestTweet" );
+									twitterButtonText.text = "+" + numtokensfortweet;
 								}
 							}
 						}
@@ -3714,11 +3714,11 @@ public partial class Popup : MonoBehaviour
 						{
 							//make boxes
 							float SquareSpacing = 0.5f;
-							float yy = 370f * SquareSpacing;
-							float xx = -135f;
+							float xoffset = 370f * SquareSpacing;
+							float yoffset = -135f;
 
-							float x = -800f * SquareSpacing + yy;
-							float y = 840f * SquareSpacing + xx;
+							float x = -800f * SquareSpacing + xoffset;
+							float y = 840f * SquareSpacing + yoffset;
 
 							Color jj = Color.white;
 
@@ -3726,7 +3726,7 @@ public partial class Popup : MonoBehaviour
 							{
 								if ( ( jei % 16 ) == 0 )
 								{
-									x = -800f * SquareSpacing + yy;
+									x = -800f * SquareSpacing + xoffset;
 									y -= 140f * SquareSpacing;
 								}
 
@@ -4003,12 +4003,12 @@ public partial class Popup : MonoBehaviour
 						popupLabel2[0].text = string.Empty + ( packAmount + packExtra ) + " " + Dravevia.TextHandler.GetString("coinsMess");
 						popupLabel2[0].scale = new Vector2 ( 0.518f,0.518f);
 
-						a = Exchange.comp.GetIntegerPriceTierForCoinsPackNumber ( whichCoinPack );
+						purchasedtier = Exchange.comp.GetIntegerPriceTierForCoinsPackNumber ( whichCoinPack );
 
 						// Tier 1 packs are excluded from sale and offer bonuses. Others show
 						// amount + amount·percent / 100, truncated; for example, 250 at 30% gives
 						// 325.
-						if ( a != 1 )
+						if ( purchasedtier != 1 )
 						{
 							if ( Exchange.comp.AreCoinsOnSale () || Exchange.comp.AreCoinsOnSpecialOffer () )
 							{
@@ -4073,9 +4073,9 @@ public partial class Popup : MonoBehaviour
 						popupLabel2[0].text = string.Empty + ( packAmount + packExtra ) + " " + Dravevia.TextHandler.GetString("tokensMess");
 						popupLabel2[0].scale = new Vector2 ( 0.518f,0.518f);
 
-						a = Exchange.comp.GetIntegerPriceTierForTokensPackNumber ( whichTokenPack );
+						purchasedtier = Exchange.comp.GetIntegerPriceTierForTokensPackNumber ( whichTokenPack );
 
-						if ( a != 1 )
+						if ( purchasedtier != 1 )
 						{
 							if ( Exchange.comp.AreTokensOnSale () || Exchange.comp.AreTokensOnSpecialOffer () )
 							{
@@ -4227,12 +4227,12 @@ public partial class Popup : MonoBehaviour
 						{
 							if ( VideoAdCascade.instance.IsAVideoAdAvailable () == true )
 							{
-								string yy = Dravevia.TextHandler.GetString("watchadextraMess");
+								string offertext = Dravevia.TextHandler.GetString("watchadextraMess");
 								Main.rewardscreenrewardedadTokensToGive = PlayerProgress.GetRewardScreenRewardTokens ();
-								yy = yy + " " + Main.rewardscreenrewardedadTokensToGive;
-								yy += Dravevia.TextHandler.GetString("extrafreetokensMess");
+								offertext = offertext + " " + Main.rewardscreenrewardedadTokensToGive;
+								offertext += Dravevia.TextHandler.GetString("extrafreetokensMess");
 
-								rewardwatchadvertText.text = yy;
+								rewardwatchadvertText.text = offertext;
 								offerrewardedadbonus = true;
 							}
 						}
@@ -4477,34 +4477,34 @@ public partial class Popup : MonoBehaviour
 							noadvertsPicture.hiddenRecursive = false;
 						}
 
-						float eggs = 136f;
-						float eggs2 = -92f;
+						float toprowy = 136f;
+						float bottomrowy = -92f;
 						if ( PlayerProgress.GetNoAdverts () == 0 )
 						{
 							noadvertsPicture.hiddenRecursive = false;
-							eggs = 112f;
-							eggs2 = -106f;
+							toprowy = 112f;
+							bottomrowy = -106f;
 						}
 
 						comp.storeboxbuttoncontainer[0].localPositionX = -210f;
-						comp.storeboxbuttoncontainer[0].localPositionY = eggs * 1.4f;
+						comp.storeboxbuttoncontainer[0].localPositionY = toprowy * 1.4f;
 						comp.storeboxbuttoncontainer[1].localPositionX = 210f;
-						comp.storeboxbuttoncontainer[1].localPositionY = eggs * 1.4f;
+						comp.storeboxbuttoncontainer[1].localPositionY = toprowy * 1.4f;
 						comp.storeboxbuttoncontainer[2].localPositionX = -210f;
-						comp.storeboxbuttoncontainer[2].localPositionY = eggs2 * 1.4f;
+						comp.storeboxbuttoncontainer[2].localPositionY = bottomrowy * 1.4f;
 						comp.storeboxbuttoncontainer[3].localPositionX = 210f;
-						comp.storeboxbuttoncontainer[3].localPositionY = eggs2 * 1.4f;
+						comp.storeboxbuttoncontainer[3].localPositionY = bottomrowy * 1.4f;
 
 						// With 1 or 3 packs the first is centred on top and the rest fill the
 						// lower row.
 						if ( ( Exchange.comp.HowManyCoinsItems () == 1 ) || ( Exchange.comp.HowManyCoinsItems () == 3 ) )
 						{
 							comp.storeboxbuttoncontainer[0].localPositionX = 0f;
-							comp.storeboxbuttoncontainer[0].localPositionY = eggs * 1.4f;
+							comp.storeboxbuttoncontainer[0].localPositionY = toprowy * 1.4f;
 							comp.storeboxbuttoncontainer[1].localPositionX = -210f;
-							comp.storeboxbuttoncontainer[1].localPositionY = eggs2 * 1.4f;
+							comp.storeboxbuttoncontainer[1].localPositionY = bottomrowy * 1.4f;
 							comp.storeboxbuttoncontainer[2].localPositionX = 210f;
-							comp.storeboxbuttoncontainer[2].localPositionY = eggs2 * 1.4f;
+							comp.storeboxbuttoncontainer[2].localPositionY = bottomrowy * 1.4f;
 						}
 						for ( int i5 = 0; i5 < Exchange.comp.HowManyCoinsItems (); i5++ )
 						{
@@ -4512,7 +4512,7 @@ public partial class Popup : MonoBehaviour
 
 							tokenstoreboxButton[i5].hidden = true;
 
-							int wendy = Exchange.comp.GetIntegerPriceTierForCoinsPackNumber ( i5 );
+							int pricetier = Exchange.comp.GetIntegerPriceTierForCoinsPackNumber ( i5 );
 
 							if ( Example.comp.doWeHaveOurProducts () == false )
 							{
@@ -4579,7 +4579,7 @@ public partial class Popup : MonoBehaviour
 								strikethrough2[i5].hidden = true;
 							}
 
-							string fff = string.Empty;
+							string formattedprice = string.Empty;
 
 							aa = Exchange.comp.GetItemIDForCoinsPackNumber ( i5 );
 
@@ -4590,7 +4590,7 @@ public partial class Popup : MonoBehaviour
 									Toolbox.Try.CatchArgumentOutOfRangeException<IAP.Product> ( "1", Example.comp.allProducts, k, true );
 									if ( aa == Example.comp.allProducts[k].id )
 									{
-										fff = Example.comp.allProducts[k].formattedPrice;
+										formattedprice = Example.comp.allProducts[k].formattedPrice;
 										break;
 									}
 								}
@@ -4602,20 +4602,20 @@ public partial class Popup : MonoBehaviour
 							}
 							else
 							{
-								storebuybuttonText[i5].text = fff;
+								storebuybuttonText[i5].text = formattedprice;
 								if ( Exchange.comp.AreCoinsOnSale () || Exchange.comp.AreCoinsOnSpecialOffer () )
 								{
 									int amount = Exchange.comp.GetBaseAmountForCoinsPackNumber ( i5 ) + Exchange.comp.GetExtraFreeForCoinsPackNumber ( i5 );
 
 									// Tier 1 never takes the bonus. Other tiers add percent
 									// truncated by integer division and show the strike-through.
-									if ( wendy != 1 )
+									if ( pricetier != 1 )
 									{
 										amount += amount * Exchange.comp.GetCoinsBonusPercentage () / 100;
 										strikethrough2[i5].hidden = false;
 									}
 
-									string bb = string.Empty + amount + " " + Dravevia.TextHandler.GetString("coinsMess") + " " + fff;
+									string bb = string.Empty + amount + " " + Dravevia.TextHandler.GetString("coinsMess") + " " + formattedprice;
 									storebuybuttonText[i5].text = bb;
 								}
 							}
@@ -4635,7 +4635,7 @@ public partial class Popup : MonoBehaviour
 
 							storeboxline1Text[i5].localPositionY = 109.2f;
 
-							if ( wendy == 1 )
+							if ( pricetier == 1 )
 							{
 								if ( Example.GetLanguageEnum() == Example.lang.FRENCH )
 								{
@@ -4645,7 +4645,7 @@ public partial class Popup : MonoBehaviour
 
 							// Tier 10 gets the best-value badge. A sale or offer badge set
 							// afterwards replaces it.
-							if ( wendy == 10 )
+							if ( pricetier == 10 )
 							{
 								saleLabelPicture[i5].hiddenRecursive = false;
 								saleLabelPicture[i5].localPositionX = storeboxbuttoncontainer[i5].localPositionX - 126f;
@@ -4654,7 +4654,7 @@ public partial class Popup : MonoBehaviour
 								saleLabelText[i5].localPositionY = 42f;
 							}
 
-							if ( Exchange.comp.AreCoinsOnSale () && wendy != 1 )
+							if ( Exchange.comp.AreCoinsOnSale () && pricetier != 1 )
 							{
 								saleLabelPicture[i5].hiddenRecursive = false;
 								saleLabelPicture[i5].localPositionX = storeboxbuttoncontainer[i5].localPositionX - 126f;
@@ -4663,7 +4663,7 @@ public partial class Popup : MonoBehaviour
 								saleLabelText[i5].localPositionY = 28f;
 							}
 
-							if ( Exchange.comp.AreCoinsOnSpecialOffer () && wendy != 1 )
+							if ( Exchange.comp.AreCoinsOnSpecialOffer () && pricetier != 1 )
 							{
 								saleLabelPicture[i5].hiddenRecursive = false;
 								saleLabelPicture[i5].localPositionX = storeboxbuttoncontainer[i5].localPositionX - 126f;
@@ -4742,32 +4742,32 @@ public partial class Popup : MonoBehaviour
 						popupID = popupMenuArray[popupMenuArrayIndex];
 						popupStatus = popupstatus.WAITING_FOR_INPUT;
 
-						eggs = 136f;
-						eggs2 = -92f;
+						toprowy = 136f;
+						bottomrowy = -92f;
 						if ( PlayerProgress.GetNoAdverts () == 0 )
 						{
 							noadvertsPicture.hiddenRecursive = false;
-							eggs = 112f;
-							eggs2 = -106f;
+							toprowy = 112f;
+							bottomrowy = -106f;
 						}
 
 						comp.storeboxbuttoncontainer[0].localPositionX = -210f;
-						comp.storeboxbuttoncontainer[0].localPositionY = eggs * 1.4f;
+						comp.storeboxbuttoncontainer[0].localPositionY = toprowy * 1.4f;
 						comp.storeboxbuttoncontainer[1].localPositionX = 210f;
-						comp.storeboxbuttoncontainer[1].localPositionY = eggs * 1.4f;
+						comp.storeboxbuttoncontainer[1].localPositionY = toprowy * 1.4f;
 						comp.storeboxbuttoncontainer[2].localPositionX = -210f;
-						comp.storeboxbuttoncontainer[2].localPositionY = eggs2 * 1.4f;
+						comp.storeboxbuttoncontainer[2].localPositionY = bottomrowy * 1.4f;
 						comp.storeboxbuttoncontainer[3].localPositionX = 210f;
-						comp.storeboxbuttoncontainer[3].localPositionY = eggs2 * 1.4f;
+						comp.storeboxbuttoncontainer[3].localPositionY = bottomrowy * 1.4f;
 
 						if ( ( Exchange.comp.HowManyTokensItems () == 1 ) || ( Exchange.comp.HowManyTokensItems () == 3 ) )
 						{
 							comp.storeboxbuttoncontainer[0].localPositionX = 0f;
-							comp.storeboxbuttoncontainer[0].localPositionY = eggs * 1.4f;
+							comp.storeboxbuttoncontainer[0].localPositionY = toprowy * 1.4f;
 							comp.storeboxbuttoncontainer[1].localPositionX = -210f;
-							comp.storeboxbuttoncontainer[1].localPositionY = eggs2 * 1.4f;
+							comp.storeboxbuttoncontainer[1].localPositionY = bottomrowy * 1.4f;
 							comp.storeboxbuttoncontainer[2].localPositionX = 210f;
-							comp.storeboxbuttoncontainer[2].localPositionY = eggs2 * 1.4f;
+							comp.storeboxbuttoncontainer[2].localPositionY = bottomrowy * 1.4f;
 						}
 						for ( int i5 = 0; i5 < Exchange.comp.HowManyTokensItems (); i5++ )
 						{
@@ -4775,7 +4775,7 @@ public partial class Popup : MonoBehaviour
 
 							coinstoreboxButton[i5].hidden = true;
 
-							int wendy = Exchange.comp.GetIntegerPriceTierForTokensPackNumber ( i5 );
+							int pricetier = Exchange.comp.GetIntegerPriceTierForTokensPackNumber ( i5 );
 
 							if ( Example.comp.doWeHaveOurProducts () == false )
 							{
@@ -4821,7 +4821,7 @@ public partial class Popup : MonoBehaviour
 								strikethrough2[i5].hidden = true;
 							}
 
-							string fff = string.Empty;
+							string formattedprice = string.Empty;
 
 							aa = Exchange.comp.GetItemIDForTokensPackNumber ( i5 );
 
@@ -4833,7 +4833,7 @@ public partial class Popup : MonoBehaviour
 
 									if ( aa == Example.comp.allProducts[k].id )
 									{
-										fff = Example.comp.allProducts[k].formattedPrice;
+										formattedprice = Example.comp.allProducts[k].formattedPrice;
 										break;
 									}
 								}
@@ -4845,25 +4845,25 @@ public partial class Popup : MonoBehaviour
 							}
 							else
 							{
-								storebuybuttonText[i5].text = fff;
+								storebuybuttonText[i5].text = formattedprice;
 								if ( Exchange.comp.AreTokensOnSale () || Exchange.comp.AreTokensOnSpecialOffer () )
 								{
 									int amount = Exchange.comp.GetBaseAmountForTokensPackNumber ( i5 ) + Exchange.comp.GetExtraFreeForTokensPackNumber ( i5 );
 
-									if ( wendy != 1 )
+									if ( pricetier != 1 )
 									{
 										amount += amount * Exchange.comp.GetTokensBonusPercentage () / 100;
 										strikethrough2[i5].hidden = false;
 									}
 
-									string bb = string.Empty + amount + " " + Dravevia.TextHandler.GetString("tokensMess") + " " + fff;
+									string bb = string.Empty + amount + " " + Dravevia.TextHandler.GetString("tokensMess") + " " + formattedprice;
 									storebuybuttonText[i5].text = bb;
 								}
 							}
 
 							storeboxline1Text[i5].localPositionY = 109.2f;
 
-							if ( wendy == 1 )
+							if ( pricetier == 1 )
 							{
 								if ( Example.GetLanguageEnum() == Example.lang.FRENCH )
 								{
@@ -4871,7 +4871,7 @@ public partial class Popup : MonoBehaviour
 								}
 							}
 
-							if ( wendy == 10 )
+							if ( pricetier == 10 )
 							{
 								saleLabelPicture[i5].hiddenRecursive = false;
 								saleLabelPicture[i5].localPositionX = storeboxbuttoncontainer[i5].localPositionX - 126f;
@@ -4879,7 +4879,7 @@ public partial class Popup : MonoBehaviour
 								saleLabelText[i5].text = Dravevia.TextHandler.GetString("bestvalueMess");
 								saleLabelText[i5].localPositionY = 42f;
 							}
-							if ( Exchange.comp.AreTokensOnSale () && wendy != 1 )
+							if ( Exchange.comp.AreTokensOnSale () && pricetier != 1 )
 							{
 								saleLabelPicture[i5].hiddenRecursive = false;
 								saleLabelPicture[i5].localPositionX = storeboxbuttoncontainer[i5].localPositionX - 126f;
@@ -4887,7 +4887,7 @@ public partial class Popup : MonoBehaviour
 								saleLabelText[i5].text = Dravevia.TextHandler.GetString("saleMess");
 								saleLabelText[i5].localPositionY = 28f;
 							}
-							if ( Exchange.comp.AreTokensOnSpecialOffer () && wendy != 1 )
+							if ( Exchange.comp.AreTokensOnSpecialOffer () && pricetier != 1 )
 							{
 								saleLabelPicture[i5].hiddenRecursive = false;
 								saleLabelPicture[i5].localPositionX = storeboxbuttoncontainer[i5].localPositionX - 126f;
@@ -5353,11 +5353,11 @@ public partial class Popup : MonoBehaviour
 						questMenuItemContainer.hiddenRecursive = false;
 
 						statsLabel[7].hidden = false;
-						string cc = "PCstatuslevel" + ( PlayerProgress.GetNumberOfQuestsBeaten () / 3 + 1 ) + "Mess";
+						string levelkey = "PCstatuslevel" + ( PlayerProgress.GetNumberOfQuestsBeaten () / 3 + 1 ) + "Mess";
 
-						string dd = string.Empty + ( PlayerProgress.GetNumberOfQuestsBeaten () / 3 + 1 ) + ". " + Dravevia.TextHandler.GetString ( cc );
+						string leveltext = string.Empty + ( PlayerProgress.GetNumberOfQuestsBeaten () / 3 + 1 ) + ". " + Dravevia.TextHandler.GetString ( levelkey );
 
-						statsDataLabel[7].text = dd;
+						statsDataLabel[7].text = leveltext;
 						statsDataLabel[7].hidden = false;
 
 						statsPanel.hidden = false;
@@ -5512,11 +5512,11 @@ public partial class Popup : MonoBehaviour
 						popuptext1.scale = new Vector2(0.7f,0.7f);
 						popuptext1.localPosition = new Vector2(-238f,-21f);
 
-						Color focton = Color.white;
-						focton.r = 0.92941177f;
-						focton.g = 0.2509804f;
-						focton.b = 0.35686275f;
-						popuptext1.colour = focton;
+						Color wordcolour = Color.white;
+						wordcolour.r = 0.92941177f;
+						wordcolour.g = 0.2509804f;
+						wordcolour.b = 0.35686275f;
+						popuptext1.colour = wordcolour;
 
 						if ( PlayerProgress.GetDoesPlayerOwnTrophy ( whichTrophySet * 3 + 1 ) == 1 )
 						{
@@ -5532,7 +5532,7 @@ public partial class Popup : MonoBehaviour
 						popuptext2.scale = new Vector2(0.7f,0.7f);
 						popuptext2.localPosition = new Vector2(238f,-21f);
 
-						popuptext2.colour = focton;
+						popuptext2.colour = wordcolour;
 
 						if ( PlayerProgress.GetDoesPlayerOwnTrophy ( whichTrophySet * 3 + 2 ) == 1 )
 						{
@@ -5548,7 +5548,7 @@ public partial class Popup : MonoBehaviour
 						popuptext3.scale = new Vector2(0.7f,0.7f);
 						popuptext3.localPosition = new Vector2(0f,-371f);
 
-						popuptext3.colour = focton;
+						popuptext3.colour = wordcolour;
 
 						popupStatus = popupstatus.WAITING_FOR_INPUT;
 						break;
@@ -5590,9 +5590,9 @@ public partial class Popup : MonoBehaviour
 						// column two.
 						for ( i = 0; i < 10; i++ )
 						{
-							int lulu = PlayerProgress.GetAchievementWon ( j2 );
+							int achievementwon = PlayerProgress.GetAchievementWon ( j2 );
 
-							if ( lulu == 1 )
+							if ( achievementwon == 1 )
 							{
 								achievements[i].trophyPic.textureIndex = 1;
 							}
@@ -5606,7 +5606,7 @@ public partial class Popup : MonoBehaviour
 							string taskKey = Achievements.comp.achievements[j2].task1;
 
 							achievements[i].textTitle.text = Dravevia.TextHandler.GetString ( titleKey );
-							if ( lulu == 1 )
+							if ( achievementwon == 1 )
 							{
 								achievements[i].textTitle.colour = white;
 								achievements[i].textTask.colour = white;
@@ -5617,11 +5617,11 @@ public partial class Popup : MonoBehaviour
 								achievements[i].textTask.colour = finalcompleted;
 							}
 
-							int aa = Achievements.achievementPerCent[i];
+							int percentdone = Achievements.achievementPerCent[i];
 
-							string xx = " (" + aa + "%)";
+							string percenttext = " (" + percentdone + "%)";
 
-							achievements[i].textTitle.text = achievements[i].textTitle.text + xx;
+							achievements[i].textTitle.text = achievements[i].textTitle.text + percenttext;
 							achievements[i].textTask.text = Dravevia.TextHandler.GetString ( taskKey );
 							achievements[i].trophyPic.localPositionY = from * 1.4f;
 
@@ -5698,9 +5698,9 @@ public partial class Popup : MonoBehaviour
 						statsDataLabel[4].text =  PlayerProgress.getNumberOfAchievements () + "/10";
 						statsDataLabel[5].text = PlayerProgress.getTimeString ();
 
-						cc = "PCstatuslevel" + ( PlayerProgress.GetNumberOfQuestsBeaten () / 3 + 1 ) + "Mess";
+						levelkey = "PCstatuslevel" + ( PlayerProgress.GetNumberOfQuestsBeaten () / 3 + 1 ) + "Mess";
 
-						statsDataLabel[7].text = string.Empty + ( PlayerProgress.GetNumberOfQuestsBeaten () / 3 + 1 ) + ". " + Dravevia.TextHandler.GetString ( cc );
+						statsDataLabel[7].text = string.Empty + ( PlayerProgress.GetNumberOfQuestsBeaten () / 3 + 1 ) + ". " + Dravevia.TextHandler.GetString ( levelkey );
 
 						statsMenuItemContainer.hiddenRecursive = false;
 						statsLabel[6].hiddenRecursive = true;
@@ -5767,14 +5767,14 @@ public partial class Popup : MonoBehaviour
 						popupID = popupMenuArray[popupMenuArrayIndex];
 						volumeContainer.hiddenRecursive = false;
 
-						float mm = Example.comp.musicVolume;
-						float nn = Example.comp.sfxVolume;
+						float musicvolume = Example.comp.musicVolume;
+						float sfxvolume = Example.comp.sfxVolume;
 
 						// The slider bar width scales with volume, 1.5 × the 0–1 value.
-						volume[0].slideBar.scale = new Vector2 ( mm * 1.5f, 1.54f );
-						volume[0].slider.currentValue = mm;
-						volume[1].slideBar.scale = new Vector2 ( nn * 1.5f, 1.54f );
-						volume[1].slider.currentValue = nn;
+						volume[0].slideBar.scale = new Vector2 ( musicvolume * 1.5f, 1.54f );
+						volume[0].slider.currentValue = musicvolume;
+						volume[1].slideBar.scale = new Vector2 ( sfxvolume * 1.5f, 1.54f );
+						volume[1].slider.currentValue = sfxvolume;
 
 						// Tile style --------------------------------------------------
 
