@@ -2737,8 +2737,7 @@ public partial class Popup : MonoBehaviour
 								if ( rattlecount < 0f )
 								{
 									int roll = TextDataCreator.GetIntRandomRange ( 1, 4 );
-									string r = "nut_pickup" + roll;
-									Sfx.instance.Play ( r );
+									Sfx.instance.Play ( "nut_pickup" + roll );
 									rattlecount = 0.05f;
 								}
 								if ( rattlecount > 0.1f )
@@ -2923,8 +2922,7 @@ public partial class Popup : MonoBehaviour
 							if ( rattlecount < 0f )
 							{
 								int roll = TextDataCreator.GetIntRandomRange ( 1, 4 );
-								string r = "nut_pickup" + roll;
-								Sfx.instance.Play ( r );
+								Sfx.instance.Play ( "nut_pickup" + roll );
 								roll = TextDataCreator.GetIntRandomRange ( 1, 10 );
 								rattlecount = 0.1f + ( (float)roll / 100f );
 							}
@@ -2982,8 +2980,7 @@ public partial class Popup : MonoBehaviour
 								if ( rattlecount < 0f )
 								{
 									int roll = TextDataCreator.GetIntRandomRange ( 1, 4 );
-									string r = "nut_pickup" + roll;
-									Sfx.instance.Play ( r );
+									Sfx.instance.Play ( "nut_pickup" + roll );
 									roll = TextDataCreator.GetIntRandomRange ( 1, 10 );
 									rattlecount = 0.1f + ( (float)roll / 100f );
 								}
@@ -3014,8 +3011,7 @@ public partial class Popup : MonoBehaviour
 								if ( rattlecount < 0f )
 								{
 									int roll = TextDataCreator.GetIntRandomRange ( 1, 4 );
-									string r = "nut_pickup" + roll;
-									Sfx.instance.Play ( r );
+									Sfx.instance.Play ( "nut_pickup" + roll );
 									roll = TextDataCreator.GetIntRandomRange ( 1, 10 );
 									rattlecount = 0.05f + ( (float)roll / 200f );
 								}
@@ -3071,8 +3067,7 @@ public partial class Popup : MonoBehaviour
 											PlayerProgress.IncreaseCoins ( bonusreward );
 											PlayerProgress.SetCoinsShowing ( PlayerProgress.GetCoins () );
 											Info.comp.UpDateVCText ();
-											string lk = Dravevia.TextHandler.GetString("coinsMess");
-											TreasureBoxBubbleText2.text = lk;
+											TreasureBoxBubbleText2.text = Dravevia.TextHandler.GetString("coinsMess");
 											TreasureBoxBubble.colour = Color.yellow;
 											for ( int ii = 0; ii < 20; ii++ )
 											{
@@ -3584,12 +3579,11 @@ public partial class Popup : MonoBehaviour
 							{
 								timer = 1.0f;
 							}
-							float timer2 = timer;
 							keith.a = timer;
 							popupButton[0].upColour = keith;
 
 							keith = popupLabel[0].colour;
-							keith.a = timer2;
+							keith.a = timer;
 							popupLabel[0].colour = keith;
 						}
 
@@ -3810,11 +3804,10 @@ public partial class Popup : MonoBehaviour
 
 						popuptext2.hiddenRecursive = false;
 
-						string hh = Dravevia.TextHandler.GetString("todaysallowance1Mess");
-						string allowanceText = hh;
-						hh = allowanceText + " " + Dravevia.ConfigHandler.GetInt ( "MaxWatchableAdvertsForFreeTokenPerDay" ) + " ";
-						hh += Dravevia.TextHandler.GetString("todaysallowance2Mess");
-						popuptext2.text = hh;
+						string allowanceText = Dravevia.TextHandler.GetString("todaysallowance1Mess");
+						allowanceText = allowanceText + " " + Dravevia.ConfigHandler.GetInt ( "MaxWatchableAdvertsForFreeTokenPerDay" ) + " ";
+						allowanceText += Dravevia.TextHandler.GetString("todaysallowance2Mess");
+						popuptext2.text = allowanceText;
 						popuptext2.localPositionY = 308f;
 						popuptext2.scale = new Vector2 ( 0.84f,0.84f);
 
@@ -3993,8 +3986,7 @@ public partial class Popup : MonoBehaviour
 						popupButton[0].locked = true;
 						popupLabel[0].scale = new Vector2 ( 0.7f,0.7f);
 
-						string ff = Exchange.comp.GetItemNameForCoinNumber ( whichCoinPack, 0 );
-						popupLabel[0].text = Dravevia.TextHandler.GetString ( ff );
+						popupLabel[0].text = Dravevia.TextHandler.GetString ( Exchange.comp.GetItemNameForCoinNumber ( whichCoinPack, 0 ) );
 
 						int packAmount = Exchange.comp.GetBaseAmountForCoinsPackNumber ( whichCoinPack );
 						int packExtra = Exchange.comp.GetExtraFreeForCoinsPackNumber ( whichCoinPack );
@@ -4063,8 +4055,7 @@ public partial class Popup : MonoBehaviour
 						popupButton[0].locked = true;
 						popupLabel[0].scale = new Vector2 ( 0.7f,0.7f);
 
-						string gg = Exchange.comp.GetItemNameForTokenNumber ( whichTokenPack, 0 );
-						popupLabel[0].text = Dravevia.TextHandler.GetString ( gg );
+						popupLabel[0].text = Dravevia.TextHandler.GetString ( Exchange.comp.GetItemNameForTokenNumber ( whichTokenPack, 0 ) );
 
 						packAmount = Exchange.comp.GetBaseAmountForTokensPackNumber ( whichTokenPack );
 						packExtra = Exchange.comp.GetExtraFreeForTokensPackNumber ( whichTokenPack );
