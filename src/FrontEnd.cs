@@ -417,7 +417,7 @@ public class FrontEnd : MonoBehaviour
                 }
             }
 
-            DealWithFlashLatPair();
+            DealWithFlashLastPair();
 
             PulseFreeTiles();
 
@@ -478,7 +478,7 @@ public class FrontEnd : MonoBehaviour
     /// With exactly one match left, flashes that pair every 8 seconds. ShowFreeTiles sets the first
     /// wait to 5 seconds.
     /// </summary>
-    void DealWithFlashLatPair()
+    void DealWithFlashLastPair()
     {
         if (numpairsavailable == 1 && countdowntoflashlastpair > 0f)
         {
@@ -1909,10 +1909,10 @@ public class FrontEnd : MonoBehaviour
 
                 if (numfreetiles < 50)
                 {
-                    Vector2 pico = highlightssize;
-                    pico.x *= actualscale * 0.975f;
-                    pico.y *= actualscale * 0.975f;
-                    highlights[numfreetiles].size = pico;
+                    Vector2 size = highlightssize;
+                    size.x *= actualscale * 0.975f;
+                    size.y *= actualscale * 0.975f;
+                    highlights[numfreetiles].size = size;
                     Vector3 want = mahjongtiles[i].transform.localPosition;
                     want.x += 8f * actualscale;
                     want.y += 9f * actualscale;
@@ -2084,23 +2084,23 @@ public class FrontEnd : MonoBehaviour
     {
         if (tilelayoutinfo[i].onoroff == 1)
         {
-            bool checkxpersabove = false;
+            bool nothingabove = false;
             int startxco, startyco, startzco;
             startxco = tilelayoutinfo[i].xco;
             startyco = tilelayoutinfo[i].yco;
             startzco = tilelayoutinfo[i].zco;
             if (startzco == 4)							// cant be higher than this
             {
-                checkxpersabove = true;
+                nothingabove = true;
             }
             else if (boardspacefree[startxco + (startyco * 40) + ((startzco + 1) * 20 * 40)] == true
                 && boardspacefree[startxco + 1 + (startyco * 40) + ((startzco + 1) * 20 * 40)] == true
                 && boardspacefree[startxco + ((startyco + 1) * 40) + ((startzco + 1) * 20 * 40)] == true
                 && boardspacefree[startxco + 1 + ((startyco + 1) * 40) + ((startzco + 1) * 20 * 40)] == true)
             {
-                checkxpersabove = true;
+                nothingabove = true;
             }
-            if (checkxpersabove == true)
+            if (nothingabove == true)
             {
                 if (startxco == 0)
                     return true;
@@ -2351,16 +2351,16 @@ public class FrontEnd : MonoBehaviour
     /// </summary>
     public void FindLowestTileCoord()
     {
-        float theYIndependantOfScale = 10000;
+        float lowesty = 10000;
         for (int i = 0; i < 144; ++i)
         {
             if (tilelayoutinfo[i].onoroff == 1)
             {
-                if (mahjongtiles[i].transform.localPosition.y < theYIndependantOfScale)
-                    theYIndependantOfScale = mahjongtiles[i].transform.localPosition.y;
+                if (mahjongtiles[i].transform.localPosition.y < lowesty)
+                    lowesty = mahjongtiles[i].transform.localPosition.y;
             }
         }
-        if (theYIndependantOfScale > -270f)
+        if (lowesty > -270f)
         {
             if (BanneradsPossible == false)
             {
@@ -2460,7 +2460,7 @@ public class FrontEnd : MonoBehaviour
     {
         float toxadd = lastactualxadd;
         float toyadd = lastactualyadd;
-        float actualscale = lastactualscale;
+        float tilescale = lastactualscale;
 
         float gotox = 0f;
         float gotoy = 0f;
@@ -2472,11 +2472,11 @@ public class FrontEnd : MonoBehaviour
             {
                 gotox = Popup.comp.popupContainer.localPositionX;
 
-                actualscale *= 0.8f;
+                tilescale *= 0.8f;
             }
             else
             {
-                actualscale *= 0.4f;
+                tilescale *= 0.4f;
 
                 gotoy = -40f;
 
@@ -2501,26 +2501,26 @@ public class FrontEnd : MonoBehaviour
             tempxty = tempxaddpos + tempyaddpos;
             tempxty /= 100f;
 
-            xadd *= 46f * actualscale;
-            xadd -= 920f * actualscale;
-            xadd += (46f * actualscale);
-            xadd += yadd * 2.5f * actualscale;
-            xadd += (toxadd * actualscale);
-            yadd *= -63f * actualscale;
-            yadd += 630f * actualscale;
-            yadd -= 63f * actualscale;
-            yadd -= toyadd * actualscale;
+            xadd *= 46f * tilescale;
+            xadd -= 920f * tilescale;
+            xadd += (46f * tilescale);
+            xadd += yadd * 2.5f * tilescale;
+            xadd += (toxadd * tilescale);
+            yadd *= -63f * tilescale;
+            yadd += 630f * tilescale;
+            yadd -= 63f * tilescale;
+            yadd -= toyadd * tilescale;
             yadd -= 96f;
-            xadd += (izadd * 10f * actualscale);
-            yadd += (izadd * 10f * actualscale);
+            xadd += (izadd * 10f * tilescale);
+            yadd += (izadd * 10f * tilescale);
             izadd = 100 - (izadd * 4f) - tempxty;
 
             mahjongtiles[i].transform.localPosition = new Vector3(xadd + gotox, yadd + gotoy, izadd);
 
-            Vector2 ayo = mahjongtilesSpritesSize[0];
-            ayo.x *= actualscale;
-            ayo.y *= actualscale;
-            mahjongtiles[i].size = ayo;
+            Vector2 tilesize = mahjongtilesSpritesSize[0];
+            tilesize.x *= tilescale;
+            tilesize.y *= tilescale;
+            mahjongtiles[i].size = tilesize;
             mahjongtiles[i].UpdateMeshVertices();
         }
     }
@@ -3167,12 +3167,12 @@ public class FrontEnd : MonoBehaviour
     /// </summary>
     public void SwitchAllMahjongTilesOnOff(bool onoroff)
     {
-        int numberintitle = TextDataCreator.comp.getNumTilesInPuzzle(Grid.comp.puzzledoing);
-        for (int i = 0; i < numberintitle; ++i)
+        int numtilesinboard = TextDataCreator.comp.getNumTilesInPuzzle(Grid.comp.puzzledoing);
+        for (int i = 0; i < numtilesinboard; ++i)
         {
             mahjongtiles[i].gameObject.SetActive(onoroff);
         }
-        for (int i = numberintitle; i < 144; ++i)
+        for (int i = numtilesinboard; i < 144; ++i)
         {
             mahjongtiles[i].gameObject.SetActive(false);
         }
@@ -3211,41 +3211,41 @@ public class FrontEnd : MonoBehaviour
             difficulty = challengeDifficultyList[psum];
 
         bool gotaboard = false;
-        int gonni = 0;
+        int boardnum = 0;
         int safety = 0;
         int prev = -2;
         while (gotaboard == false)
         {
-            gonni = UnityEngine.Random.Range(0, 400);
-            int dd = TextDataCreator.comp.getDifficulty(gonni);
-            if (difficulty == dd)
+            boardnum = UnityEngine.Random.Range(0, 400);
+            int boarddifficulty = TextDataCreator.comp.getDifficulty(boardnum);
+            if (difficulty == boarddifficulty)
             {
                 if (safety == 50)
                 {
-                    if(prev != gonni)
+                    if(prev != boardnum)
                         gotaboard = true;
                 }
 
                 // if board difficult enough, check if history of this one exists
-                bool checklist = false;
+                bool alreadyplayed = false;
                 for (int i = 0; i < 50; ++i)
                 {
                     if (PlayerProgress.challengeBoardsPlayed[i] == -1)
                         break;
-                    if (PlayerProgress.challengeBoardsPlayed[i] == gonni || prev == gonni)
+                    if (PlayerProgress.challengeBoardsPlayed[i] == boardnum || prev == boardnum)
                     {
-                        checklist = true;
+                        alreadyplayed = true;
                         break;
                     }
                 }
-                if (checklist == false)
+                if (alreadyplayed == false)
                 {
                     gotaboard = true;
                 }
                 safety = safety + 1;
             }
         }
-        return gonni;
+        return boardnum;
     }
 
     public void CreateMainMenu(NuiControlRenderer fontRenderer, NuiRoot root)
@@ -3270,9 +3270,9 @@ public class FrontEnd : MonoBehaviour
         challengeMenuButton = NuiButton.Create("mainmenubutton", Example.comp.mainBlendRenderer, new Vector2(startat, startbutat),
             "Button_Play_An.png", "Button_Play_Ap.png", "Button_Play_An.png", renderlayers);
         challengeMenuButton.scale = new Vector2(1.4f, 1.4f);
-        Color ZZZ = Color.grey;
-        ZZZ.a = 0.5f;
-        challengeMenuButton.lockedColour = ZZZ;
+        Color lockedcol = Color.grey;
+        lockedcol.a = 0.5f;
+        challengeMenuButton.lockedColour = lockedcol;
         challengeMenuButton.parent = mainmenuContainer;
         // Starts the challenge. The board number is split into map coordinates, so 137 becomes
         // gridX 12 and gridY 5. The fade then runs with status 3.
@@ -3281,10 +3281,10 @@ public class FrontEnd : MonoBehaviour
             Grid.comp.AdjustVisualStyle();
 
             PlayerProgress.SetChallengeNumGamesBeaten(0);
-            int da = PlayerProgress.GetChallengeNumGames();
+            int numgames = PlayerProgress.GetChallengeNumGames();
             Grid.comp.challengegamesplayed.hiddenRecursive = false;
-            Grid.comp.challengenumgamesNum.text = string.Empty + da;
-            if (da == 1)
+            Grid.comp.challengenumgamesNum.text = string.Empty + numgames;
+            if (numgames == 1)
             {
                 Grid.comp.challengenumgamesText.text = TextHandler.GetString("gameleftMess");
             }
@@ -3344,9 +3344,9 @@ public class FrontEnd : MonoBehaviour
             // setup to always begin on the same grid
             Grid.comp.gridX = PlayerProgress.firstpuzzleX;
             Grid.comp.gridY = PlayerProgress.firstpuzzleY;
-            int da = PlayerProgress.firstpuzzleX, db = PlayerProgress.firstpuzzleY;
+            int firstx = PlayerProgress.firstpuzzleX, firsty = PlayerProgress.firstpuzzleY;
 
-            Grid.comp.validGrids[0] = db * 25 + da;
+            Grid.comp.validGrids[0] = firsty * 25 + firstx;
             Grid.comp.mapzoomModeAim = 0f;
             Grid.comp.mapzoomModeTimer = 5f;
             Grid.comp.updateValidGrids();
@@ -3398,16 +3398,16 @@ public class FrontEnd : MonoBehaviour
 
                 SetpuzzleMapContainerHiddenRecursive(false);
 
-                bool ii = false;
+                bool saleoroffer = false;
                 if (Exchange.comp.AreCoinsOnSale() || Exchange.comp.AreTokensOnSale())
                 {
-                    ii = true;
+                    saleoroffer = true;
                 }
                 if (Exchange.comp.AreCoinsOnSpecialOffer() || Exchange.comp.AreTokensOnSpecialOffer())
                 {
-                    ii = true;
+                    saleoroffer = true;
                 }
-                if (ii == true)
+                if (saleoroffer == true)
                 {
                     Info.comp.salepauseButtonText.hiddenRecursive = false;
                 }
@@ -3733,12 +3733,12 @@ public class FrontEnd : MonoBehaviour
     }
 
     /// <summary>
-    /// Shows the map icons when flag is false. The name reads as "hidden".
+    /// Shows the map icons when hidden is false.
     /// </summary>
-    public void SetpuzzleMapContainerHiddenRecursive(bool flag)
+    public void SetpuzzleMapContainerHiddenRecursive(bool hidden)
     {
         bool onoroff = false;
-        if (flag == false)
+        if (hidden == false)
             onoroff = true;
 
         for (int i = 0; i < 400; ++i)
