@@ -218,7 +218,7 @@ public class FrontEnd : MonoBehaviour
             Grid.comp.background[i].colour = col;
 
         // Status 0 is the start menu, and its layout is reapplied every frame while it shows.
-        if (Example.newGameStatus == 0)
+        if (Example.newGameStatus == (int)Example.newgamestatus.OFF)
         {
             // nui start menu
             Info.comp.topTouchButtonsContainer.lockedRecursive = true;
@@ -403,7 +403,7 @@ public class FrontEnd : MonoBehaviour
         }
 
         // Every non-menu status runs the gameplay animations below.
-        if (Example.newGameStatus != 0)
+        if (Example.newGameStatus != (int)Example.newgamestatus.OFF)
         {
             // is there no more moves popup
             if (setoffNoMoreMovespopop != 0f)
@@ -3314,7 +3314,7 @@ public class FrontEnd : MonoBehaviour
             fadeDir = 1f;
             fadeVal = 0f;
 
-            Example.newGameStatus = 3;
+            Example.newGameStatus = (int)Example.newgamestatus.CHALLENGE;
         };
         challengeLabel = NuiText.Create("challengelabel", fontRenderer, new Vector2(0f, 67f), TextHandler.GetString("challengeMess"), 0.85f,
             redtextcol, renderlayers - 1);
@@ -3379,11 +3379,11 @@ public class FrontEnd : MonoBehaviour
             // status 2, the map.
             if (PlayerProgress.HasPlayerBeatenFirstPuzzle() == false)
             {
-                Example.newGameStatus = 1;
+                Example.newGameStatus = (int)Example.newgamestatus.PLAY;
             }
             else
             {
-                Example.newGameStatus = 2;
+                Example.newGameStatus = (int)Example.newgamestatus.MAP;
                 Grid.comp.viewMode = 1f;
                 Grid.comp.viewModeAim = 1f;
                 Grid.comp.viewModeChangedFlag = true;
@@ -3626,12 +3626,12 @@ public class FrontEnd : MonoBehaviour
                 // Sets up the screen for the new status, then records it in the menu history.
                 switch (Example.newGameStatus)
                 {
-                    case 0:
+                    case (int)Example.newgamestatus.OFF:
                         {
                             comp.setupStartMenu();
                         }
                         break;
-                    case 2:
+                    case (int)Example.newgamestatus.MAP:
                         {
                             Grid.comp.logo.hidden = true;
                             Grid.comp.logoFacebook.hiddenRecursive = true;
@@ -3651,7 +3651,7 @@ public class FrontEnd : MonoBehaviour
                             comp.setupMapSelection();
                         }
                         break;
-                    case 3:
+                    case (int)Example.newgamestatus.CHALLENGE:
                         {
                             Grid.comp.logo.hidden = true;
                             Grid.comp.logoFacebook.hiddenRecursive = true;
@@ -3671,13 +3671,13 @@ public class FrontEnd : MonoBehaviour
                             comp.setupMapSelectionChallenge();
                             Grid.comp.SetPuzzleModeChallenge();
                             // Set to 1 after the challenge setup, so the next fade goes to play.
-                            Example.newGameStatus = 1;		// so the next one will be map selection
+                            Example.newGameStatus = (int)Example.newgamestatus.PLAY;		// so the next one will be map selection
                             Example.comp.DealWithGivingDailyRewards();
 
                             Popup.comp.QueueAPopup(Popup.popupid.CHALLENGE_BEGIN);
                         }
                         break;
-                    case 1:
+                    case (int)Example.newgamestatus.PLAY:
                         if (PlayerProgress.HasPlayerBeatenFirstPuzzle() == false)
                         {
                             Grid.comp.logo.hidden = true;
