@@ -521,9 +521,8 @@ public class FrontEnd : MonoBehaviour
             pulsespeed = 0f;
         }
         pulsecount += Time.deltaTime * (0.75f + pulsespeed);
-        float per = pulsecount;
         Color col = Color.blue;
-        float colf = Mathf.Sin(per);
+        float colf = Mathf.Sin(pulsecount);
         if (colf < 0f)
             colf = -colf;
         colf += 0.75f;
