@@ -474,7 +474,7 @@ public partial class Popup : MonoBehaviour
 			FrontEnd.comp.SwitchAllMahjongTilesOnOff(false);
 			FrontEnd.comp.fadeDir = 1f;
 			FrontEnd.comp.fadeVal = 0f;
-			Example.newGameStatus = 0;
+			Example.newGameStatus = (int)Example.newgamestatus.OFF;
 			PlayerProgress.AdvancePromoOrSocial();
 
 			comp.restoreDisabledButtons();

@@ -274,7 +274,7 @@ public class Popup2:MonoBehaviour{
 			
 			FrontEnd.comp.fadeDir = 1;
 			FrontEnd.comp.fadeVal = 0;
-			Example.newGameStatus = 0;
+			Example.newGameStatus = (int)Example.newgamestatus.OFF;
 			
 			PlayerProgress.AdvancePromoOrSocial();
 			
@@ -1795,7 +1795,7 @@ public class Popup2:MonoBehaviour{
 				FrontEnd.comp.SwitchAllMahjongTilesOnOff (false);
 				FrontEnd.comp.fadeDir = 1;
 				FrontEnd.comp.fadeVal = 0;
-				Example.newGameStatus = 0;
+				Example.newGameStatus = (int)Example.newgamestatus.OFF;
 					
 				PlayerProgress.AdvancePromoOrSocial ();
 					
