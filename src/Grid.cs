@@ -242,31 +242,31 @@ public class Grid : MonoBehaviour
 			}
 		}
 
-		Color bugcol = Color.white;
+		Color flashcol = Color.white;
 
 		// Flash brightness is a triangle wave: 32 steps a second, counting 0 to 15 and back down.
 		// Example: step 15 gives 15/24+0.33, about 0.96. Step 0 gives 0.33.
-		int tempcalc = (int)(Time.time * 32.0f);
+		int flashstep = (int)(Time.time * 32.0f);
 
-		tempcalc &= 31;
-		if (tempcalc > 15)
+		flashstep &= 31;
+		if (flashstep > 15)
 		{
-			tempcalc = 31 - tempcalc;
+			flashstep = 31 - flashstep;
 		}
 
-		float temp = (float)tempcalc / 24.0f;
-		temp += 0.33f;
+		float brightness = (float)flashstep / 24.0f;
+		brightness += 0.33f;
 
-		bugcol.r = temp;
-        bugcol.g = temp;
-        bugcol.b = temp;
+		flashcol.r = brightness;
+        flashcol.g = brightness;
+        flashcol.b = brightness;
 
         Color normalcol = Color.white;
 
 		if (flashVC)
 		{
-	        Coinsbutton.upColour = bugcol;
-	        Tokensbutton.upColour = bugcol;
+	        Coinsbutton.upColour = flashcol;
+	        Tokensbutton.upColour = flashcol;
 		}
 		else
 		{
@@ -276,7 +276,7 @@ public class Grid : MonoBehaviour
 
 		if (flashProgress)
 		{
-			progressbutton.upColour = bugcol;
+			progressbutton.upColour = flashcol;
 		}
 		else
 		{
@@ -287,7 +287,7 @@ public class Grid : MonoBehaviour
 		// button it takes priority over flashVC.
 		if (flashTokens)
 		{
-			Tokensbutton.upColour = bugcol;
+			Tokensbutton.upColour = flashcol;
 		}
 		else
 		{
@@ -376,8 +376,8 @@ public class Grid : MonoBehaviour
 		gridContainer = NuiContainer.Create("gridContainer", new Vector2(0.0f, 0.0f));
 		gridContainer.parent = root;
 
-		float c = 0;
-		float d = 400.0f;
+		float gridtouchx = 0;
+		float gridtouchy = 400.0f;
 
 		kk = 10;
 
@@ -386,23 +386,23 @@ public class Grid : MonoBehaviour
 		float gridcamsize	= referenceCamera.orthographicSize;
 		float gridcamxsize	= gridcamsize * referenceCamera.aspect;
 
-		d = 104;
+		gridtouchy = 104;
 
 		float bgscaleframesizeX = gridcamxsize * 2.0f;
 		float bgscaleframesizeY = (768.0f + 25.728f);
 
-		gridtouch = NuiTouchArea.Create("gridtouch", Example.comp.mainBlendRenderer, new Vector2(c, d), new Vector2(bgscaleframesizeX, bgscaleframesizeY));
+		gridtouch = NuiTouchArea.Create("gridtouch", Example.comp.mainBlendRenderer, new Vector2(gridtouchx, gridtouchy), new Vector2(bgscaleframesizeX, bgscaleframesizeY));
 		gridtouch.parent = root;
 		gridtouch.hiddenRecursive = true;
 
-		GridTouchBaseY = d;
+		GridTouchBaseY = gridtouchy;
 		
 		gridtouch.onTouchBegan += (area, touch) =>
 		{
-			float bglocalcamsizex = referenceCamera.orthographicSize;
-			float bglocalcamxsize = bglocalcamsizex * referenceCamera.aspect;
+			float bglocalcamysize = referenceCamera.orthographicSize;
+			float bglocalcamxsize = bglocalcamysize * referenceCamera.aspect;
 			
-			Vector2 localcamsize = new Vector2(bglocalcamxsize, bglocalcamsizex);
+			Vector2 localcamsize = new Vector2(bglocalcamxsize, bglocalcamysize);
 			Vector2 gametouchpos = Vector2.Scale( (Vector2)touch.position, localcamsize );
 			gametouchpos.y += GridBoxOffset * 0.5f;
 
@@ -421,11 +421,11 @@ public class Grid : MonoBehaviour
 				// Board tiles sit half of 192 units lower than the touch space, so the touch point
 				// is moved down by that amount before the hit test.
 				touchpos.y -= 0.5f * 192.0f;
-				float cleanup_x = touchpos.x;
-				float cleanup_y = touchpos.y;
+				float boardtouchx = touchpos.x;
+				float boardtouchy = touchpos.y;
 
 				int   closest = -1;
-				float depath = 200.0f;
+				float nearestdepth = 200.0f;
 
 				// Looks for the board tile under the touch. Only tiles that are on are tested, and
 				// when tiles overlap the smallest z wins, which is taken as the nearest. The
@@ -434,8 +434,8 @@ public class Grid : MonoBehaviour
 				{
 					if (FrontEnd.comp.tilelayoutinfo[i].onoroff == 1 )
 					{
-						float cx = cleanup_x - FrontEnd.comp.mahjongtiles[i].gameObject.transform.localPosition.x;
-						float cy = cleanup_y - FrontEnd.comp.mahjongtiles[i].gameObject.transform.localPosition.y;
+						float cx = boardtouchx - FrontEnd.comp.mahjongtiles[i].gameObject.transform.localPosition.x;
+						float cy = boardtouchy - FrontEnd.comp.mahjongtiles[i].gameObject.transform.localPosition.y;
 
 						float boxxsize = FrontEnd.comp.mahjongtiles[i].size.x * 0.5f;
 						float boxysize = FrontEnd.comp.mahjongtiles[i].size.y * 0.5f;
@@ -447,10 +447,10 @@ public class Grid : MonoBehaviour
 						{
 							float depth = FrontEnd.comp.mahjongtiles[i].gameObject.transform.localPosition.z;
 
-							if (depth < depath)
+							if (depth < nearestdepth)
 							{
 								closest = i;
-								depath = depth;
+								nearestdepth = depth;
 							}
 						}
 					}
@@ -535,9 +535,9 @@ public class Grid : MonoBehaviour
 
 		gridtouch.onTouchMoved += (area, touch) =>
 		{
-			float bglocalcamsizex	= referenceCamera.orthographicSize;
-			float bglocalcamxsize	= bglocalcamsizex * referenceCamera.aspect;
-			Vector2 localcamsize	= new Vector2(bglocalcamxsize, bglocalcamsizex);
+			float bglocalcamysize	= referenceCamera.orthographicSize;
+			float bglocalcamxsize	= bglocalcamysize * referenceCamera.aspect;
+			Vector2 localcamsize	= new Vector2(bglocalcamxsize, bglocalcamysize);
 			Vector2 gametouchpos	= Vector2.Scale( (Vector2)touch.position, localcamsize );
 			gametouchpos.y += GridBoxOffset * 0.5f;
 
@@ -619,9 +619,9 @@ public class Grid : MonoBehaviour
 
 		gridtouch.onTouchEnded += (area, touch) =>
 		{
-			float bglocalcamsizex	= referenceCamera.orthographicSize;
-			float bglocalcamxsize	= bglocalcamsizex * referenceCamera.aspect;
-			Vector2 localcamsize	= new Vector2(bglocalcamxsize, bglocalcamsizex);
+			float bglocalcamysize	= referenceCamera.orthographicSize;
+			float bglocalcamxsize	= bglocalcamysize * referenceCamera.aspect;
+			Vector2 localcamsize	= new Vector2(bglocalcamxsize, bglocalcamysize);
 
 			Vector2 gametouchpos	= Vector2.Scale( (Vector2)touch.position, localcamsize );
 			gametouchpos.y += GridBoxOffset * 0.5f;
@@ -691,8 +691,8 @@ public class Grid : MonoBehaviour
 				{
 					Sfx.instance.Play("selectletter");
 
-					bglocalcamsizex	= referenceCamera.orthographicSize;
-					bglocalcamxsize	= bglocalcamsizex * referenceCamera.aspect;
+					bglocalcamysize	= referenceCamera.orthographicSize;
+					bglocalcamxsize	= bglocalcamysize * referenceCamera.aspect;
 
 					// On displays narrower than about 2:3 the vertical scale is increased by the
 					// ratio of the camera aspect to the real aspect, so the hit test still lines
@@ -701,10 +701,10 @@ public class Grid : MonoBehaviour
 					{
 						float extraforwider = referenceCamera.aspect / Example.comp.realAspectRatio;
 
-						bglocalcamsizex *= extraforwider;
+						bglocalcamysize *= extraforwider;
 					}
 
-					localcamsize	= new Vector2(bglocalcamxsize, bglocalcamsizex);
+					localcamsize	= new Vector2(bglocalcamxsize, bglocalcamysize);
 
 
 					int xfound = -1;
@@ -804,7 +804,7 @@ public class Grid : MonoBehaviour
 							}
 
 							bool adjustdown = false;
-							int torchicon = 0;			// 0 locked, 1 not played, 2 played and beaten, 3 otherwise
+							int headingtype = 0;			// 0 locked, 1 not played, 2 played and beaten, 3 otherwise
 
 							bool LOCKEDORNOT = PlayerProgress.IsThisPuzzleLocked(comp.validGrids[0]);
 
@@ -818,7 +818,7 @@ public class Grid : MonoBehaviour
 								// any other status on an unlocked puzzle are free.
 								if (PlayerProgress.GetStatusOfThisPuzzle(comp.validGrids[0]) == 2)
 								{
-								torchicon = 2;
+								headingtype = 2;
 									touchcost = PlayerProgress.getcostpertimedchallenge();
 
 									if (touchcost > 50)
@@ -829,17 +829,17 @@ public class Grid : MonoBehaviour
 								else
 								if (PlayerProgress.GetStatusOfThisPuzzle(comp.validGrids[0]) == 0)
 								{
-								torchicon = 1;
+								headingtype = 1;
 									touchcost = 0;
 								}
 								else
 								{
-								torchicon = 3;
+								headingtype = 3;
 									touchcost = 0;
 								}
 							}
 
-							Titles.comp.SwitchOnTitleBox(torchicon, touchcost, adjustdown, movex, movey);
+							Titles.comp.SwitchOnTitleBox(headingtype, touchcost, adjustdown, movex, movey);
 						}
 					}
 				}
@@ -1257,9 +1257,9 @@ public class Grid : MonoBehaviour
 	{
 		if(tile1highlighted != -1 && tile2highlighted != -1)
 		{
-			int a = tile1highlighted / 4;
-			int b = tile2highlighted / 4;
-			if(a == b && FrontEnd.comp.IsThisTileFree(tile1highlighted) && FrontEnd.comp.IsThisTileFree(tile2highlighted))
+			int group1 = tile1highlighted / 4;
+			int group2 = tile2highlighted / 4;
+			if(group1 == group2 && FrontEnd.comp.IsThisTileFree(tile1highlighted) && FrontEnd.comp.IsThisTileFree(tile2highlighted))
 			{
 				Sfx.instance.Play("whoosh");
 
@@ -1665,9 +1665,9 @@ public class Grid : MonoBehaviour
 
 				SetMapModeIconTextureForReveal(lastpuzzlesolved);
 
-				Vector3 kit = new Vector3(totalzoom * 0.3f, totalzoom * 0.3f, totalzoom * 0.3f);
+				Vector3 iconscale = new Vector3(totalzoom * 0.3f, totalzoom * 0.3f, totalzoom * 0.3f);
 
-				Vector3 kat = new Vector3(lx, ly, 100.0f);
+				Vector3 iconpos = new Vector3(lx, ly, 100.0f);
 
 				// While the view is moving, or on the frame the change finishes, only the icon
 				// colours are updated. Positions are laid out only once the map is fully showing.
@@ -1694,37 +1694,37 @@ public class Grid : MonoBehaviour
 				{
 						for (int j = 0; j < 400; j += 25)
 						{
-							kat.x = lx;
+							iconpos.x = lx;
 
 							for (int i = 0; i < 25; i++)
 							{
 								SuSprite ss = FrontEnd.comp.puzzleMapIconSprites[i + j];
 
-								ss.transform.localPosition = kat;
-								ss.transform.localScale = kit;
-								kat.x += mapwindowsize;
+								ss.transform.localPosition = iconpos;
+								ss.transform.localScale = iconscale;
+								iconpos.x += mapwindowsize;
 							}
 
-							kat.y -= mapwindowsize;
+							iconpos.y -= mapwindowsize;
 						}
 				}
 			}
 						
 			// Blinks the selected icon at 2 Hz, switching every quarter second. When the title box
 			// is hidden it stays lit.
-			int oo = (int)(Time.time * 4.0f);
-			oo &= 1;
+			int blinkon = (int)(Time.time * 4.0f);
+			blinkon &= 1;
 			
 			int numbertoon = validGrids[0];
 			
 			if (Titles.comp.titleboxContainer.hidden)
 			{
-				oo = 1;
+				blinkon = 1;
 			}
 			
 			if (validGrids[0] != -1)
 			{
-				FrontEnd.comp.puzzleMapIconSprites[numbertoon].gameObject.SetActive((oo == 1));
+				FrontEnd.comp.puzzleMapIconSprites[numbertoon].gameObject.SetActive((blinkon == 1));
 			}
 		}		
 	}
