@@ -403,7 +403,7 @@ public class Grid : MonoBehaviour
 			float bglocalcamxsize = bglocalcamysize * referenceCamera.aspect;
 			
 			Vector2 localcamsize = new Vector2(bglocalcamxsize, bglocalcamysize);
-			Vector2 gametouchpos = Vector2.Scale( (Vector2)touch.position, localcamsize );
+			Vector2 gametouchpos = Vector2.Scale( touch.position, localcamsize );
 			gametouchpos.y += GridBoxOffset * 0.5f;
 
 			TimeDoingNothing = 0.0f;
@@ -538,7 +538,7 @@ public class Grid : MonoBehaviour
 			float bglocalcamysize	= referenceCamera.orthographicSize;
 			float bglocalcamxsize	= bglocalcamysize * referenceCamera.aspect;
 			Vector2 localcamsize	= new Vector2(bglocalcamxsize, bglocalcamysize);
-			Vector2 gametouchpos	= Vector2.Scale( (Vector2)touch.position, localcamsize );
+			Vector2 gametouchpos	= Vector2.Scale( touch.position, localcamsize );
 			gametouchpos.y += GridBoxOffset * 0.5f;
 
 			Vector2 realtouchpos = gametouchpos;
@@ -623,7 +623,7 @@ public class Grid : MonoBehaviour
 			float bglocalcamxsize	= bglocalcamysize * referenceCamera.aspect;
 			Vector2 localcamsize	= new Vector2(bglocalcamxsize, bglocalcamysize);
 
-			Vector2 gametouchpos	= Vector2.Scale( (Vector2)touch.position, localcamsize );
+			Vector2 gametouchpos	= Vector2.Scale( touch.position, localcamsize );
 			gametouchpos.y += GridBoxOffset * 0.5f;
 
 
@@ -710,7 +710,7 @@ public class Grid : MonoBehaviour
 					int xfound = -1;
 					int yfound = -1;
 
-					gametouchpos	= Vector2.Scale( (Vector2)touch.position, localcamsize );
+					gametouchpos	= Vector2.Scale( touch.position, localcamsize );
 					gametouchpos.y += GridBoxOffset * 0.5f;
 
 					float realx, realy;
@@ -774,8 +774,8 @@ public class Grid : MonoBehaviour
 							mapzoomMode = 1.0f;
 						}
 
-						gridX = (int)xfound;
-						gridY = (int)yfound;
+						gridX = xfound;
+						gridY = yfound;
 
 						// The title box opens only for a different square, or when the map is not
 						// yet zoomed. A second tap on the square already selected while zoomed
@@ -1746,8 +1746,7 @@ public class Grid : MonoBehaviour
 		// The column is validGrids[0]%25 and the row is validGrids[0]/25. For example puzzle 57 is
 		// column 7, row 2.
 		int isolated_x = validGrids[0] % 25;
-		float d_x = isolated_x;
-		lx -= mapwindowsize * d_x * totalzoom;
+		lx -= mapwindowsize * isolated_x * totalzoom;
 		lx -= p1x;
 		
 		lx += mapzoomMode * 4.0f;
@@ -1759,8 +1758,7 @@ public class Grid : MonoBehaviour
 		float ly = mapwindowsize * (15.0f / 2.0f) - mapwindowsize * 0.5f * totalzoom;
 		float p1y = ly;
 		int isolated_y = validGrids[0] / 25;
-		float d_y = isolated_y;
-		ly += mapwindowsize * d_y * totalzoom;
+		ly += mapwindowsize * isolated_y * totalzoom;
 		ly -= p1y;
 		
 		ly -= mapzoomMode * 8.0f;
