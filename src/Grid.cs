@@ -219,7 +219,7 @@ public class Grid : MonoBehaviour
 		    undobutton.localRotation = (shakecontrol);
 		}
 
-		if (Example.newGameStatus == 0 || viewModeAim == 1.0f)
+		if (Example.newGameStatus == (int)Example.newgamestatus.OFF || viewModeAim == 1.0f)
 		{
 			FrontEnd.comp.BanneradsPossible = false;
 		    undobutton.lockedRecursive = true;
@@ -793,7 +793,7 @@ public class Grid : MonoBehaviour
 							int thepuzzlenumtotoggle = comp.validGrids[0];
 							int touchcost = TextDataCreator.comp.getTokenCost(thepuzzlenumtotoggle);
 
-							Tutorials.lessonTimer[1] = -30.0f;
+							Tutorials.lessonTimer[(int)Tutorials.tutorialid.MAP_VIEW_NAVIGATION] = -30.0f;
 
 							float movex = 260;
 							float movey = -60;
@@ -1446,7 +1446,7 @@ public class Grid : MonoBehaviour
 
 					PlayerProgress.OpenMiniPuzzle(thepuzzlenumtotoggle);
 
-					Tutorials.lessonStatus[6] = 1;
+					Tutorials.lessonStatus[(int)Tutorials.tutorialid.ONLY_LOCKED_SECTIONS1] = 1;
 
 					Titles.comp.updateGridTitles();
 
@@ -1477,7 +1477,7 @@ public class Grid : MonoBehaviour
 					
 					PlayerProgress.OpenMiniPuzzle(thepuzzlenumtotoggle);
 
-					Tutorials.lessonStatus[6] = 1;
+					Tutorials.lessonStatus[(int)Tutorials.tutorialid.ONLY_LOCKED_SECTIONS1] = 1;
 
 					Titles.comp.updateGridTitles();
 
@@ -1560,7 +1560,7 @@ public class Grid : MonoBehaviour
 		
 		PlayerProgress.Setvisualstyle(PlayerProgress.Getvisualstyle());
 								
-		Example.gameStatus = 1;
+		Example.gameStatus = (int)Example.gamestatus.PLAYING;
 		
 		Info.comp.topTouchButtonsContainer.lockedRecursive = false;
 
