@@ -687,12 +687,12 @@ public class Tutorials : MonoBehaviour {
 				// moves a quarter of the remaining distance, but never less than 2 units. For
 				// example, from 600 it steps 64 to 536, then 48 to 488, and so on, finishing with
 				// 2-unit steps that are clamped at 344.
-				float w = tutorialContainer.localPositionX;
-				float v = ((w - 344)/4f);
-				if(v<2) v= 2f;
-				w -= v;
-				if(w < 344) w = 344f;
-				tutorialContainer.localPositionX = w;
+				float panelx = tutorialContainer.localPositionX;
+				float step = ((panelx - 344)/4f);
+				if(step<2) step= 2f;
+				panelx -= step;
+				if(panelx < 344) panelx = 344f;
+				tutorialContainer.localPositionX = panelx;
 				switch(tutorialID)
 				{
 				case tutorialid.MAP_VIEW_NAVIGATION:
@@ -743,9 +743,9 @@ public class Tutorials : MonoBehaviour {
 		}
 	}
 	
-	public void SetALessonsTimer(tutorialid lesson, float num )
+	public void SetALessonsTimer(tutorialid lesson, float timer )
 	{
-		lessonTimer[(int)lesson] = num;
+		lessonTimer[(int)lesson] = timer;
 		
 	}
 	
@@ -778,8 +778,8 @@ public class Tutorials : MonoBehaviour {
 					// idle for more than 5 s. Each showing adds 600 s to the wait, capped at 3
 					// showings: 2.5, 602.5, 1202.5, then 1802.5 s. Having enough coins resets the
 					// count.
-					float aa = 2.5f + (lessonUserData[4]*600);
-					if(lessonTimer[4] > aa)
+					float waittime = 2.5f + (lessonUserData[4]*600);
+					if(lessonTimer[4] > waittime)
 					{
 						if(Grid.comp.TimeDoingNothing > 5)
 						{
@@ -808,27 +808,27 @@ public class Tutorials : MonoBehaviour {
 				lessonUserData[5] |= 0x2;
 				lessonTimer[5] = 0;
 				//open the new sections!
-				int aa = Dravevia.ConfigHandler.GetInt("InitialOpenedPuzzles");
+				int initialopened = Dravevia.ConfigHandler.GetInt("InitialOpenedPuzzles");
 
 				
 				// The InitialOpenedPuzzles config value sets the unlock ring. At 2 or more, the
 				// left and right neighbours open. At 4 or more, the cells above and below open
 				// too. At 8 or more, the four diagonals also open.
-				if(aa>=2)
+				if(initialopened>=2)
 				{
 					PlayerProgress.OpenMiniPuzzle(
 						PlayerProgress.firstpuzzleY*25 + PlayerProgress.firstpuzzleX+ 1);
 					PlayerProgress.OpenMiniPuzzle(
 						PlayerProgress.firstpuzzleY*25 + PlayerProgress.firstpuzzleX- 1);
 				}
-				if(aa>=4)
+				if(initialopened>=4)
 				{
 					PlayerProgress.OpenMiniPuzzle(
 						(PlayerProgress.firstpuzzleY - 1)*25 + PlayerProgress.firstpuzzleX);
 					PlayerProgress.OpenMiniPuzzle(
 						(PlayerProgress.firstpuzzleY +1)*25 + PlayerProgress.firstpuzzleX);
 				}				
-				if(aa>=8)
+				if(initialopened>=8)
 				{
 					PlayerProgress.OpenMiniPuzzle(
 						(PlayerProgress.firstpuzzleY +1)*25 + PlayerProgress.firstpuzzleX+1);
@@ -882,8 +882,8 @@ public class Tutorials : MonoBehaviour {
 
 				// After the first showing, lessonUserData[1] becomes 1, so the map tip repeats
 				// every 20 s (5 + 15) while in this state.
-				float aa = 5f + (lessonUserData[1]*15);
-				if(lessonTimer[1] >aa )
+				float waittime = 5f + (lessonUserData[1]*15);
+				if(lessonTimer[1] >waittime )
 				{
 					QueueATutorial(Tutorials.tutorialid.MAP_VIEW_NAVIGATION );
 					lessonUserData[1]=1;
@@ -903,8 +903,8 @@ public class Tutorials : MonoBehaviour {
 				// The pause tip waits 218 s at first. After a showing, lessonUserData[2] is set to
 				// 500, so the wait becomes 718 s. It also requires more than 10 s of idleness. The
 				// progress tip works the same way with 348 s and 948 s.
-				float aa = 218f + (lessonUserData[2]);
-				if(lessonTimer[2] >aa )
+				float waittime = 218f + (lessonUserData[2]);
+				if(lessonTimer[2] >waittime )
 				{
 					if(Grid.comp.TimeDoingNothing>10)
 					{
@@ -922,8 +922,8 @@ public class Tutorials : MonoBehaviour {
 				lessonTimer[3]+=Time.deltaTime;
 
 
-				float aa = 348f + (lessonUserData[3]);
-				if(lessonTimer[3] >aa )
+				float waittime = 348f + (lessonUserData[3]);
+				if(lessonTimer[3] >waittime )
 				{
 				if(Grid.comp.TimeDoingNothing>10)
 					{
@@ -1052,8 +1052,8 @@ public class Tutorials : MonoBehaviour {
 		Color colg = Color.white;
 		colg.a = 0.40f;
 			
-		Color cold = Color.black;
-		cold.a = 0.8f;
+		Color coldark = Color.black;
+		coldark.a = 0.8f;
 
 		puzzleonetutorialarrow1= NuiPicture.Create("puzzleonetutorialarrow1", Example.comp.mainBlendRenderer, new Vector2(0, 0f),  "arrow.png", mydepth);
 		puzzleonetutorialarrow1.scale = new Vector2(1.5f,1.5f);
@@ -1067,21 +1067,21 @@ public class Tutorials : MonoBehaviour {
 		puzzleonetutorialback1.colour = colg;
 		puzzleonetutorialback1.parent = puzzleonetutorialContainer;
 		
-		puzzleonetutorialtext1 = NuiFlowingText.Create("puzzleonetutorialtext1", Example.comp.fontRenderer, new Vector2(0, 0f), 350, string.Empty, mysize, cold, mydepth);
+		puzzleonetutorialtext1 = NuiFlowingText.Create("puzzleonetutorialtext1", Example.comp.fontRenderer, new Vector2(0, 0f), 350, string.Empty, mysize, coldark, mydepth);
 		// The walkthrough texts are children of back1, so their Y positions set in the stages are
 		// relative to the moved and scaled box.
 		puzzleonetutorialtext1.parent = puzzleonetutorialback1;
 		puzzleonetutorialtext1.lineSpacingScale = 0.8f;
 
-		puzzleonetutorialtext2 = NuiFlowingText.Create("puzzleonetutorialtext2", Example.comp.fontRenderer, new Vector2(0, 0f), 350, string.Empty, mysize, cold, mydepth);
+		puzzleonetutorialtext2 = NuiFlowingText.Create("puzzleonetutorialtext2", Example.comp.fontRenderer, new Vector2(0, 0f), 350, string.Empty, mysize, coldark, mydepth);
 		puzzleonetutorialtext2.parent = puzzleonetutorialback1;
 		puzzleonetutorialtext2.lineSpacingScale = 0.8f;
 
-		puzzleonetutorialtext3 = NuiFlowingText.Create("puzzleonetutorialtext3", Example.comp.fontRenderer, new Vector2(0, 0f), 350, string.Empty, mysize, cold, mydepth);
+		puzzleonetutorialtext3 = NuiFlowingText.Create("puzzleonetutorialtext3", Example.comp.fontRenderer, new Vector2(0, 0f), 350, string.Empty, mysize, coldark, mydepth);
 		puzzleonetutorialtext3.parent = puzzleonetutorialback1;
 		puzzleonetutorialtext3.lineSpacingScale = 0.8f;
 
-		puzzleonetutorialtext4 = NuiFlowingText.Create("puzzleonetutorialtext4", Example.comp.fontRenderer, new Vector2(0, 0f), 350, string.Empty, mysize, cold, mydepth);
+		puzzleonetutorialtext4 = NuiFlowingText.Create("puzzleonetutorialtext4", Example.comp.fontRenderer, new Vector2(0, 0f), 350, string.Empty, mysize, coldark, mydepth);
 		puzzleonetutorialtext4.parent = puzzleonetutorialback1;
 		puzzleonetutorialtext4.lineSpacingScale = 0.8f;
 		
@@ -1306,13 +1306,13 @@ public class Tutorials : MonoBehaviour {
 					
 					// The arc height is sin(t·π) times 150. It adds 0 at both ends and peaks at
 					// +150 midway, which makes the coin hop on its way to the counter.
-					float hoffsey = t;
-					hoffsey = Mathf.Sin(hoffsey*3.14f);
+					float hopheight = t;
+					hopheight = Mathf.Sin(hopheight*3.14f);
 					
-					hoffsey *= 150f;
+					hopheight *= 150f;
 					
 					coins[a].sprite.localPositionX = initialx+finalx;
-					coins[a].sprite.localPositionY = initialy+finaly+hoffsey;
+					coins[a].sprite.localPositionY = initialy+finaly+hopheight;
 					
 					coins[a].timer += Time.deltaTime;
 					// Compares against timer after incrementing it, so the last drawn frame may be
