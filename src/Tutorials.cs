@@ -624,8 +624,7 @@ public class Tutorials : MonoBehaviour {
 				tutorialTitle.hidden = false;
 				tutorialTitle.text = Dravevia.TextHandler.GetString("tutorialtext8Mess"); 
 				tutorialtext1.hiddenRecursive = true;
-				Vector2 myscale = new Vector2(0.5f,0.5f);
-				tutorialtext1.scale = myscale;
+				tutorialtext1.scale = new Vector2(0.5f,0.5f);
 				Color scol = Color.cyan;
 				scol.r = 0f;
 				scol.g = 0.6039216f;
