@@ -892,7 +892,7 @@ public class Tutorials : MonoBehaviour {
 		
 		}
 		
-		if(( Example.gameStatus!= (int)default(Example.gamestatus))
+		if(( Example.gameStatus!= (int)Example.gamestatus.MENU)
 			&& (PlayerProgress.Gettouchedpausebutton()==false )
 		&& (lessonStatus[2]==0))
 		{
@@ -914,7 +914,7 @@ public class Tutorials : MonoBehaviour {
 					}
 				}
 		}
-		if(( Example.gameStatus!= (int)default(Example.gamestatus))
+		if(( Example.gameStatus!= (int)Example.gamestatus.MENU)
 			&& (PlayerProgress.Gettouchedprogressbutton()==false )
 		&& (lessonStatus[3]==0))
 		{
