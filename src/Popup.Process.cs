@@ -291,7 +291,7 @@ public partial class Popup : MonoBehaviour
 
 						Grid.comp.specialbackgroundChallenge.hidden = false;
 
-						popupTitle.text = Dravevia.TextHandler.GetString("congratulationsMess"); ;
+						popupTitle.text = Dravevia.TextHandler.GetString("congratulationsMess");
 						popupTitle.hiddenRecursive = false;
 
 						challengeGatcha.hiddenRecursive = false;
@@ -1197,7 +1197,7 @@ public partial class Popup : MonoBehaviour
 
 						saleLabelPicture[0].hiddenRecursive = false;
 						saleLabelPicture[0].localPositionY = popupButton[0].localPositionY;
-						saleLabelText[0].text = Dravevia.TextHandler.GetString("specialoffer2Mess"); ;
+						saleLabelText[0].text = Dravevia.TextHandler.GetString("specialoffer2Mess");
 						saleLabelText[0].localPositionY = 42f;
 
 						Example.comp.setUpFlurryAnalyticsEvent ( Example.flurryEvent.FE_SPECIALOFFER1_POPUP_SHOWN );
@@ -1234,7 +1234,7 @@ public partial class Popup : MonoBehaviour
 
 						saleLabelPicture[0].hiddenRecursive = false;
 						saleLabelPicture[0].localPositionY = popupButton[0].localPositionY;
-						saleLabelText[0].text = Dravevia.TextHandler.GetString("specialoffer2Mess"); ;
+						saleLabelText[0].text = Dravevia.TextHandler.GetString("specialoffer2Mess");
 						saleLabelText[0].localPositionY = 42f;
 
 						Example.comp.setUpFlurryAnalyticsEvent ( Example.flurryEvent.FE_SPECIALOFFER2_POPUP_SHOWN );
@@ -1271,7 +1271,7 @@ public partial class Popup : MonoBehaviour
 
 						saleLabelPicture[0].hiddenRecursive = false;
 						saleLabelPicture[0].localPositionY = popupButton[0].localPositionY;
-						saleLabelText[0].text = Dravevia.TextHandler.GetString("specialoffer2Mess"); ;
+						saleLabelText[0].text = Dravevia.TextHandler.GetString("specialoffer2Mess");
 						saleLabelText[0].localPositionY = 42f;
 
 						Example.comp.setUpFlurryAnalyticsEvent ( Example.flurryEvent.FE_SPECIALOFFER3_POPUP_SHOWN );
@@ -1308,7 +1308,7 @@ public partial class Popup : MonoBehaviour
 
 						saleLabelPicture[0].hiddenRecursive = false;
 						saleLabelPicture[0].localPositionY = popupButton[0].localPositionY;
-						saleLabelText[0].text = Dravevia.TextHandler.GetString("specialoffer2Mess"); ;
+						saleLabelText[0].text = Dravevia.TextHandler.GetString("specialoffer2Mess");
 						saleLabelText[0].localPositionY = 42f;
 
 						Example.comp.setUpFlurryAnalyticsEvent ( Example.flurryEvent.FE_SPECIALOFFER4_POPUP_SHOWN );
@@ -5172,7 +5172,7 @@ public partial class Popup : MonoBehaviour
 
 						saleLabelPicture[0].hiddenRecursive = false;
 						saleLabelPicture[0].localPositionY = popupButton[0].localPositionY;
-						saleLabelText[0].text = Dravevia.TextHandler.GetString("specialoffer2Mess"); ;
+						saleLabelText[0].text = Dravevia.TextHandler.GetString("specialoffer2Mess");
 
 						popupID = popupMenuArray[popupMenuArrayIndex];
 						popupStatus = popupstatus.WAITING_FOR_INPUT;
@@ -5204,7 +5204,7 @@ public partial class Popup : MonoBehaviour
 
 						saleLabelPicture[0].hiddenRecursive = false;
 						saleLabelPicture[0].localPositionY = popupButton[0].localPositionY;
-						saleLabelText[0].text = Dravevia.TextHandler.GetString("specialoffer2Mess"); ;
+						saleLabelText[0].text = Dravevia.TextHandler.GetString("specialoffer2Mess");
 
 						popupID = popupMenuArray[popupMenuArrayIndex];
 						popupStatus = popupstatus.WAITING_FOR_INPUT;
@@ -5235,7 +5235,7 @@ public partial class Popup : MonoBehaviour
 
 						saleLabelPicture[0].hiddenRecursive = false;
 						saleLabelPicture[0].localPositionY = popupButton[0].localPositionY;
-						saleLabelText[0].text = Dravevia.TextHandler.GetString("specialoffer2Mess"); ;
+						saleLabelText[0].text = Dravevia.TextHandler.GetString("specialoffer2Mess");
 
 						popupID = popupMenuArray[popupMenuArrayIndex];
 						popupStatus = popupstatus.WAITING_FOR_INPUT;
@@ -5266,7 +5266,7 @@ public partial class Popup : MonoBehaviour
 
 						saleLabelPicture[0].hiddenRecursive = false;
 						saleLabelPicture[0].localPositionY = popupButton[0].localPositionY;
-						saleLabelText[0].text = Dravevia.TextHandler.GetString("specialoffer2Mess"); ;
+						saleLabelText[0].text = Dravevia.TextHandler.GetString("specialoffer2Mess");
 
 						popupID = popupMenuArray[popupMenuArrayIndex];
 						popupStatus = popupstatus.WAITING_FOR_INPUT;
