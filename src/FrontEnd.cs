@@ -2632,7 +2632,7 @@ public class FrontEnd : MonoBehaviour
                 SuSprite puzzlePicture = Instantiate(SpriteExample.instance.TitleSpriteToClone);
                 puzzlePicture.name = thename;
                 puzzlePicture.transform.parent = mainatlasparent;
-                puzzlePicture.transform.localPosition = new Vector3(pos2.x, pos2.y, (float)(100 - i));
+                puzzlePicture.transform.localPosition = new Vector3(pos2.x, pos2.y, 100 - i);
                 pos2.y += 10;
                 puzzlePicture.size = mahjongtilesSpritesSize[j];
                 puzzlePicture.minUV = mahjongtilesSpritesminUV[j];
@@ -2643,7 +2643,7 @@ public class FrontEnd : MonoBehaviour
                 puzzlePicture = Instantiate(SpriteExample.instance.TitleSpriteToClone);
                 puzzlePicture.name = thename;
                 puzzlePicture.transform.parent = mainatlasparent;
-                puzzlePicture.transform.localPosition = new Vector3(pos2.x, pos2.y, (float)(100 - i));
+                puzzlePicture.transform.localPosition = new Vector3(pos2.x, pos2.y, 100 - i);
                 pos2.y += 10;
                 puzzlePicture.size = mahjongtilesSpritesSize[j];
                 puzzlePicture.minUV = mahjongtilesSpritesminUV[j];
@@ -2663,7 +2663,7 @@ public class FrontEnd : MonoBehaviour
                 SuSprite puzzlePicture = Instantiate(SpriteExample.instance.TitleSpriteToClone);
                 puzzlePicture.name = thename;
                 puzzlePicture.transform.parent = mainatlasparent;
-                puzzlePicture.transform.localPosition = new Vector3(pos2.x, pos2.y, (float)(100 - i));
+                puzzlePicture.transform.localPosition = new Vector3(pos2.x, pos2.y, 100 - i);
                 pos2.y += 10;
                 puzzlePicture.size = mahjongtilesSpritesSize[j + 9];
                 puzzlePicture.minUV = mahjongtilesSpritesminUV[j + 9];
@@ -2674,7 +2674,7 @@ public class FrontEnd : MonoBehaviour
                 puzzlePicture = Instantiate(SpriteExample.instance.TitleSpriteToClone);
                 puzzlePicture.name = thename;
                 puzzlePicture.transform.parent = mainatlasparent;
-                puzzlePicture.transform.localPosition = new Vector3(pos2.x, pos2.y, (float)(100 - i));
+                puzzlePicture.transform.localPosition = new Vector3(pos2.x, pos2.y, 100 - i);
                 pos2.y += 10;
                 puzzlePicture.size = mahjongtilesSpritesSize[j + 9];
                 puzzlePicture.minUV = mahjongtilesSpritesminUV[j + 9];
@@ -2695,7 +2695,7 @@ public class FrontEnd : MonoBehaviour
                 SuSprite puzzlePicture = Instantiate(SpriteExample.instance.TitleSpriteToClone);
                 puzzlePicture.name = thename;
                 puzzlePicture.transform.parent = mainatlasparent;
-                puzzlePicture.transform.localPosition = new Vector3(pos2.x, pos2.y, (float)(100 - i));
+                puzzlePicture.transform.localPosition = new Vector3(pos2.x, pos2.y, 100 - i);
                 pos2.y += 10;
                 puzzlePicture.size = mahjongtilesSpritesSize[j + 18];
                 puzzlePicture.minUV = mahjongtilesSpritesminUV[j + 18];
@@ -2706,7 +2706,7 @@ public class FrontEnd : MonoBehaviour
                 puzzlePicture = Instantiate(SpriteExample.instance.TitleSpriteToClone);
                 puzzlePicture.name = thename;
                 puzzlePicture.transform.parent = mainatlasparent;
-                puzzlePicture.transform.localPosition = new Vector3(pos2.x, pos2.y, (float)(100 - i));
+                puzzlePicture.transform.localPosition = new Vector3(pos2.x, pos2.y, 100 - i);
                 pos2.y += 10;
                 puzzlePicture.size = mahjongtilesSpritesSize[j + 18];
                 puzzlePicture.minUV = mahjongtilesSpritesminUV[j + 18];
@@ -2727,7 +2727,7 @@ public class FrontEnd : MonoBehaviour
                 SuSprite puzzlePicture = Instantiate(SpriteExample.instance.TitleSpriteToClone);
                 puzzlePicture.name = thename;
                 puzzlePicture.transform.parent = mainatlasparent;
-                puzzlePicture.transform.localPosition = new Vector3(pos2.x, pos2.y, (float)(100 - i));
+                puzzlePicture.transform.localPosition = new Vector3(pos2.x, pos2.y, 100 - i);
                 pos2.y += 10;
                 puzzlePicture.size = mahjongtilesSpritesSize[j + 27];
                 puzzlePicture.minUV = mahjongtilesSpritesminUV[j + 27];
@@ -2738,7 +2738,7 @@ public class FrontEnd : MonoBehaviour
                 puzzlePicture = Instantiate(SpriteExample.instance.TitleSpriteToClone);
                 puzzlePicture.name = thename;
                 puzzlePicture.transform.parent = mainatlasparent;
-                puzzlePicture.transform.localPosition = new Vector3(pos2.x, pos2.y, (float)(100 - i));
+                puzzlePicture.transform.localPosition = new Vector3(pos2.x, pos2.y, 100 - i);
                 pos2.y += 10;
                 puzzlePicture.size = mahjongtilesSpritesSize[j + 27];
                 puzzlePicture.minUV = mahjongtilesSpritesminUV[j + 27];
@@ -2759,7 +2759,7 @@ public class FrontEnd : MonoBehaviour
                 SuSprite puzzlePicture = Instantiate(SpriteExample.instance.TitleSpriteToClone);
                 puzzlePicture.name = thename;
                 puzzlePicture.transform.parent = mainatlasparent;
-                puzzlePicture.transform.localPosition = new Vector3(pos2.x, pos2.y, (float)(100 - i));
+                puzzlePicture.transform.localPosition = new Vector3(pos2.x, pos2.y, 100 - i);
                 pos2.y += 10;
                 puzzlePicture.size = mahjongtilesSpritesSize[j + 30];
                 puzzlePicture.minUV = mahjongtilesSpritesminUV[j + 30];
@@ -2770,7 +2770,7 @@ public class FrontEnd : MonoBehaviour
                 puzzlePicture = Instantiate(SpriteExample.instance.TitleSpriteToClone);
                 puzzlePicture.name = thename;
                 puzzlePicture.transform.parent = mainatlasparent;
-                puzzlePicture.transform.localPosition = new Vector3(pos2.x, pos2.y, (float)(100 - i));
+                puzzlePicture.transform.localPosition = new Vector3(pos2.x, pos2.y, 100 - i);
                 pos2.y += 10;
                 puzzlePicture.size = mahjongtilesSpritesSize[j + 30];
                 puzzlePicture.minUV = mahjongtilesSpritesminUV[j + 30];
@@ -2791,7 +2791,7 @@ public class FrontEnd : MonoBehaviour
                 SuSprite puzzlePicture = Instantiate(SpriteExample.instance.TitleSpriteToClone);
                 puzzlePicture.name = thename;
                 puzzlePicture.transform.parent = mainatlasparent;
-                puzzlePicture.transform.localPosition = new Vector3(pos2.x, pos2.y, (float)(100 - j));
+                puzzlePicture.transform.localPosition = new Vector3(pos2.x, pos2.y, 100 - j);
                 pos2.x += 92;
                 puzzlePicture.size = mahjongtilesSpritesSize[i + 34];
                 puzzlePicture.minUV = mahjongtilesSpritesminUV[i + 34];
@@ -2802,7 +2802,7 @@ public class FrontEnd : MonoBehaviour
                 puzzlePicture = Instantiate(SpriteExample.instance.TitleSpriteToClone);
                 puzzlePicture.name = thename;
                 puzzlePicture.transform.parent = mainatlasparent;
-                puzzlePicture.transform.localPosition = new Vector3(pos2.x, pos2.y, (float)(100 - j));
+                puzzlePicture.transform.localPosition = new Vector3(pos2.x, pos2.y, 100 - j);
                 pos2.x += 92;
                 puzzlePicture.size = mahjongtilesSpritesSize[i + 34];
                 puzzlePicture.minUV = mahjongtilesSpritesminUV[i + 34];
@@ -2822,7 +2822,7 @@ public class FrontEnd : MonoBehaviour
                 SuSprite puzzlePicture = Instantiate(SpriteExample.instance.TitleSpriteToClone);
                 puzzlePicture.name = thename;
                 puzzlePicture.transform.parent = mainatlasparent;
-                puzzlePicture.transform.localPosition = new Vector3(pos2.x, pos2.y, (float)(100 - j));
+                puzzlePicture.transform.localPosition = new Vector3(pos2.x, pos2.y, 100 - j);
                 pos2.x += 92;
                 puzzlePicture.size = mahjongtilesSpritesSize[i + 38];
                 puzzlePicture.minUV = mahjongtilesSpritesminUV[i + 38];
@@ -2833,7 +2833,7 @@ public class FrontEnd : MonoBehaviour
                 puzzlePicture = Instantiate(SpriteExample.instance.TitleSpriteToClone);
                 puzzlePicture.name = thename;
                 puzzlePicture.transform.parent = mainatlasparent;
-                puzzlePicture.transform.localPosition = new Vector3(pos2.x, pos2.y, (float)(100 - j));
+                puzzlePicture.transform.localPosition = new Vector3(pos2.x, pos2.y, 100 - j);
                 pos2.x += 92;
                 puzzlePicture.size = mahjongtilesSpritesSize[i + 38];
                 puzzlePicture.minUV = mahjongtilesSpritesminUV[i + 38];
